@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace CALTEVO.iDEMSLib.SAS
+{
+	public class SASUtil
+	{
+		public SASUtil()
+		{
+		}
+
+	}
+}
