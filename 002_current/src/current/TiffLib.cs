@@ -57,4 +57,32 @@ namespace CALTEVO.TiffLib
 		SAMPLEFORMAT_COMPLEXINT = 5,
 		SAMPLEFORMAT_COMPLEXIEEEFP = 6
 	};
+
+	/// <summary>
+	/// Possible values for the PHOTOMETRIC tag (libtiff's PHOTOMETRIC_* codes).
+	/// </summary>
+	public enum PhotometricType : int
+	{
+		PHOTOMETRIC_MINISWHITE = 0,
+		PHOTOMETRIC_MINISBLACK = 1,
+		PHOTOMETRIC_RGB = 2,
+		PHOTOMETRIC_PALETTE = 3,
+		PHOTOMETRIC_MASK = 4,
+		PHOTOMETRIC_SEPARATED = 5,
+		PHOTOMETRIC_YCBCR = 6,
+		PHOTOMETRIC_CIELAB = 8
+	};
+
+	/// <summary>
+	/// Possible values for the COMPRESSION tag (libtiff's COMPRESSION_* codes).
+	/// </summary>
+	public enum Compression : int
+	{
+		COMPRESSION_NONE = 1,
+		COMPRESSION_LZW = 5,
+		COMPRESSION_OJPEG = 6,
+		COMPRESSION_JPEG = 7,
+		COMPRESSION_PACKBITS = 32773,
+		COMPRESSION_DEFLATE = 32946
+	};
 }

@@ -113,7 +113,7 @@ namespace QuaneRex.Geometry
 			{
 				if (pt.x < pt1.x)
 					pt1 = pt;
-				else if (pt.x > pt2.x)
+				if (pt.x > pt2.x)
 					pt2 = pt;
 				else if (pt.x == pt1.x) 
 				{

@@ -13,6 +13,16 @@ namespace QuaneRex.qtreeLib
 			public mtileIndices(int c, int r) { this.c = c; this.r = r; }
 		}
 
+		/// <summary>
+		/// World coordinates of a micro-tile origin (AddSegment).
+		/// </summary>
+		public struct mtileOrigin
+		{
+			public double x;
+			public double y;
+			public mtileOrigin(double x, double y) { this.x = x; this.y = y; }
+		}
+
 		[Serializable]
 		private class node
 		{
@@ -168,12 +178,7 @@ namespace QuaneRex.qtreeLib
 			}
 			else if(path.Length==0)
 			{
-				for(int i=0;i<4;i++)
-				{
-					node m = (node) m_alNodes[i];
-					m.aIDs = anIDs;
-					m.type = NodeType.LEAF;
-				}
+				nBlocked = -1;	// the whole tree: AddSegment goes on with the four quadrants
 			}
 			else						
 			{	
@@ -322,7 +327,7 @@ namespace QuaneRex.qtreeLib
 			}
 			else
 			{
-				nX = (int)(dColTmp) + m_nXoff - 1;
+				nX = (int)Math.Floor(dColTmp) + m_nXoff;
 			}
 
 			if (dRowTmp > 0)
@@ -331,7 +336,7 @@ namespace QuaneRex.qtreeLib
 			}
 			else
 			{
-				nY = (int)(dRowTmp) + m_nYoff - 1;
+				nY = (int)Math.Floor(dRowTmp) + m_nYoff;
 			}
 		}
 		public double MicrotileSize{get{return m_dMicrotileSize;}}

@@ -78,7 +78,16 @@ namespace CALTEVO.iDEMSLib
     Single = 3,
     FirstOfMany = 4,
     LastOfMany = 5,
-    Checked = 6
+    Checked = 6,
+
+    // names used by DefineOutput
+    ANY = All,
+    FIRST = First,
+    LAST = Last,
+    SINGLE = Single,
+    FIRST_OF_MANY = FirstOfMany,
+    LAST_OF_MANY = LastOfMany,
+    CHECKED_ONLY = Checked
   }
   [Flags]
   public enum ReturnNums : int
@@ -89,7 +98,16 @@ namespace CALTEVO.iDEMSLib
     R3 = 4,
     R4 = 8,
     R5 = 16,
-    RL = 32
+    RL = 32,
+
+    // names used by DefineOutput
+    NONE = None,
+    ONE = R1,
+    TWO = R2,
+    THREE = R3,
+    FOUR = R4,
+    FIVE = R5,
+    LAST = RL
   }
 
   [Flags]
@@ -104,12 +122,39 @@ namespace CALTEVO.iDEMSLib
     FilterWithheld = 16,
     IncludeWithheld = 32,
 
-    NoFiltering = 0
+    NoFiltering = 0,
+
+    // names used by DefineOutput: X filters on the flag, X_CHECKBIT keeps only the points that have it
+    NONE = NoFiltering,
+    SYNTHETIC = FilterSynthetic,
+    SYNTHETIC_CHECKBIT = IncludeSynthetic,
+    KEYPOINT = FilterKeypoint,
+    KEYPOINT_CHECKBIT = IncludeKeypoint,
+    WITHHELD = FilterWithheld,
+    WITHHELD_CHECKBIT = IncludeWithheld,
+
+    // names used by ClassFilter
+    nonSynthetic = FilterSynthetic,
+    Synthetic = IncludeSynthetic,
+    KeypointOffPt = FilterKeypoint,
+    KeypointOnPt = IncludeKeypoint,
+    notWithheld = FilterWithheld,
+    Withheld = IncludeWithheld
   }
 
   public enum StorageMode : byte { File = 0, Repository = 1 }
 
-  public enum eGradationMethod : int { Continuous = 0, Discrete = 1 }
+  public enum eGradationMethod : int
+  {
+    Continuous = 0,
+    Discrete = 1,
+
+    // names used by ElevationColorControl and PointVue
+    eContinuousGradation = Continuous,
+    Rainbow = Continuous,
+    LINEAR = Continuous,
+    Hue = Discrete
+  }
   public enum eCompressionMethod : int { None = 0, JPEG = 1 }
 
   public enum eSecondaryInterp : int
