@@ -10,6 +10,18 @@ namespace CALTEVO.Repository.API
 		RASTER = 3,
 		NONGRAPHIC = 4,
 		GRAPHICS = 5,
+		Point = POINT,
+		ePoint = POINT,
+		gcbasegraphicPoint = POINT,
+		Polyline = LINE,
+		eLine = LINE,
+		Polygon = POLYGON,
+		eArea = POLYGON,
+		gcbasegraphicSurface = RASTER,
+		gcbasegraphicNone = NONGRAPHIC,
+		gcbasegraphicOverlay = GRAPHICS,
+		eAnnotation = 6,
+		gcbasegraphicText = eAnnotation,
 	}
 
 	public enum GCChecklistStatus
@@ -20,6 +32,18 @@ namespace CALTEVO.Repository.API
 		EXCEPTION = 3,
 		SUSPENDED = 4,
 		PENDING = 5,
+		GCCL_NOT_STARTED = NOT_STARTED,
+		GCCL_IN_PROGRESS = IN_PROGRESS,
+		InProcess = IN_PROGRESS,
+		GCCL_COMPLETE = COMPLETE,
+		Completed = COMPLETE,
+		eGCCS_COMPLETE = COMPLETE,
+		GCCL_EXCEPTION = EXCEPTION,
+		Failed = EXCEPTION,
+		eGCCS_INVALID = EXCEPTION,
+		GCCL_SUSPENDED = SUSPENDED,
+		GCCL_PENDING = PENDING,
+		CHECKLIST_REFRESHED = PENDING,
 	}
 
 	public enum GCChecklistStepType
@@ -36,6 +60,7 @@ namespace CALTEVO.Repository.API
 		DONE = 3,
 		SUCCESS = 4,
 		NO_PREV_CMD_STATUS = 5,
+		GCCS_LAUNCHED = RUNNING,
 	}
 
 	[Flags]
@@ -43,11 +68,13 @@ namespace CALTEVO.Repository.API
 	{
 		IC = 0,
 		XC = 1,
+		GCCT_SILENT = XC,
 	}
 
 	public enum GCCoordinateSystemDataFormat
 	{
 		MAP_OBJECTS_PRJ = 0,
+		MapObjects = MAP_OBJECTS_PRJ,
 	}
 
 	public enum GCEntityChangeFlags
@@ -56,6 +83,8 @@ namespace CALTEVO.Repository.API
 		ALLBUTGRAPHIC = 2147483645,
 		CHECKLIST = 1,
 		GRAPHIC = 2,
+		Everything = ALL,
+		GCENTITY_CHANGE_ALL = ALL,
 	}
 
 	public enum GCEntityLockAction
@@ -65,6 +94,12 @@ namespace CALTEVO.Repository.API
 		WRITE_UNLOCK = 2,
 		READ_LOCK = 3,
 		READ_UNLOCK = 4,
+		nothing = NONE,
+		eLockNone = NONE,
+		lock_specific = WRITE_LOCK,
+		unlock_specific = WRITE_UNLOCK,
+		lock_notify = READ_LOCK,
+		unlock_notify = READ_UNLOCK,
 	}
 
 	public enum GCEvent
@@ -91,6 +126,10 @@ namespace CALTEVO.Repository.API
 		QueueAdded = 19,
 		QueueChanged = 20,
 		UnlockEntity = 21,
+		gceUndefined = -1,
+		eGCDBLayerPropertyChanged = LayerChanged,
+		EntityListChanged = EntitiesChanged,
+		gceEntitiesRelationsChanged = EntitiesChanged,
 	}
 
 	[Flags]
@@ -116,17 +155,19 @@ namespace CALTEVO.Repository.API
 	}
 
 	[Flags]
-	public enum GCLinkedEntityActions
+	public enum GCLinkActions
 	{
 		None = 0,
 		Cache = 1,
 		Delete = 2,
+		PropagateCacheActions = Cache,
 	}
 
 	public enum GCLocalCoordinateSystemAdjustmentType
 	{
 		NONE = 0,
 		TSR = 1,
+		TranslateScaleRotate = TSR,
 	}
 
 	public enum GCMenuType
@@ -135,6 +176,10 @@ namespace CALTEVO.Repository.API
 		SUB = 1,
 		COMMAND = 2,
 		SEPARATOR = 3,
+		MenuBar = TOP_LEVEL,
+		Menu = SUB,
+		MenuItem = COMMAND,
+		MenuSeparator = SEPARATOR,
 	}
 
 	public enum GCMissingParameterAction
@@ -182,6 +227,11 @@ namespace CALTEVO.Repository.API
 		ELEVATION = 20,
 		LPS_MOP = 21,
 		COORDINATE_SYSTEM = 22,
+		eMetadataFile = METADATA,
+		ePRJFile = COORDINATE_SYSTEM,
+		eFGDCFile = 23,
+		eWORLDFile = 24,
+		eStatisticsFile = 25,
 	}
 
 	public enum GCProcessMenuCommandResults
@@ -199,6 +249,10 @@ namespace CALTEVO.Repository.API
 		WORKING_SET = 2,
 		NAMED = 4,
 		TEMPORARY = 8,
+		Temporary = TEMPORARY,
+		eCacheRemoval = TEMPORARY,
+		GCQT_CHECKLIST_PROCESSING = TEMPORARY,
+		GCQUEUE_TYPE_LOCAL = TEMPORARY,
 	}
 
 	[Flags]
@@ -209,6 +263,10 @@ namespace CALTEVO.Repository.API
 		ANNOTATION_LOCK = 4,
 		INACTIVE = 8,
 		READ_LOCK = 16,
+		GCSTATUS_WRITE_LOCK = WRITE_LOCK,
+		ProcessNow = 32,
+		eRelease = 64,
+		gcStatusEntityNameEnvClsEncoded = 128,
 	}
 
 	public enum GCSystemFillSymbology
@@ -219,6 +277,12 @@ namespace CALTEVO.Repository.API
 		IN_PROGRESS = 3,
 		COMPLETE = 4,
 		EXCEPTION = 5,
+		gcsysfillAS = NONE,
+		gcsysfillOlive = CREATED,
+		gcsysfillPierced = INITIALIZED,
+		gcsysfillPlatform = IN_PROGRESS,
+		gcsysfillStrips = COMPLETE,
+		gcsysfillBlue = EXCEPTION,
 	}
 
 	public enum GCSystemSymbology
@@ -233,6 +297,16 @@ namespace CALTEVO.Repository.API
 		CACHE_VALID_WH = 8,
 		CACHE_INVALID_WH_VALID_LOCAL = 9,
 		CACHE_INVALID_WH_INVALID_LOCAL = 10,
+		gcsysfillSelectedEntities = SELECT,
+		gcsysfillWorkingSetEntities = WORKING_SET,
+		gcsysfillWorkingSetOtherUsers = WORKING_SET_OTHERS,
+		gcsysfillEntitiesLockedforWrite = WRITE_LOCK,
+		gcsysfillEntitiesLockedforRead = READ_LOCK,
+		gcsysfillSelectedNamedQueueEntities = NAMED_QUEUE,
+		gcsysfillEntitiesLockedAnnotations = ANNOTATION_LOCK,
+		gcsysfillCacheValidOnWarehouse = CACHE_VALID_WH,
+		gcsysfillCacheValidLocal = CACHE_INVALID_WH_VALID_LOCAL,
+		gcsysfillCacheInvalidWarehouseInvalidLocal = CACHE_INVALID_WH_INVALID_LOCAL,
 	}
 
 	public enum GCTaskStatus
@@ -252,6 +326,10 @@ namespace CALTEVO.Repository.API
 		IN_PROGRESS = 3,
 		COMPLETE = 4,
 		EXCEPTION = 5,
+		eGCTS_PROCESS_WAITING = INITIALIZED,
+		eGCTS_PROCESSING_COMPLETE = COMPLETE,
+		eGCTS_PROCESSING_ERROR = EXCEPTION,
+		gctsHasBeenPaintedLastState = EXCEPTION,
 	}
 
 	public enum GCVersion
@@ -260,6 +338,14 @@ namespace CALTEVO.Repository.API
 		CURRENT_MINOR_VERSION = 1,
 		CURRENT_BUILD_VERSION = 17,
 		CURRENT_FIX_VERSION = 0,
+		MAJOR = CURRENT_MAJOR_VERSION,
+		MajorVersion = CURRENT_MAJOR_VERSION,
+		MINOR = CURRENT_MINOR_VERSION,
+		MinorVersion = CURRENT_MINOR_VERSION,
+		BUILD = CURRENT_BUILD_VERSION,
+		GCBuildVersion = CURRENT_BUILD_VERSION,
+		REVISION = CURRENT_FIX_VERSION,
+		GCFixVersion = CURRENT_FIX_VERSION,
 	}
 
 	public enum GCVerticalCoordinateSystemType
@@ -269,5 +355,12 @@ namespace CALTEVO.Repository.API
 		ORTHOMETRIC = 2,
 		CUSTOM = 3,
 		TWODIMENSIONAL = 4,
+		Unknown = UNSPECIFIED,
+		Ellipsoidal = ELLIPSOID,
+		Orthometric = ORTHOMETRIC,
+		Geoid = ORTHOMETRIC,
+		LPS = CUSTOM,
+		UserFile = CUSTOM,
+		True = TWODIMENSIONAL,
 	}
 }

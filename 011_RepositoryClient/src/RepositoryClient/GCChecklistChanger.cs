@@ -6,6 +6,7 @@ using System.Collections;
 using CALTEVO.Repository;
 using CALTEVO.Repository.Shared;
 using CALTEVO.Repository.API;
+using CALTEVO.Repository.Actions;
 
 namespace CALTEVO.Repository.Client
 {
@@ -428,7 +429,7 @@ namespace CALTEVO.Repository.Client
                             IGCQueueItem iGCQueueItem;
                             int nIdx;
 
-                            iGCCopyQueue = m_iGCUtility.CreateQueue(GCQueueType.GCQT_CHECKLIST_PROCESSING, 0, true);
+                            iGCCopyQueue = m_iGCUtility.CreateQueue(GCQueueType.GCQT_CHECKLIST_PROCESSING, 0, true, false);
                             iGCCopyQueue.ProjectID = m_iGCInputQueue.ProjectID;
                             iGCCopyQueue.Name = "Checklist Processing Queue for Command <" + fireCmd.CommandDefinition.CommandTag + ">";
                             if (m_bMultiProcess)

@@ -467,7 +467,7 @@ namespace CALTEVO.Repository.Client
 				int nCount = m_iGCComponents.Count;	
 				nCount = m_iGCCreds.ID;	
 
-				string strTest = m_iGCUtil.GetUniqueIDKey();
+				string strTest = m_iGCUtil.GetUniqueIDKey().ToString();
 
 				// return true if we did not throw an exception
 				return true;

@@ -87,7 +87,7 @@ namespace CALTEVO.Repository.Shared
 				DirectoryInfo[] dirs = d.GetDirectories();
 				foreach(DirectoryInfo dir in dirs)
 				{
-					GCCoordinateSystemNode child = new GCCoordinateSystemNode(strFolder + @"\" + dir.Name, dir.Name, strRelativePath + @"\" + dir.Name, strExtension);
+					GCCoordinateSystemNode child = new GCCoordinateSystemNode(strFolder + Path.DirectorySeparatorChar + dir.Name, dir.Name, strRelativePath + Path.DirectorySeparatorChar + dir.Name, strExtension);
 					nodes.Add(child);
 				}
 			}
@@ -103,7 +103,7 @@ namespace CALTEVO.Repository.Shared
 					{
 						string sName = f.Name.Substring(0, f.Name.Length - f.Extension.Length);
 
-						GCCoordinateSystemNode child = new GCCoordinateSystemNode(sName, strRelativePath + @"\" + f.Name);
+						GCCoordinateSystemNode child = new GCCoordinateSystemNode(sName, strRelativePath + Path.DirectorySeparatorChar + f.Name);
 						nodes.Add(child);
 					}
 				}

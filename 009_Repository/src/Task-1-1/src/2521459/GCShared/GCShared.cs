@@ -10,6 +10,8 @@ namespace CALTEVO.Repository.Shared
 {
 	public class Strings
 	{
+		public const string ERR_EXECUTIVE_FAILED = "ERR_EXECUTIVE_FAILED";
+
 		private static ResourceStringsUtility m_stringUtility = new ResourceStringsUtility(new ResourceManager("CALTEVO.Repository.Shared.Strings", Assembly.GetExecutingAssembly()));
 
 		/// <summary>

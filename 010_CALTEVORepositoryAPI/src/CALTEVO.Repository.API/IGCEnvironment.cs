@@ -1,0 +1,10 @@
+namespace CALTEVO.Repository.API
+{
+	/// <summary>
+	/// Repository Framework API Environment
+	/// </summary>
+	public interface IGCEnvironment
+	{
+		IGCEnvironmentClass ParentClass {get;}
+	}
+}

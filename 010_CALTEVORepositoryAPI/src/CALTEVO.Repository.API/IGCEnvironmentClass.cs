@@ -1,0 +1,10 @@
+namespace CALTEVO.Repository.API
+{
+	/// <summary>
+	/// Repository Framework API Environment Class
+	/// </summary>
+	public interface IGCEnvironmentClass
+	{
+		int ID {get;}
+	}
+}

@@ -1,0 +1,10 @@
+namespace CALTEVO.Repository.API
+{
+	/// <summary>
+	/// Repository Framework API Executor of a session
+	/// </summary>
+	public interface IGCExecutor
+	{
+		bool ClientNeedsParent {get;}
+	}
+}

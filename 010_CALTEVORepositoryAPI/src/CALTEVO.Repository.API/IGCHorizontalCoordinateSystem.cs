@@ -1,0 +1,11 @@
+namespace CALTEVO.Repository.API
+{
+	/// <summary>
+	/// Repository Framework API Horizontal Coordinate System
+	/// </summary>
+	public interface IGCHorizontalCoordinateSystem
+	{
+		GCCoordinateSystemDataFormat Format {get;}
+		byte[] Data {get;}
+	}
+}
