@@ -18,7 +18,7 @@ namespace CALTEVO.Repository.Shared
     /// </summary>
     /// 
     [Serializable]
-    public class GCVerticalSystemIO
+    public class GCVerticalSystemIO : IGCVerticalCoordinateSystem
     {
         /// <summary>
         /// ݎ(gcon1.ngjnhLݎȂlj
@@ -117,6 +117,11 @@ namespace CALTEVO.Repository.Shared
         }
 
         public string PathToFiles
+        {
+            get { return m_strPathToFile; }
+        }
+
+        public string PathToDataFiles
         {
             get { return m_strPathToFile; }
         }
