@@ -6,7 +6,7 @@ namespace CALTEVO.Repository.API
 	public interface IGCPhysicalFile
 	{
 		GCPhysicalFileType Type {get;}
-		bool DeleteFileFromDisk {get; set;}
+		bool DeleteFileFromDisk {get;}
 		IGCPhysicalFileLocationsCollection Locations {get;}
 	}
 }
