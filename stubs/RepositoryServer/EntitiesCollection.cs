@@ -1,0 +1,70 @@
+// Repository server stand-in (stubs/RepositoryServer): IGCEntitiesCollection.
+using System;
+using System.Collections;
+using CALTEVO.Repository.API;
+
+namespace CALTEVO.Repository.Server
+{
+	/// <summary>
+	/// The entities of a layer, or those of one entity type.
+	/// </summary>
+	public class EntitiesCollection : ServerObject, IGCEntitiesCollection
+	{
+		public ArrayList m_items = new ArrayList();
+
+		public int Count
+		{
+			get { return m_items.Count; }
+		}
+
+		public IGCEntity this[int index]
+		{
+			get { return (IGCEntity)m_items[index]; }
+		}
+
+		public IGCEntity FindByID(int nEntityID)
+		{
+			foreach (Entity entity in new ArrayList(m_items))
+			{
+				if (entity.ID == nEntityID)
+				{
+					return entity;
+				}
+			}
+			return null;
+		}
+
+		public IGCEntitiesCollection FindByType(int nEntityTypeID)
+		{
+			EntitiesCollection entities = new EntitiesCollection();
+			foreach (Entity entity in new ArrayList(m_items))
+			{
+				if (entity.EntityTypeID == nEntityTypeID)
+				{
+					entities.m_items.Add(entity);
+				}
+			}
+			return entities;
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return new ArrayList(m_items).GetEnumerator();
+		}
+
+		public void Dispose()
+		{
+		}
+
+		public IGCEntity PrivateFindByID(GCStatusValues gcDummyStatusValue, int nEntityID, IGCQueue iActiveQueue, IGCQueue iSelectionQueue, IGCQueue iWSQueue, out int nInQueues) { throw new NotImplementedException(); }
+		public IGCEntitiesCollection FindByClassID(int nEntityClassID) { throw new NotImplementedException(); }
+		public IGCEntitiesCollection FindByParentID(int nParentID) { throw new NotImplementedException(); }
+		public IGCEntitiesCollection FindByGraphic(IGCGraphic iGCGraphic, int nCoordSysID) { throw new NotImplementedException(); }
+		public IGCEntitiesCollection FindByGraphicMBR(IGCGraphic iGCGraphic, int nCoordSysID, double dOveredge) { throw new NotImplementedException(); }
+		public int GraphicCount { get { throw new NotImplementedException(); } }
+		public void DeleteAll() { throw new NotImplementedException(); }
+		public string[] GetBestFileForEntities(string strMachineName, GCPhysicalFileType type) { throw new NotImplementedException(); }
+		public string[] GetBestFileForEntities(string strMachineName, int[] nEntityIDs, GCPhysicalFileType type) { throw new NotImplementedException(); }
+		public void SetStatusValue(GCStatusValues gcStatusValue, bool gcValue, int nIDKey, IGCCredentials iGCCredentials, int nTimeout) { throw new NotImplementedException(); }
+	}
+}

@@ -1,0 +1,32 @@
+// Repository server stand-in (stubs/RepositoryServer): IGCLayerTypesCollection.
+using System;
+using System.Collections;
+using CALTEVO.Repository.API;
+
+namespace CALTEVO.Repository.Server
+{
+	/// <summary>
+	/// The layer types of the repository.
+	/// </summary>
+	public class LayerTypesCollection : ServerObject, IGCLayerTypesCollection
+	{
+		public ArrayList m_items = new ArrayList();
+
+		public IGCLayerType FindByName(string strLayerClassName, string strLayerSubClassName)
+		{
+			foreach (LayerType type in m_items)
+			{
+				if (type.IsNamed(strLayerClassName, strLayerSubClassName))
+				{
+					return type;
+				}
+			}
+			return null;
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return new ArrayList(m_items).GetEnumerator();
+		}
+	}
+}
