@@ -353,7 +353,7 @@ namespace CALTEVO.Repository.Client
                         {
                             throw new GCRepositoryException(Strings.GetString("ERR_CannotSetStatusToEXCEPTION"));
                         }
-                        fireCmd = m_stepActions.SUSPENDED.FireCommand;
+                        fireCmd = m_stepActions.EXCEPTION.FireCommand;
                         if (null != fireCmd.CommandDefinition)
                         {
                             gcActionToPerform = fireCmd.CommandDefinition.LockAction;

@@ -215,9 +215,7 @@ namespace CALTEVO.Repository.Client
 						sAppPath = (string)currentuserRegKey.GetValue("PathName", "");
 						currentuserRegKey.Close();
 					}
-					if (!sAppPath.EndsWith(@"\")) sAppPath += @"\";
-
-					string sPath = sAppPath + "RepHostGUI.exe";
+					string sPath = Path.Combine(sAppPath, "RepHostGUI.exe");
 					FileInfo f = new FileInfo(sPath);
 					if (!f.Exists)
 					{
@@ -247,9 +245,7 @@ namespace CALTEVO.Repository.Client
 				}
 				if (sAppPath != null && sAppPath != "")
 				{
-					if (!sAppPath.EndsWith(@"\")) sAppPath += @"\";
-
-					string sPath = sAppPath + "GCRemote.exe";
+					string sPath = Path.Combine(sAppPath, "GCRemote.exe");
 					FileInfo f = new FileInfo(sPath);
 					if (f.Exists)
 					{

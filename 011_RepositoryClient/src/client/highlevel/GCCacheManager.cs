@@ -103,10 +103,9 @@ namespace CALTEVO.Repository.Client
 							if (strDestFile == "")
 							{
 								FileInfo fiLocation = new FileInfo(iPhysicalFileLocation.FullPath);
-								strDestFile = strCacheFolder + "\\" + m_nProjectID 
-												+ "\\" + iGCEntity.LayerID;
+								strDestFile = Path.Combine(strCacheFolder, m_nProjectID.ToString(), iGCEntity.LayerID.ToString());
 								NetworkShare.CreateSubDirectories(strDestFile);
-								strDestFile = strDestFile + "\\" +  fiLocation.Name;
+								strDestFile = Path.Combine(strDestFile, fiLocation.Name);
 								strDestFile = strDestFile.ToLower();
 								
 							}

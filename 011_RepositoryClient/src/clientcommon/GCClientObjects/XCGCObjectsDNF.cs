@@ -103,6 +103,14 @@ namespace CALTEVO.Repository.Client
 			try
 			{
                 PreLicenseCheckInit();
+				if (m_iQueue != null)
+				{
+					m_alAllEntities = new ArrayList();
+					foreach(API.IGCQueueItem qi in m_iQueue.Items)
+					{
+						m_alAllEntities.Add(m_iGCProj.FindEntityByID(qi.LayerID, qi.EntityID));
+					}
+				}
 				if (m_cmdLineProcessor.ParentID > 0)
 				{
 					m_iGCExecutor = m_iGCUtil.GetExecutor(m_cmdLineProcessor.ParentID, m_nMyID, bNeedParent, bReleaseParent);
@@ -148,11 +156,6 @@ namespace CALTEVO.Repository.Client
 					}
 					else
 						return true;
-				}
-				m_alAllEntities = new ArrayList();
-				foreach(API.IGCQueueItem qi in m_iQueue.Items)
-				{
-					m_alAllEntities.Add(m_iGCProj.FindEntityByID(qi.LayerID, qi.EntityID));
 				}
 			}
 			catch (Exception e)
@@ -387,7 +390,7 @@ namespace CALTEVO.Repository.Client
 			m_iGCProcEnt.SetTransitionState(API.GCTransitionState.eGCTS_PROCESS_WAITING, 0);
 
 			m_statusExtInfo = m_iGCProcEnt.ExtendedInfo;
-			m_statusExtInfo["Username"] = m_iCreds.ToString();
+			m_statusExtInfo["Username"] = m_iCreds.UserName;
 			m_statusExtInfo["StartTime"] = System.DateTime.Now;
 			m_statusExtInfo["EndTime"] = Shared.GCDefinitions.GCNoDateTime;
 			m_statusExtInfo["CompleteCount"] = 0;

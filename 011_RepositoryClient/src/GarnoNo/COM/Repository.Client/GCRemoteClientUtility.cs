@@ -446,6 +446,7 @@ namespace CALTEVO.Repository.Client
 			}
 			catch (Exception)
 			{
+				CleanupSubtask(excSubTask.m_subTask.nSubTaskID);
 				m_iGCUtil.SubTaskExited(excSubTask.m_subTask.nTaskID, excSubTask.m_subTask.nSubTaskID, 6000); 			
 			}
 		}
@@ -705,26 +706,38 @@ namespace CALTEVO.Repository.Client
 			{
 				try
 				{
-					licBroker.CheckoutLicense(iGCComponent.ComponentID, out strMessageToDisplay, true);
+					if (!licBroker.CheckoutLicense(iGCComponent.ComponentID, out strMessageToDisplay, true))
+					{
+						throw new GCRepositoryException(strMessageToDisplay);
+					}
 
 					// We must be able to also checkout the dispatch license for this component
 					if ((licBroker.CheckedOutLicenseCount == 0) &&
 						(! m_LicenseInfos.ContainsKey(m_iGCDispatchComponent.ID)))
 					{
-						licBroker.CheckoutLicense(m_iGCDispatchComponent.ComponentID, out strMessageToDisplay, true);
+						if (!licBroker.CheckoutLicense(m_iGCDispatchComponent.ComponentID, out strMessageToDisplay, true))
+						{
+							throw new GCRepositoryException(strMessageToDisplay);
+						}
 					}
 				}
 				catch
 				{
 					licBroker = new GCClientLicenseBroker(m_iGCCreds, m_iGCUtil, m_iGCComponents);
 
-					licBroker.CheckoutLicense(iGCComponent.ComponentID, out strMessageToDisplay, true);
+					if (!licBroker.CheckoutLicense(iGCComponent.ComponentID, out strMessageToDisplay, true))
+					{
+						throw new GCRepositoryException(strMessageToDisplay);
+					}
 
 					// We must be able to also checkout the dispatch license for this component
 					if ((licBroker.CheckedOutLicenseCount == 0) &&
 						(! m_LicenseInfos.ContainsKey(m_iGCDispatchComponent.ID)))
 					{
-						licBroker.CheckoutLicense(m_iGCDispatchComponent.ComponentID, out strMessageToDisplay, true);
+						if (!licBroker.CheckoutLicense(m_iGCDispatchComponent.ComponentID, out strMessageToDisplay, true))
+						{
+							throw new GCRepositoryException(strMessageToDisplay);
+						}
 					}
 				}
 			}
