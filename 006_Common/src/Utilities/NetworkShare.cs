@@ -413,12 +413,12 @@ namespace QuaneRex
 			{
 				dr = new DirectoryInfo(dr.Root.ToString());
 				string strSubDir = "";
-				if(dr.FullName[dr.FullName.Length - 1] == '\\')
+				if(dr.FullName[dr.FullName.Length - 1] == Path.DirectorySeparatorChar)
 					strSubDir = directoryPath.Substring(dr.Root.ToString().Length);
 				else
 					strSubDir = directoryPath.Substring(dr.Root.ToString().Length + 1);
 
-				dr.CreateSubdirectory(strSubDir);
+				Directory.CreateDirectory(Path.Combine(dr.FullName, strSubDir));
 			}
 		}
 
