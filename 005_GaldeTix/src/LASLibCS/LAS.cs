@@ -635,12 +635,12 @@ namespace CALTEVO.LASLib
             {
                 vlrGeoRef = createGeoRefVLR((ushort)Header.EPSGCode);
                 arrVLR.Add(vlrGeoRef);
-                nOff += 54 + vlrGeoRef.usRecordLengthAfterHeader;
+                nOff += 54u + vlrGeoRef.usRecordLengthAfterHeader;
             }
 
             LASVLRHdr vlrTimeStamp = createTimeStampVLR();
             arrVLR.Add(vlrTimeStamp);
-            nOff += 54 + vlrTimeStamp.usRecordLengthAfterHeader;
+            nOff += 54u + vlrTimeStamp.usRecordLengthAfterHeader;
             
             if(null != ti)
             {
@@ -652,7 +652,7 @@ namespace CALTEVO.LASLib
                 ext.off2off = (uint)(nOff + nOffOff2Ptr);
                 ext.offValue = offDataOffset;
                 arrExtVLRDataPtrs.Add(ext);
-                nOff +=  54 + vlrTileInfo.usRecordLengthAfterHeader;
+                nOff +=  54u + vlrTileInfo.usRecordLengthAfterHeader;
 
                 offDataOffset += (uint)nExtDataLen;
             }
