@@ -10,7 +10,7 @@ namespace CALTEVO.Tests
 {
 	public class GeometryTests
 	{
-		static GCPointsCollection Poly(params double[] xy)
+		internal static GCPointsCollection Poly(params double[] xy)
 		{
 			GCPointsCollection p = new GCPointsCollection();
 			for (int i = 0; i < xy.Length; i += 2)

@@ -7,6 +7,56 @@ namespace CALTEVO.Tests
 {
 	public class LASTests
 	{
+		/// <summary>An empty LAS file tagged with the EPSG code, written as WriterManager writes its files.</summary>
+		internal static LAS WriteLas(string path, short epsg)
+		{
+			LASHdr hdr = new LASHdr();
+			hdr.auiNumPointsByReturn = new uint[5];
+			hdr.byVersionMajor = 1;
+			hdr.byVersionMinor = 1;
+			hdr.strSystemID = "CALTEVO";
+			hdr.strAuthoringSw = "LIDAR1";
+			hdr.usHeaderSize = 227;
+			hdr.usPointDataRecordLen = 20;
+			hdr.dXScale = hdr.dYScale = 0.01;
+			hdr.dZScale = 0.001;
+			hdr.EPSGCode = epsg;
+			hdr.GUID = Guid.NewGuid();
+			LAS las = new LAS();
+			Assert.True(las.OpenWrite(path));
+			las.WriteHeader(hdr);
+			las.Close();
+			return las;
+		}
+
+		[Fact]
+		public void L5_GeneratePRJFromMOCS_WritesTheCoordinateSystemOfTheGeoKeys()
+		{
+			string path = Path.GetTempFileName(), prj = Path.ChangeExtension(path, ".prj");
+			LAS las = WriteLas(path, 26917);
+			las.OpenRead(path);
+			Assert.True(las.GeneratePRJFromMOCS(prj));
+			las.Close();
+			string text = File.ReadAllText(prj);
+			Assert.StartsWith("PROJCS[\"NAD_1983_UTM_Zone_17N\",GEOGCS[\"GCS_North_American_1983\"", text);
+			Assert.Contains("PARAMETER[\"Central_Meridian\",-81.0]", text);
+
+			// keys of another writer: ProjLinearUnitsGeoKey (3076) = US survey foot in place of the model type key
+			using (FileStream fs = new FileStream(path, FileMode.Open))
+			{
+				fs.Position = 227 + 54 + 8;
+				fs.Write(new byte[] { 0x04, 0x0c, 0, 0, 1, 0, 0x2b, 0x23 }, 0, 8);
+			}
+			las.OpenRead(path);
+			Assert.True(las.GeneratePRJFromMOCS(prj));
+			las.Close();
+			text = File.ReadAllText(prj);
+			Assert.StartsWith("PROJCS[\"PCS_NAD83_UTM_zone_17N_SF\"", text);
+			Assert.Contains("PARAMETER[\"False_Easting\",1640416.66666", text);
+			File.Delete(path);
+			File.Delete(prj);
+		}
+
 		[Fact]
 		public void LASPointIO_WritesAndReadsPointRecordsAfterTheHeader()
 		{

@@ -83,8 +83,8 @@ namespace CALTEVO.Repository.Server.MO
 			// round the bottom left so that different methods
 			// of generating the pyramid give the same results
             double dPow = (double)System.Math.Round(1 / dPrecision);
-			mp.Left = (double)((int)(dLeft * dPow / dPow));
-			mp.Bottom = (double)((int)(dBottom * dPow / dPow));
+			mp.Left = (double)((int)(dLeft * dPow) / dPow);
+			mp.Bottom = (double)((int)(dBottom * dPow) / dPow);
 			mp.Right = mp.Left + (System.Int32.MaxValue - 2) / dPow;
 			mp.Top = mp.Bottom + mp.Right - mp.Left;
 			return mp;

@@ -65,7 +65,7 @@ namespace CALTEVO.Repository.Server.MO
             }
             else
             {
-                strXmlFile = strCommonFolder + strXmlFile;
+                strXmlFile = strCommonFolder + strXmlFile.Replace('\\', System.IO.Path.DirectorySeparatorChar);
                 return;
             }
 
@@ -125,7 +125,7 @@ namespace CALTEVO.Repository.Server.MO
             }
 
 
-            strXmlFile = strCommonFolder + strXmlFile;
+            strXmlFile = strCommonFolder + strXmlFile.Replace('\\', System.IO.Path.DirectorySeparatorChar);
         }
 
         public static string GetLeicaVCSFile(string strCommonFolder, string strSpheroid, string strVCS, string strUnits)
