@@ -55,7 +55,7 @@ namespace CALTEVO.TiffLib
 		public static extern int TIFFWriteTile(IntPtr tif, Byte[] buf, uint x, uint y, uint z, uint sample);
 
 		[DllImport("libtiff3.dll")]
-		public static extern int TIFFWriteEncodedTile(IntPtr tif, int tileNum, Byte[] buf, int tileSize);
+		public static extern int TIFFWriteEncodedTile(IntPtr tif, int tileNum, Byte[] buf, IntPtr tileSize);
 
 		[DllImport("libtiff3.dll")]
 		public static extern int TIFFReadTile(IntPtr tif, [In, Out] Byte[] buf, uint x, uint y, uint z, uint sample);
@@ -85,10 +85,10 @@ namespace CALTEVO.TiffLib
 		//-----
 		//directory methods
 		[DllImport("libtiff3.dll")]
-		public static extern UInt16 TIFFNumberOfDirectories(IntPtr tif);
+		public static extern UInt32 TIFFNumberOfDirectories(IntPtr tif);
 
 		[DllImport("libtiff3.dll")]
-		public static extern int TIFFSetDirectory(IntPtr tif, UInt16 tdir);
+		public static extern int TIFFSetDirectory(IntPtr tif, UInt32 tdir);
 
 		[DllImport("libtiff3.dll")]
 		public static extern Int32 TIFFWriteDirectory(IntPtr tif);
@@ -97,13 +97,13 @@ namespace CALTEVO.TiffLib
 		public static extern Int32 TIFFCreateDirectory(IntPtr tif);
 
 		[DllImport("libtiff3.Dll")]
-		public static extern Int32 TIFFCurrentDirectory(IntPtr tif);
+		public static extern UInt32 TIFFCurrentDirectory(IntPtr tif);
 
 		[DllImport("libtiff3.Dll")]
-		public static extern Int32 TIFFSetSubDirectory(IntPtr tif, UInt32 diroff);
+		public static extern Int32 TIFFSetSubDirectory(IntPtr tif, UInt64 diroff);
 
 		[DllImport("libtiff3.Dll")]
-		public static extern UInt32 TIFFCurrentDirOffset(IntPtr tif);
+		public static extern UInt64 TIFFCurrentDirOffset(IntPtr tif);
 
 
 		//-----
