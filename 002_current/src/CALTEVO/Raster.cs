@@ -548,17 +548,17 @@ namespace CALTEVO.Raster
                     {
                         case BandTransform.Red:
                         {
-                            CopyEveryJthOfK (m_readBuffer, td.data, 0, 3);
+                            CopyEveryJthOfK (m_readBuffer, td.data, 0, (int) m_uiFileSamplesPerPixel);
                             break;
                         }
                         case BandTransform.Green:
                         {
-                            CopyEveryJthOfK (m_readBuffer, td.data, 1, 3);
+                            CopyEveryJthOfK (m_readBuffer, td.data, 1, (int) m_uiFileSamplesPerPixel);
                             break;
                         }
                         case BandTransform.Blue:
                         {
-                            CopyEveryJthOfK (m_readBuffer, td.data, 2, 3);
+                            CopyEveryJthOfK (m_readBuffer, td.data, 2, (int) m_uiFileSamplesPerPixel);
                             break;
                         }
                         case BandTransform.Largest:
@@ -650,7 +650,7 @@ namespace CALTEVO.Raster
                             {
                                 int destTileByteOffset = 0;
                                 // Write to each of the n-1 lower tiles who are not aside an edge of the data
-                                for (int i = 0 ; i < (int) (m_uiXTiles - 1); destTileByteOffset+=(int)( 3*m_uiTileWidth), i++)
+                                for (int i = 0 ; i < (int) (m_uiXTiles - 1); destTileByteOffset+=(int)( m_uiFileSamplesPerPixel*m_uiTileWidth), i++)
                                 {
                                     dest = otherTiles [i];
 
@@ -658,17 +658,17 @@ namespace CALTEVO.Raster
                                     {
                                         case BandTransform.Red:
                                         {
-                                            CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 0, 3, (int) m_uiTileWidth);
+                                            CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 0, (int) m_uiFileSamplesPerPixel, (int) m_uiTileWidth);
                                             break;
                                         }
                                         case BandTransform.Green:
                                         {
-                                            CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 1, 3, (int) m_uiTileWidth);
+                                            CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 1, (int) m_uiFileSamplesPerPixel, (int) m_uiTileWidth);
                                             break;
                                         }
                                         case BandTransform.Blue:
                                         {
-                                            CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 2, 3, (int) m_uiTileWidth);
+                                            CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 2, (int) m_uiFileSamplesPerPixel, (int) m_uiTileWidth);
                                             break;
                                         }
                                         case BandTransform.Largest:
@@ -689,17 +689,17 @@ namespace CALTEVO.Raster
                                 {
                                     case BandTransform.Red:
                                     {
-                                        CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 0, 3, lastTileWidth);
+                                        CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 0, (int) m_uiFileSamplesPerPixel, lastTileWidth);
                                         break;
                                     }
                                     case BandTransform.Green:
                                     {
-                                        CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 1, 3, lastTileWidth);
+                                        CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 1, (int) m_uiFileSamplesPerPixel, lastTileWidth);
                                         break;
                                     }
                                     case BandTransform.Blue:
                                     {
-                                        CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 2, 3, lastTileWidth);
+                                        CopyEveryJthOfK (m_readBuffer, destTileByteOffset, dest, (int) dataSeqOffset, 2, (int) m_uiFileSamplesPerPixel, lastTileWidth);
                                         break;
                                     }
                                     case BandTransform.Largest:
@@ -723,27 +723,27 @@ namespace CALTEVO.Raster
                                 {
                                     case BandTransform.Red:
                                     {
-                                        CopyEveryJthOfK (m_readBuffer, (int) td.xo * 3, dest = otherTiles[0], (int) dataSeqOffset, 0, 3, nTileWidth);
+                                        CopyEveryJthOfK (m_readBuffer, (int) (td.xo * m_uiFileSamplesPerPixel), dest = otherTiles[0], (int) dataSeqOffset, 0, (int) m_uiFileSamplesPerPixel, nTileWidth);
                                         break;
                                     }
                                     case BandTransform.Green:
                                     {
-                                        CopyEveryJthOfK (m_readBuffer, (int) td.xo * 3, dest = otherTiles[0], (int) dataSeqOffset, 1, 3, nTileWidth);
+                                        CopyEveryJthOfK (m_readBuffer, (int) (td.xo * m_uiFileSamplesPerPixel), dest = otherTiles[0], (int) dataSeqOffset, 1, (int) m_uiFileSamplesPerPixel, nTileWidth);
                                         break;
                                     }
                                     case BandTransform.Blue:
                                     {
-                                        CopyEveryJthOfK (m_readBuffer, (int) td.xo * 3, dest = otherTiles[0], (int) dataSeqOffset, 2, 3, nTileWidth);
+                                        CopyEveryJthOfK (m_readBuffer, (int) (td.xo * m_uiFileSamplesPerPixel), dest = otherTiles[0], (int) dataSeqOffset, 2, (int) m_uiFileSamplesPerPixel, nTileWidth);
                                         break;
                                     }
                                     case BandTransform.Largest:
                                     {
-                                        RGBtoI (m_readBuffer, (int) td.xo * 3, dest = otherTiles[0], (int) dataSeqOffset, nTileWidth, true);
+                                        RGBtoI (m_readBuffer, (int) (td.xo * m_uiFileSamplesPerPixel), dest = otherTiles[0], (int) dataSeqOffset, nTileWidth, true);
                                         break;
                                     }
                                     case BandTransform.LinCombRGB:
                                     {
-                                        RGBtoI (m_readBuffer, (int) td.xo * 3, dest = otherTiles[0], (int) dataSeqOffset, nTileWidth, false);
+                                        RGBtoI (m_readBuffer, (int) (td.xo * m_uiFileSamplesPerPixel), dest = otherTiles[0], (int) dataSeqOffset, nTileWidth, false);
                                         break;
                                     }
                                 }
@@ -944,19 +944,20 @@ namespace CALTEVO.Raster
         {
             CopyEveryJthOfK (src, 0, dest, 0, j, k, dest.Length);
         }
-        private static void RGBtoI (Array src, int sindex, Array dest, int dindex, int count, bool bRigorous)
+        private void RGBtoI (Array src, int sindex, Array dest, int dindex, int count, bool bRigorous)
         {
             byte [] srcIntensity = (byte []) src;
             byte [] destIntensity = (byte []) dest;
+            int nSkip = (int) m_uiFileSamplesPerPixel - 3;	// samples after R, G, B
 
 			if ( bRigorous )
 			{
-				for (int i = dindex ; i < (dindex+count) ; ++i)
+				for (int i = dindex ; i < (dindex+count) ; ++i, sindex += nSkip)
 					destIntensity [i] = Math.Max (Math.Max (srcIntensity [sindex++], srcIntensity [sindex++]), srcIntensity [sindex++]);
 			}
 			else
 			{
-				for (int i = dindex ; i < (dindex+count) ; ++i)
+				for (int i = dindex ; i < (dindex+count) ; ++i, sindex += nSkip)
 					destIntensity [i] = (byte) Math.Round ((0.3*srcIntensity [sindex++] + 0.6*srcIntensity [sindex++] + 0.1*srcIntensity [sindex++]));
 			}
         }
@@ -999,6 +1000,7 @@ namespace CALTEVO.Raster
 					throw new RasterDataServerException ("TIFF PlanarConfiguration is <" + ovFirstCol.ToString() + ">. Only <1> is supported.");
 				}
 
+				m_uiFileSamplesPerPixel = 1;	// the TIFF default when the tag is absent
 				TIFF.TIFFGetField (m_tif, TiffTag.TIFFTAG_SAMPLESPERPIXEL, ref m_uiFileSamplesPerPixel);
 				TIFF.TIFFGetField (m_tif, TiffTag.TIFFTAG_BITSPERSAMPLE, ref m_uiBitsPerSample);
 				TIFF.TIFFGetField (m_tif, TiffTag.TIFFTAG_IMAGEWIDTH, ref m_uiWidth);

@@ -40,7 +40,7 @@ namespace CALTEVO.TiffLib
 
 			int numOVs = computeNumOVs(uiWidth, uiHeight);
 			string worldFile = Path.GetDirectoryName(strFile);
-			worldFile += '\\' + Path.GetFileNameWithoutExtension(strFile);
+			worldFile += Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(strFile);
 			worldFile += ".tfw";
 
 			double[] worldInfo = new double[6];
@@ -59,23 +59,30 @@ namespace CALTEVO.TiffLib
 				string[] sa = new string[6];
 
 				sa[0] = Path.GetDirectoryName(strFile);
-				sa[1] = "\\";
+				sa[1] = Path.DirectorySeparatorChar.ToString();
 				sa[2] = Path.GetFileNameWithoutExtension(strFile);
 				sa[3] = ".";
 				sa[4] = nLevel.ToString();
 				sa[5] = ".tif";
 
 				string strOutFile = string.Concat(sa);
-				mkOv(strInFile, strOutFile, nJPEGQuality);
-				string worldFileName = Path.GetDirectoryName(strOutFile) + '\\' + Path.GetFileNameWithoutExtension(strOutFile) + ".tfw";
+				if (!mkOv(strInFile, strOutFile, nJPEGQuality))
+					return nLevel - 1;
+				strInFile = strOutFile;
+				if (!File.Exists(worldFile))
+					continue;	// no world file for the source, none for its overviews
+				string worldFileName = Path.GetDirectoryName(strOutFile) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(strOutFile) + ".tfw";
 				StreamWriter worldWriter = new StreamWriter(worldFileName);
+				// an overview pixel covers 2 x 2 pixels of the level above: its centre is half a pixel further in
+				worldInfo[4] += (worldInfo[0] + worldInfo[2]) / 2;
+				worldInfo[5] += (worldInfo[1] + worldInfo[3]) / 2;
 				worldInfo[0] = worldInfo[0] * 2;
+				worldInfo[1] = worldInfo[1] * 2;
+				worldInfo[2] = worldInfo[2] * 2;
 				worldInfo[3] = worldInfo[3] * 2;
 				for (int a = 0;a < 6;a++)
 					worldWriter.WriteLine(worldInfo[a]);
 				worldWriter.Close();
-
-				strInFile = strOutFile;
 			}
 			return numOVs;
 		}
@@ -93,7 +100,7 @@ namespace CALTEVO.TiffLib
 				return false;
 			}
 
-			UInt32 tsmpp = 0;
+			UInt32 tsmpp = 1;	// the TIFF default when the tag is absent
 			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_SAMPLESPERPIXEL, ref tsmpp);
 			if (tsmpp != 3 && tsmpp != 1)
 			{
@@ -274,7 +281,7 @@ namespace CALTEVO.TiffLib
 				TIFF.TIFFReadTile(inTif, tBuf, tw<<9, (th<<9)+256, 0, 0); //lower left
 				average(tBuf, ref outBuf, 0, 128, tPhotometric);
 			}
-			if (((ODW & 1)!=0) && ((ODH & 1)!=0))
+			if (((ODW & 1)!=0) || ((ODH & 1)!=0))
 				zero(ref outBuf, 128, 128, tPhotometric);
 			else
 			{
@@ -311,13 +318,13 @@ namespace CALTEVO.TiffLib
 					for (uint o = ocs; o < ocs+128; o++)
 					{
 						bB = (uint)(tBuf[ind0++] + tBuf[ind1++] + tBuf[ind2++] + tBuf[ind3++]) << 8;
-						outBuf[x++] = (byte)((bB+128) >> 2 >> 8); 
+						outBuf[x++] = (byte)((bB+512) >> 2 >> 8); 
 		 
 						bG = (uint)(tBuf[ind0++] + tBuf[ind1++] + tBuf[ind2++] + tBuf[ind3++]) << 8;
-						outBuf[x++] = (byte)((bG+128) >> 2 >> 8); 
+						outBuf[x++] = (byte)((bG+512) >> 2 >> 8); 
 		 
 						bR = (uint)(tBuf[ind0++] + tBuf[ind1++] + tBuf[ind2++] + tBuf[ind3++]) << 8;
-						outBuf[x++] = (byte)((bR+128) >> 2 >> 8); 
+						outBuf[x++] = (byte)((bR+512) >> 2 >> 8); 
 						 
 						ind0 = ind0 + 3;
 						ind1 = ind1 + 3;
@@ -352,7 +359,7 @@ namespace CALTEVO.TiffLib
 					for (uint o = ocs; o < ocs+128; o++)
 					{
 						bA = (uint)(tBuf[ind0] + tBuf[ind1] + tBuf[ind2] + tBuf[ind3]) << 8;
-						outBuf[x++] = (byte)((bA+128) >> 2 >> 8); 
+						outBuf[x++] = (byte)((bA+512) >> 2 >> 8); 
 		 
 						ind0 = ind0 + 2;
 						ind1 = ind1 + 2;
@@ -409,7 +416,7 @@ namespace CALTEVO.TiffLib
 			//Open tif file
 			UInt32 uiWidth=0;
 			UInt32 uiHeight=0;
-			UInt32 tSamPerPix=0;
+			UInt32 tSamPerPix=1;	// the TIFF default when the tag is absent
 			UInt32 Photometric=0;
 			UInt32 tempCompression=0;
 			//get the image dimensions
@@ -540,7 +547,7 @@ namespace CALTEVO.TiffLib
 		
 				// add the next OV
 				strOVFile = Path.GetDirectoryName(strFile);
-				strOVFile += "\\" + Path.GetFileNameWithoutExtension(strFile) + "." + k.ToString() + ".tif";
+				strOVFile += Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(strFile) + "." + k.ToString() + ".tif";
 				inTif = TIFF.TIFFOpen(strOVFile,"r");
 				TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_IMAGEWIDTH,  ref OVWidth);
 				TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_IMAGELENGTH, ref OVHeight);

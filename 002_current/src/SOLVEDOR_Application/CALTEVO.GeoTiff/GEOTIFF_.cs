@@ -77,7 +77,7 @@ namespace CALTEVO.GeoTiffLib
         public static bool CreateTFWFile(string strGeoTiffFile, string strTFWFilename, bool bOverwriteExisting)
         {
             if (strTFWFilename == "")
-                strTFWFilename = System.IO.Path.GetDirectoryName(strGeoTiffFile) + @"\" +
+                strTFWFilename = System.IO.Path.GetDirectoryName(strGeoTiffFile) + System.IO.Path.DirectorySeparatorChar +
                             System.IO.Path.GetFileNameWithoutExtension(strGeoTiffFile) + ".tfw";
 
             // Avoid launching the EXE if the file already exists
@@ -87,17 +87,23 @@ namespace CALTEVO.GeoTiffLib
             string exeFilePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
             exeFilePath += @"\NIIRS10";
             exeFilePath += @"\listgeo.exe";
+            bool bTfw2 = System.IO.File.Exists(exeFilePath);
+            if (!bTfw2)
+                exeFilePath = "/usr/bin/listgeo";   // Debian's (geotiff-bin): "-tfw" writes <root>.tfw beside the GeoTIFF
             if (!System.IO.File.Exists(exeFilePath))
                 return false;
             
             System.Diagnostics.Process p = new System.Diagnostics.Process();
-            p.StartInfo.Arguments = "-tfw2 \"" + strTFWFilename + "\" \"" + strGeoTiffFile + "\"";
+            p.StartInfo.Arguments = bTfw2 ? "-tfw2 \"" + strTFWFilename + "\" \"" + strGeoTiffFile + "\"" : "-tfw \"" + strGeoTiffFile + "\"";
             p.StartInfo.CreateNoWindow = true;
             p.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             p.StartInfo.FileName = exeFilePath;
             p.StartInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(strGeoTiffFile);
             p.Start();
             p.WaitForExit();
+            string strWritten = System.IO.Path.ChangeExtension(strGeoTiffFile, ".tfw");
+            if (!bTfw2 && strWritten != strTFWFilename && System.IO.File.Exists(strWritten))
+                System.IO.File.Copy(strWritten, strTFWFilename, true);
 
             return System.IO.File.Exists(strTFWFilename);
         }
