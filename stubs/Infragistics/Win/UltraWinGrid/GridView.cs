@@ -1,0 +1,35 @@
+// Part of the Infragistics stand-in: the DataGridView inside an UltraGrid; hands its mouse presses to the grid and lets BeforeSelectChange stop the selection.
+using System.Windows.Forms;
+
+namespace Infragistics.Win.UltraWinGrid
+{
+	internal class GridView : DataGridView
+	{
+		private UltraGrid m_owner;
+
+		internal GridView(UltraGrid owner)
+		{
+			m_owner = owner;
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			m_owner.RaiseMouseEvent(e, true);
+			BeforeSelectChangeEventArgs args = new BeforeSelectChangeEventArgs();
+			if (e.Button == MouseButtons.Left)
+			{
+				m_owner.RaiseBeforeSelectChange(args);
+			}
+			if (!args.Cancel)
+			{
+				base.OnMouseDown(e);
+			}
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			m_owner.RaiseMouseEvent(e, false);
+		}
+	}
+}
