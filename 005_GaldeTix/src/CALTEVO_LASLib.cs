@@ -213,7 +213,7 @@ namespace CALTEVO.LASLib
             string strTLTfile;
             do       //need to loop around the exists function since GetTempFilename doesnt checkfor existing files, switching back and forth due to mram reboot could have thrown us off
             {
-                strTLTfile = Path.GetDirectoryName(strTempFile) + "\\" + Path.GetFileNameWithoutExtension(strTempFile) + (n++).ToString() + ".tlt";
+                strTLTfile = Path.Combine(Path.GetDirectoryName(strTempFile), Path.GetFileNameWithoutExtension(strTempFile) + (n++).ToString() + ".tlt");
             } while (System.IO.File.Exists(strTLTfile));
 
             FileStream fsTLUT = new FileStream(strTLTfile, FileMode.CreateNew, FileAccess.Write, FileShare.None, 1024 * 1024);

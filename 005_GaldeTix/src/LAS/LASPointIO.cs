@@ -34,12 +34,27 @@ namespace CALTEVO.LASLib
     private uint m_uiOffsetToPointsInBytes;
     private int m_iPointFormat;
     private string m_strFilename;
+    private uint m_uiNumPoints = uint.MaxValue;   // points in the file
+    private uint m_uiNextPoint;                   // point the file pointer is at
+    private int m_nRecordLen;                     // bytes a point record takes in the file (0: those of the point format)
+
+    /// <summary>
+    /// Opens the points of a LAS file whose header gives their number and record length: reads stop at the last point
+    /// and step over the bytes a record has beyond those of its point format.
+    /// </summary>
+    public bool Open(string FileName, uint OffsetToPoints, int iPtFormat, uint uiNumPoints, ushort usRecordLen)
+    {
+      m_uiNumPoints = uiNumPoints;
+      m_nRecordLen = usRecordLen;
+      return Open(FileName, OffsetToPoints, iPtFormat);
+    }
 
     public bool Open(string FileName, uint OffsetToPoints, int iPtFormat)
     {
       m_strFilename = FileName;
       m_iPointFormat = iPtFormat;
       m_uiOffsetToPointsInBytes = OffsetToPoints;
+      m_uiNextPoint = 0;
 
       m_handle = Win32Import.CreateFile(FileName,
                                         Win32Import.GENERIC_READ,
@@ -64,9 +79,14 @@ namespace CALTEVO.LASLib
     {
       int retVal = 0;
       int numRead = 0;
+      nPts = PointsLeft(nPts);
       fixed (LASPointFormat0* p = apts)
       {
         byte* pb = (byte*)p;
+        if (m_nRecordLen > sizeof(LASPointFormat0))
+        {
+          return ReadRecords(pb, nPts, sizeof(LASPointFormat0));
+        }
         if (nPts > 32768)
         {
           int count = nPts;
@@ -111,6 +131,7 @@ namespace CALTEVO.LASLib
         }
       }
       retVal = numRead / sizeof(LASPointFormat0);
+      m_uiNextPoint += (uint)retVal;
       return retVal;
     }
 
@@ -118,9 +139,14 @@ namespace CALTEVO.LASLib
     {
       int retVal = 0;
       int numRead = 0;
+      nPts = PointsLeft(nPts);
       fixed (LASPointFormat1* p = apts)
       {
         byte* pb = (byte*)p;
+        if (m_nRecordLen > sizeof(LASPointFormat1))
+        {
+          return ReadRecords(pb, nPts, sizeof(LASPointFormat1));
+        }
         if (nPts > 32768)
         {
           int count = nPts;
@@ -165,7 +191,43 @@ namespace CALTEVO.LASLib
         }
       }
       retVal = numRead / sizeof(LASPointFormat1);
+      m_uiNextPoint += (uint)retVal;
       return retVal;
+    }
+
+    private int PointsLeft(int nPts)
+    {
+      return m_uiNextPoint >= m_uiNumPoints ? 0 : (int)Math.Min((uint)nPts, m_uiNumPoints - m_uiNextPoint);
+    }
+
+    // Reads nPts records of m_nRecordLen bytes, keeping the first nSize bytes of each
+    private unsafe int ReadRecords(byte* pb, int nPts, int nSize)
+    {
+      if (nPts == 0)
+      {
+        return 0;
+      }
+      byte[] aby = new byte[nPts * m_nRecordLen];
+      int numRead = 0;
+      fixed (byte* pRec = aby)
+      {
+        if (!Win32Import.ReadFile(m_handle, (void*)pRec, aby.Length, &numRead, 0))
+        {
+          try
+          {
+            System.Runtime.InteropServices.Marshal.ThrowExceptionForHR(System.Runtime.InteropServices.Marshal.GetLastWin32Error() |
+              unchecked((int)0x80070000));
+          }
+          catch (Exception ex) { throw new Exception("Attempting read file: " + m_strFilename, ex); }
+        }
+        numRead /= m_nRecordLen;
+        for (int i = 0; i < numRead; i++)
+        {
+          Buffer.MemoryCopy(pRec + i * m_nRecordLen, pb + i * nSize, nSize, nSize);
+        }
+      }
+      m_uiNextPoint += (uint)numRead;
+      return numRead;
     }
 
     public bool Close()
@@ -190,7 +252,11 @@ namespace CALTEVO.LASLib
         return false;
       }
       Int64 iSeekPos;
-      if (m_iPointFormat == 0)
+      if (m_nRecordLen > (m_iPointFormat == 0 ? 20 : 28))
+      {
+        iSeekPos = (Int64)OffsetInPoints * m_nRecordLen;
+      }
+      else if (m_iPointFormat == 0)
       {
         iSeekPos = (Int64)OffsetInPoints * 20;
       }
@@ -203,8 +269,13 @@ namespace CALTEVO.LASLib
       {
         iSeekPos += (Int64)m_uiOffsetToPointsInBytes;
         iMoveMethod = Win32Import.FILE_BEGIN;
+        m_uiNextPoint = OffsetInPoints;
       }
-      else if (Origin != System.IO.SeekOrigin.Current)
+      else if (Origin == System.IO.SeekOrigin.Current)
+      {
+        m_uiNextPoint += OffsetInPoints;
+      }
+      else
       {
         return false;
       }

@@ -113,7 +113,7 @@ namespace CALTEVO.LASLib
 			// Open point reader
 			m_lasReader = new LASPointReader();
 			
-			m_lasReader.Open(Filename, m_lasHeader.uiOffsetToData, m_lasHeader.byPointDataFormatID);
+			m_lasReader.Open(Filename, m_lasHeader.uiOffsetToData, m_lasHeader.byPointDataFormatID, m_lasHeader.uiNumPointRecords, m_lasHeader.usPointDataRecordLen);
 		}
 
 		static private string GetZeroTerminatedString(byte[] aby)
@@ -546,6 +546,9 @@ namespace CALTEVO.LASLib
             BufferedStream buf = new BufferedStream(fs);
 			BinaryWriter bw = new BinaryWriter(buf);
 			
+			// This writes the 227-byte header of LAS 1.0-1.2 and the point records of formats 0 and 1 as they are
+			Header.usHeaderSize = 227;
+			Header.usPointDataRecordLen = (ushort)(Header.byPointDataFormatID == 0 ? 20 : 28);
 			m_lasHeader = Header;
 
 			m_lasHeader.dXRecipScale = 1.0 / m_lasHeader.dXScale;

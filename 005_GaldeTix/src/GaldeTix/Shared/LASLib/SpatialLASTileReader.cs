@@ -70,7 +70,7 @@ namespace CALTEVO.LASLib {
         /// <returns>the number of points in the tile that are inside the AOI</returns>
         public int GetNext(ref double[] ax, ref double[] ay, ref double[] az) {
             //explode structure for efficiency
-            AbstractLidarPointXYZ pDF = new AbstractLidarPointXYZ();
+            AbstractLidarPointTSXYZCIRU pDF = new AbstractLidarPointTSXYZCIRU();
             bool bPartial;
             int nRead = GetNext(out bPartial);
             if (nRead == 0) return 0;   //shouldn't happen
