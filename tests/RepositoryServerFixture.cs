@@ -39,14 +39,19 @@ namespace CALTEVO.Tests
 		}
 
 		/// <summary>
-		/// Sets (or with null deletes) a value under HKLM, keeping what was there first for the end.
+		/// Sets (or with null deletes) a value under HKLM, keeping what was there first (or which keys were missing) for the end.
 		/// </summary>
 		public void SetValue(string strKey, string strName, object value)
 		{
 			RegistryKey key = Registry.LocalMachine.OpenSubKey(strKey, true);
 			if (key == null)
 			{
-				m_restore.Add(new object[] { strKey, null, null });
+				string strMissing = strKey;
+				while (strMissing.Contains("\\") && Registry.LocalMachine.OpenSubKey(strMissing.Substring(0, strMissing.LastIndexOf('\\'))) == null)
+				{
+					strMissing = strMissing.Substring(0, strMissing.LastIndexOf('\\'));
+				}
+				m_restore.Add(new object[] { strMissing, null, null });
 				key = Registry.LocalMachine.CreateSubKey(strKey);
 			}
 			m_restore.Add(new object[] { strKey, strName, key.GetValue(strName) });
