@@ -14,7 +14,8 @@ namespace CALTEVO.Tests
 	/// Jobs of the repository client (011) run through its own code against the repository server stand-in
 	/// (stubs/RepositoryServer, its data file RepositoryServer.xml) started on this machine.
 	/// </summary>
-	public class RepositoryClientTests : IClassFixture<RepositoryServerFixture>
+	[Collection("Repository")]
+	public class RepositoryClientTests
 	{
 		private static readonly Guid ShellComponent = new Guid("{6A1C2F70-1D2B-4C3E-9F10-2B3C4D5E6F70}");
 		private RepositoryServerFixture m_server;

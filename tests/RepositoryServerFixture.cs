@@ -9,6 +9,14 @@ using Xunit;
 namespace CALTEVO.Tests
 {
 	/// <summary>
+	/// The test classes that talk to the repository share one stand-in: GCRepository reads its settings once per process.
+	/// </summary>
+	[CollectionDefinition("Repository")]
+	public class RepositoryCollection : ICollectionFixture<RepositoryServerFixture>
+	{
+	}
+
+	/// <summary>
 	/// Test helper: points the client's settings (HKLM\Software\CALTEVO\GarnoNo ServerName, Port) at a repository server
 	/// stand-in started on this machine on a free port, in a fresh warehouse folder; restores the settings at the end.
 	/// </summary>
