@@ -1,0 +1,7 @@
+namespace CALTEVO.PointVue
+{
+	/// <summary>
+	/// How a StatusBarProgressPanel shows its progress.
+	/// </summary>
+	public enum ProgressDisplayStyle { Infinite, LeftToRight };
+}
