@@ -113,7 +113,7 @@ namespace CALTEVO.LASLib
 			// Open point reader
 			m_lasReader = new LASPointReader();
 			
-			m_lasReader.Open(Filename, m_lasHeader.uiOffsetToData, m_lasHeader.byPointDataFormatID);
+			m_lasReader.Open(Filename, m_lasHeader.uiOffsetToData, m_lasHeader.byPointDataFormatID, m_lasHeader.uiNumPointRecords, m_lasHeader.usPointDataRecordLen);
 		}
 
 		static private string GetZeroTerminatedString(byte[] aby)
@@ -546,6 +546,9 @@ namespace CALTEVO.LASLib
             BufferedStream buf = new BufferedStream(fs);
 			BinaryWriter bw = new BinaryWriter(buf);
 			
+			// This writes the 227-byte header of LAS 1.0-1.2 and the point records of formats 0 and 1 as they are
+			Header.usHeaderSize = 227;
+			Header.usPointDataRecordLen = (ushort)(Header.byPointDataFormatID == 0 ? 20 : 28);
 			m_lasHeader = Header;
 
 			m_lasHeader.dXRecipScale = 1.0 / m_lasHeader.dXScale;
@@ -635,12 +638,12 @@ namespace CALTEVO.LASLib
             {
                 vlrGeoRef = createGeoRefVLR((ushort)Header.EPSGCode);
                 arrVLR.Add(vlrGeoRef);
-                nOff += 54 + vlrGeoRef.usRecordLengthAfterHeader;
+                nOff += 54u + vlrGeoRef.usRecordLengthAfterHeader;
             }
 
             LASVLRHdr vlrTimeStamp = createTimeStampVLR();
             arrVLR.Add(vlrTimeStamp);
-            nOff += 54 + vlrTimeStamp.usRecordLengthAfterHeader;
+            nOff += 54u + vlrTimeStamp.usRecordLengthAfterHeader;
             
             if(null != ti)
             {
@@ -652,7 +655,7 @@ namespace CALTEVO.LASLib
                 ext.off2off = (uint)(nOff + nOffOff2Ptr);
                 ext.offValue = offDataOffset;
                 arrExtVLRDataPtrs.Add(ext);
-                nOff +=  54 + vlrTileInfo.usRecordLengthAfterHeader;
+                nOff +=  54u + vlrTileInfo.usRecordLengthAfterHeader;
 
                 offDataOffset += (uint)nExtDataLen;
             }
