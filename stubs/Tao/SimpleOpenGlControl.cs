@@ -159,6 +159,19 @@ namespace Tao.Platform.Windows
 			}
 		}
 
+		/// <summary>
+		/// Releases the context while its window still exists (Mono destroys the window before Dispose); a context
+		/// outlives a window that is made anew.
+		/// </summary>
+		protected override void OnHandleDestroyed(EventArgs e)
+		{
+			if(!RecreatingHandle)
+			{
+				DestroyContexts();
+			}
+			base.OnHandleDestroyed(e);
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if(disposing)

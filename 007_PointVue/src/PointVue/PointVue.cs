@@ -1549,10 +1549,11 @@ namespace CALTEVO.PointVue
 			int iDash = this.Text.IndexOf("-");
 			if( iDash > -1 )
 			{
-				this.Text= this.Text.Remove(iDash,this.Text.Length-iDash);
+				this.Text= this.Text.Remove(iDash,this.Text.Length-iDash).TrimEnd();
 			}
 
 			bCanCreateView = false;
+			bRGBData = false;
 
 			mbr.Clear();
 			if( null != m_las )

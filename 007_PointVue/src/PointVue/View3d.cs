@@ -418,6 +418,7 @@ namespace CALTEVO.PointVue
 			Gl.glLoadIdentity();
 			
 			double focalDist = mbr.radius / Math.Tan((28.0 / 2) * (Math.PI / 180));
+			vsd.zoomFactor = Math.Min(vsd.zoomFactor, 6.0);	// keeps the field of view (28 degrees times zoom) below 180
 			double zoomFactor = vsd.zoomFactor; 
 			
 			Glu.gluPerspective(zoomFactor * 28,
@@ -828,6 +829,7 @@ namespace CALTEVO.PointVue
 		private void ZoomBoxPreDraw()
 		{
 			SetWindowDitMode();
+			Gl.glDrawBuffer(Gl.GL_FRONT);	// a repaint while the button is down (Mono repaints an MDI child on each click) leaves GL_BACK
 			
 			Gl.glEnable(Gl.GL_COLOR_LOGIC_OP);
 				
@@ -1238,10 +1240,10 @@ namespace CALTEVO.PointVue
 					if (!vsd.bZbuffering)
 					{
 						if ((pointVueForm.sortedBy != PointVue.eSortedBy.ClassificationPriority) ||
-							(this.Name != pointVueForm.sortedForView) ||
+							(this.Text != pointVueForm.sortedForView) ||
 							(false == pointVueForm.ClassPrioritySorted))
 						{
-							pointVueForm.SortBy(vsd, this.Name);
+							pointVueForm.SortBy(vsd, this.Text);
 						}
 					}
 					break;
@@ -1252,10 +1254,10 @@ namespace CALTEVO.PointVue
 					if (!vsd.bZbuffering)
 					{
 						if ((pointVueForm.sortedBy != PointVue.eSortedBy.SourceIDPriority) ||
-							(this.Name != pointVueForm.sortedForView) ||
+							(this.Text != pointVueForm.sortedForView) ||
 							(false == pointVueForm.SourceIDPrioritySorted))
 						{
-							pointVueForm.SortBy(vsd, this.Name);
+							pointVueForm.SortBy(vsd, this.Text);
 						}
 					}
 					break;
