@@ -11,6 +11,7 @@ namespace Infragistics.Win.UltraWinTabControl
 		private TabControl m_tabControl = new TabControl();
 		private UltraTabsCollection m_tabs;
 		private List<Control> m_sharedControls = new List<Control>();
+		private UltraTab m_shownTab;
 		private bool m_initializing;
 
 		public UltraTabControl()
@@ -49,7 +50,11 @@ namespace Infragistics.Win.UltraWinTabControl
 				}
 				return null;
 			}
-			set { m_tabControl.SelectedTab = value == null ? null : value.m_tabPage; }
+			set
+			{
+				m_tabControl.SelectedTab = value == null ? null : value.m_tabPage;
+				OnTabSelected();
+			}
 		}
 
 		public void BeginInit()
@@ -87,7 +92,15 @@ namespace Infragistics.Win.UltraWinTabControl
 			{
 				SharedControlsPage.Visible = false;
 			}
+			m_shownTab = SelectedTab;
 			ShowSharedControls();
+		}
+
+		/// <summary>Lays the tab control out anew: a size set while layout was suspended leaves it unsized.</summary>
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			PerformLayout();
 		}
 
 		private void ShowSharedControls()
@@ -104,13 +117,24 @@ namespace Infragistics.Win.UltraWinTabControl
 			}
 		}
 
-		private void TabControl_SelectedIndexChanged(object sender, EventArgs e)
+		/// <summary>Moves the shared controls to a newly selected tab and raises SelectedTabChanged, once per change (Mono's TabControl reports no change made before it has a handle).</summary>
+		private void OnTabSelected()
 		{
+			if (SelectedTab == m_shownTab)
+			{
+				return;
+			}
+			m_shownTab = SelectedTab;
 			ShowSharedControls();
 			if (SelectedTabChanged != null)
 			{
-				SelectedTabChanged(this, new SelectedTabChangedEventArgs(SelectedTab));
+				SelectedTabChanged(this, new SelectedTabChangedEventArgs(m_shownTab));
 			}
+		}
+
+		private void TabControl_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			OnTabSelected();
 		}
 	}
 }
