@@ -13,6 +13,7 @@ namespace Infragistics.Win.UltraWinEditors
 
 		public UltraOptionSet()
 		{
+			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 			m_items = new ValueListItemsCollection(null, delegate { BuildButtons(); });
 		}
 

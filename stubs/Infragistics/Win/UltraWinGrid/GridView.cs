@@ -1,4 +1,5 @@
-// Part of the Infragistics stand-in: the DataGridView inside an UltraGrid; hands its mouse presses to the grid and lets BeforeSelectChange stop the selection.
+// Part of the Infragistics stand-in: the DataGridView inside an UltraGrid; hands its mouse presses to the grid, tells where its scroll bars are, and lets BeforeSelectChange stop the selection.
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinGrid
@@ -10,6 +11,11 @@ namespace Infragistics.Win.UltraWinGrid
 		internal GridView(UltraGrid owner)
 		{
 			m_owner = owner;
+		}
+
+		internal bool IsOverScrollBar(Point point)
+		{
+			return (HorizontalScrollBar.Visible && HorizontalScrollBar.Bounds.Contains(point)) || (VerticalScrollBar.Visible && VerticalScrollBar.Bounds.Contains(point));
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)

@@ -39,6 +39,7 @@ namespace Infragistics.Win.UltraWinGrid
 			m_grid.CellValidating += Grid_CellValidating;
 			m_grid.CellEndEdit += Grid_CellEndEdit;
 			m_grid.DataError += Grid_DataError;
+			m_grid.RowsRemoved += Grid_RowsRemoved;
 			Controls.Add(m_grid);
 		}
 
@@ -178,6 +179,27 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			m_initializing = false;
 			ApplyLayout();
+		}
+
+		/// <summary>The element at a point of the grid: a scroll bar's, a cell's inside its row's, a row selector's (the row's), else the grid's own.</summary>
+		internal UIElement ElementFromPoint(UIElement gridElement, Point point)
+		{
+			if (m_grid.IsOverScrollBar(point))
+			{
+				return new UltraWinScrollBar.ScrollBarUIElement(gridElement);
+			}
+			DataGridView.HitTestInfo hit = m_grid.HitTest(point.X, point.Y);
+			if (hit.RowIndex < 0 || (hit.Type != DataGridViewHitTestType.Cell && hit.Type != DataGridViewHitTestType.RowHeader))
+			{
+				return gridElement;
+			}
+			UltraGridRow row = RowOf(m_grid.Rows[hit.RowIndex]);
+			if (row == null)
+			{
+				return gridElement;
+			}
+			UIElement rowElement = new UIElement(gridElement, row);
+			return hit.Type == DataGridViewHitTestType.Cell ? new UIElement(rowElement, CellOf(hit.RowIndex, hit.ColumnIndex, true)) : rowElement;
 		}
 
 		internal void RaiseMouseEvent(MouseEventArgs e, bool down)
@@ -473,6 +495,12 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				EndRowEdit(e.RowIndex);
 			}
+		}
+
+		/// <summary>Rows removed from the data leave no row selected (Mono's DataGridView selects the next one without telling).</summary>
+		private void Grid_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
+		{
+			m_grid.ClearSelection();
 		}
 
 		private void Grid_DataError(object sender, DataGridViewDataErrorEventArgs e)

@@ -7,10 +7,12 @@ namespace Infragistics.Win.UltraWinGrid
 	{
 		private UltraGridOverride m_override = new UltraGridOverride();
 		private BandsCollection m_bands;
+		private UltraGridUIElement m_element;
 
 		internal UltraGridLayout(UltraGrid grid)
 		{
 			m_bands = new BandsCollection(grid);
+			m_element = new UltraGridUIElement(grid);
 		}
 
 		public AutoFitStyle AutoFitStyle { get; set; }
@@ -32,6 +34,12 @@ namespace Infragistics.Win.UltraWinGrid
 		public BandsCollection Bands
 		{
 			get { return m_bands; }
+		}
+
+		/// <summary>The grid's display, for hit tests.</summary>
+		public UltraGridUIElement UIElement
+		{
+			get { return m_element; }
 		}
 
 		/// <summary>Where the designer puts its band: the same collection.</summary>
