@@ -2,9 +2,12 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Text;
+using System.Windows.Forms;
 using CALTEVO.Repository.API;
 using CALTEVO.Repository.Client;
 using CALTEVO.Repository.Shared;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinToolbars;
 using Xunit;
 using Strings = CALTEVO.Repository.Client.Strings;
 
@@ -203,6 +206,43 @@ namespace CALTEVO.Tests
 		}
 
 		[Fact]
+		public void K5_MenuBuilder_BuildsMenusAndToolbarFromDefinitions()
+		{
+			IGCMenu root = (IGCMenu)EnumerableToList(GCRepository.GetIGCMenuDefinitionsCollection(m_creds))[0];
+			GCMenuBuilder builder = new GCMenuBuilder(m_creds);
+			ArrayList clicked = new ArrayList();
+
+			Menu.MenuItemCollection menus = new MainMenu().MenuItems;
+			builder.AppendMenu(ref menus, root, delegate(object sender, EventArgs e) { clicked.Add(((GCDotNetMenuItem)sender).CommandInfo.CommandTag); }, false);
+			Assert.Equal("Processing", ((MenuItem)Assert.Single(menus)).Text);
+			Assert.Equal("Tile LAS|-|Run shell|Review", Texts(menus[0].MenuItems));
+			Assert.Equal("Review tile", Texts(menus[0].MenuItems[3].MenuItems));
+			menus[0].MenuItems[0].PerformClick();
+
+			// the toolbar: menu tools are copies of root tools shared by key, a separator stands before the first of a group,
+			// and a click raises the root tool's ToolClick
+			using (Form form = new Form())
+			{
+				UltraToolbarsManager manager = new UltraToolbarsManager();
+				manager.DockWithinContainer = form;
+				manager.Toolbars.AddRange(new UltraToolbar[] { new UltraToolbar("Main") });
+				ArrayList menuItems = new ArrayList();
+				builder.AppendMenu(ref manager, "Main", root, delegate(object sender, ToolClickEventArgs e)
+				{
+					clicked.Add(((GCInfragisticMenuItem)menuItems[Convert.ToInt32(e.Tool.Key)]).CommandInfo.CommandTag);
+				}, ref menuItems, false);
+				ToolStripMenuItem processing = (ToolStripMenuItem)Assert.Single(form.MainMenuStrip.Items);
+				Assert.Equal("Processing", processing.Text);
+				Assert.Equal("Tile LAS||Run shell|Review", Texts(processing.DropDownItems));
+				Assert.True(processing.DropDownItems[1] is ToolStripSeparator && processing.DropDownItems[1].Available);
+				ToolStripMenuItem review = (ToolStripMenuItem)processing.DropDownItems[3];
+				Assert.Equal("Review tile", Texts(review.DropDownItems));
+				review.DropDownItems[0].PerformClick();
+			}
+			Assert.Equal(new object[] { "TILE", "REVIEW" }, clicked.ToArray());
+		}
+
+		[Fact]
 		public void K6_GCRemote_RunsDispatchedSubTasksAndReportsTheirExit()
 		{
 			int nPort = RepositoryServerFixture.FreePort();
@@ -319,6 +359,76 @@ namespace CALTEVO.Tests
 			oneToOne.AddEntity(11, 2);
 			oneToOne.AddEntity(12, 2);
 			Assert.Equal(new ArrayList(new object[] { 11 }), ((AnnotationLayerEntities)Assert.Single(oneToOne.LayerEntities)).entityIDs);
+		}
+
+		[Fact]
+		public void R5_MachineAssignment_MovesMachinesBetweenTheGridsAndReturnsTheAssigned()
+		{
+			frmMachineAssignment dlg = new frmMachineAssignment(GCRepository.GetIGCMachinesCollection(m_creds));
+			dlg.Machines = new string[] { "localhost", "NODE3" };
+			UltraGrid available = (UltraGrid)dlg.Controls["grdAvailableMachines"];
+			UltraGrid assigned = (UltraGrid)dlg.Controls["grdAssignedMachines"];
+			ArrayList seen = new ArrayList();
+			Exception failure = null;
+			dlg.Shown += delegate
+			{
+				try
+				{
+					seen.Add(Names(available) + " / " + Names(assigned));
+					((Button)dlg.Controls["btnClear"]).PerformClick();
+					seen.Add(Names(available) + " / " + Names(assigned));
+					Select(available, "NODE2", "LOCALHOST");
+					((Button)dlg.Controls["btnAdd"]).PerformClick();
+					seen.Add(Names(available) + " / " + Names(assigned));
+					Select(assigned, "LOCALHOST");
+					((Button)dlg.Controls["btnRemove"]).PerformClick();
+					seen.Add(Names(available) + " / " + Names(assigned));
+					((Button)dlg.Controls["btnOK"]).PerformClick();
+				}
+				catch (Exception ex)
+				{
+					failure = ex;
+					dlg.Close();
+				}
+			};
+			DialogResult result = dlg.ShowDialog();
+
+			Assert.Null(failure);
+			Assert.Equal(new object[] { "NODE2 / LOCALHOST NODE3", "LOCALHOST NODE2 NODE3 / ", "NODE3 / LOCALHOST NODE2", "LOCALHOST NODE3 / NODE2" }, seen.ToArray());
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal(new string[] { "NODE2" }, dlg.Machines);
+			dlg.Dispose();
+		}
+
+		/// <summary>
+		/// The machine names of a machine grid, in display order.
+		/// </summary>
+		private static string Names(UltraGrid grid)
+		{
+			ArrayList names = new ArrayList();
+			foreach (UltraGridRow row in grid.Rows)
+			{
+				names.Add(row.Cells["Name"].Text);
+			}
+			return string.Join(" ", (string[])names.ToArray(typeof(string)));
+		}
+
+		private static void Select(UltraGrid grid, params string[] names)
+		{
+			foreach (UltraGridRow row in grid.Rows)
+			{
+				row.Selected = Array.IndexOf(names, row.Cells["Name"].Text) >= 0;
+			}
+		}
+
+		private static string Texts(IEnumerable items)
+		{
+			ArrayList texts = new ArrayList();
+			foreach (object item in items)
+			{
+				texts.Add(item is MenuItem ? ((MenuItem)item).Text : ((ToolStripItem)item).Text);
+			}
+			return string.Join("|", (string[])texts.ToArray(typeof(string)));
 		}
 
 		/// <summary>
