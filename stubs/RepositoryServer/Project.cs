@@ -6,12 +6,13 @@ using CALTEVO.Repository.API;
 namespace CALTEVO.Repository.Server
 {
 	/// <summary>
-	/// A project: its layers and their entities.
+	/// A project: its layers and their entities, and its datum transformations.
 	/// </summary>
 	public class Project : ServerObject, IGCProject
 	{
 		private int m_nID;
 		private LayersCollection m_layers = new LayersCollection();
+		private GeoTransformsCollection m_geoTransforms = new GeoTransformsCollection();
 
 		public Project(XmlElement e)
 		{
@@ -19,6 +20,10 @@ namespace CALTEVO.Repository.Server
 			foreach (XmlElement eLayer in e.SelectNodes("Layer"))
 			{
 				m_layers.m_items.Add(new Layer(eLayer, m_nID));
+			}
+			foreach (XmlElement eTransform in e.SelectNodes("GeoTransform"))
+			{
+				m_geoTransforms.m_items.Add(new GeoTransform(eTransform));
 			}
 		}
 
@@ -41,6 +46,9 @@ namespace CALTEVO.Repository.Server
 			return (layer == null) ? null : layer.Entities.FindByID(nEntityID);
 		}
 
-		public IGCGeoTransformsCollection GeoTransforms { get { throw new NotImplementedException(); } }
+		public IGCGeoTransformsCollection GeoTransforms
+		{
+			get { return m_geoTransforms; }
+		}
 	}
 }
