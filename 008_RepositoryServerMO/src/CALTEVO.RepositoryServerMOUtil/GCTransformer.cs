@@ -44,6 +44,7 @@ namespace CALTEVO.Repository.Server.MO
 			bool m_bMOTranformValid;
 			bool m_bHorizOnly;
 
+			bool m_bSrcTSRXfrmReqd;
 			bool m_bTgtTSRXfrmReqd;
 			bool m_bVertXfrmValidFwd = true;
 			bool m_bVertXfrmValidRev = true;
@@ -191,6 +192,7 @@ namespace CALTEVO.Repository.Server.MO
 				if (m_igccsSrc.LocalAdjustmentType == GCLocalCoordinateSystemAdjustmentType.TranslateScaleRotate)
 				{
 					adSrcLocal = (double[])m_igccsSrc.LocalAdjustmentData;
+					m_bSrcTSRXfrmReqd = true;
 					m_adSrcTranslate[0] = adSrcLocal[0];
 					m_adSrcTranslate[1] = adSrcLocal[3];
 					m_adSrcTranslate[2] = adSrcLocal[6];
@@ -1128,24 +1130,26 @@ namespace CALTEVO.Repository.Server.MO
 				}
 			}
 			//................................................	
-			// If needed, the apply scale and rotate parameters
-			if (m_bTgtTSRXfrmReqd)
+			// If needed, the apply scale and rotate parameters of the system the points are now in
+			if (bFromSrcToTrg ? m_bTgtTSRXfrmReqd : m_bSrcTSRXfrmReqd)
 			{
+				double[,] adScaleRotate = bFromSrcToTrg ? m_adTgtScaleRotate : m_adSrcScaleRotate;
+				double[] adTranslate = bFromSrcToTrg ? m_adTgtTranslate : m_adSrcTranslate;
 				double dX, dY, dZ;
 				for (int i=0; i<ax.Length; ++i)
 				{
-					dX = m_adTgtScaleRotate[0, 0] * ax[i] +  
-						m_adTgtScaleRotate[0, 1] * ay[i] + 
-						m_adTgtScaleRotate[0, 2] * az[i] +  
-						m_adTgtTranslate[0];
-					dY = m_adTgtScaleRotate[1, 0] * ax[i] +  
-						m_adTgtScaleRotate[1, 1] * ay[i] + 
-						m_adTgtScaleRotate[1, 2] * az[i] +  
-						m_adTgtTranslate[1];
-					dZ = m_adTgtScaleRotate[2, 0] * ax[i] +  
-						m_adTgtScaleRotate[2, 1] * ay[i] + 
-						m_adTgtScaleRotate[2, 2] * az[i] +  
-						m_adTgtTranslate[2];
+					dX = adScaleRotate[0, 0] * ax[i] +  
+						adScaleRotate[0, 1] * ay[i] + 
+						adScaleRotate[0, 2] * az[i] +  
+						adTranslate[0];
+					dY = adScaleRotate[1, 0] * ax[i] +  
+						adScaleRotate[1, 1] * ay[i] + 
+						adScaleRotate[1, 2] * az[i] +  
+						adTranslate[1];
+					dZ = adScaleRotate[2, 0] * ax[i] +  
+						adScaleRotate[2, 1] * ay[i] + 
+						adScaleRotate[2, 2] * az[i] +  
+						adTranslate[2];
 
 					ax[i] = dX;
 					ay[i] = dY;

@@ -64,9 +64,15 @@ namespace CALTEVO.LASLib {
             hdr.strAuthoringSw = "LAS Reprojector";
             
             //=== Write the header with or without the tile layout info
+            //    (kept where the horizontal coordinates stay, its grid in the output's scales and offsets)
             LASTileInfo ltInfo = las.TileLayoutInfo;
-            if (ltInfo != null)
+            if (ltInfo != null && GCTransformer.HorizCoordinateSystemsAreSame(gcTransformer.SrcMapObjectsCoordSys, oTgtProjection)) {
+                ltInfo.iGridOriginX = (int)Math.Round((ltInfo.iGridOriginX * las.Header.dXScale + las.Header.dXOffset - hdr.dXOffset) / hdr.dXScale);
+                ltInfo.iGridOriginY = (int)Math.Round((ltInfo.iGridOriginY * las.Header.dYScale + las.Header.dYOffset - hdr.dYOffset) / hdr.dYScale);
+                ltInfo.uiTileSizeX = (uint)Math.Round(ltInfo.uiTileSizeX * las.Header.dXScale / hdr.dXScale);
+                ltInfo.uiTileSizeY = (uint)Math.Round(ltInfo.uiTileSizeY * las.Header.dYScale / hdr.dYScale);
                 WRlas.WriteHeader(hdr, ltInfo);
+            }
             else
                 WRlas.WriteHeader(hdr);
                 

@@ -231,7 +231,7 @@ namespace CALTEVO.Repository.Server.MO
 
 				dDeltaRow = dRowShiftFactor2 - iRow;
 
-				if (iRow < 0 || iRow >= numRows || iCol < 0 || iCol >= numCols) 
+				if (iRow < 0 || iRow >= numRows - 1 || iCol < 0 || iCol >= numCols - 1) 
 				{
 					throw new GCRepositoryException("Geoid Coverage Error.");
 				}
@@ -316,7 +316,7 @@ namespace CALTEVO.Repository.Server.MO
 			int iMaxJ = iColOffset + iTotalRows - 1;
 
 			// fully read in the file!
-			string strFilePathname = this.PathToDataFiles + @"\" + gi.Filename;
+			string strFilePathname = Path.Combine(this.PathToDataFiles, gi.Filename);
 
 			FileStream fs = new FileStream(strFilePathname, FileMode.Open, FileAccess.Read);
 			BinaryReader br = new BinaryReader(fs);
