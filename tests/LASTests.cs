@@ -78,17 +78,19 @@ namespace CALTEVO.Tests
 			return pt;
 		}
 
-		private static double[] World(AbstractLasPointReader r, int i)
+		internal static double[] World(AbstractLasPointReader r, int i)
 		{
 			AbstractLidarPointTSXYZCIRU pt = new AbstractLidarPointTSXYZCIRU();
 			r.GetPoint(i, ref pt);
 			return new double[] { pt.X, pt.Y, pt.Z };
 		}
 
-		[Fact]
-		public void L1_LAS_ReadsWholeByTilesAndByAreaInWorldCoordinates()
+		/// <summary>
+		/// A LAS file in EPSG:26917 of two 10 m tiles side by side, grid origin (0, 1000) in file units; scale 0.01 / 0.001,
+		/// offsets 500000, 4000000, 100; points (500001, 4000009, 101.234), (500005, 4000003, 100) | (500015, 4000002, 99.5).
+		/// </summary>
+		internal static void WriteTiledLas(string strPath)
 		{
-			// two 10 m tiles side by side, grid origin (0, 1000) in file units; scale 0.01 / 0.001, offsets 500000, 4000000, 100
 			LASHdr hdr = Hdr(26917, 0);
 			hdr.dXOffset = 500000;
 			hdr.dYOffset = 4000000;
@@ -102,7 +104,6 @@ namespace CALTEVO.Tests
 			ti.tlo = new LASTileInfo.TileLengthOffset[2];
 			ti.tlo[0] = new LASTileInfo.TileLengthOffset { offset = 0, length = 2 };
 			ti.tlo[1] = new LASTileInfo.TileLengthOffset { offset = 40, length = 1 };
-			string strPath = Path.Combine(m_strDir, "tiled.las");
 			LAS las = new LAS();
 			las.OpenWrite(strPath);
 			las.WriteHeader(hdr, ti);
@@ -116,7 +117,14 @@ namespace CALTEVO.Tests
 			}
 			Assert.Equal(3, las.WritePoints(pts, 3));
 			las.Close();
+		}
 
+		[Fact]
+		public void L1_LAS_ReadsWholeByTilesAndByAreaInWorldCoordinates()
+		{
+			string strPath = Path.Combine(m_strDir, "tiled.las");
+			WriteTiledLas(strPath);
+			LAS las = new LAS();
 			las.OpenRead(strPath);
 			AbstractLasPointReader whole = new AbstractLasPointReader(las, 10);
 			Assert.Equal(3, whole.ReadPoints());
