@@ -218,6 +218,11 @@ namespace CALTEVO.Tests
 			Assert.EndsWith(Path.Combine("Ellipsoid", "Ellipsoid (Intl Feet).xml"), strFile);
 			conv.LPS2GC("WGS 84", "cubits", strCommon, out strFile);
 			Assert.EndsWith(Path.Combine("Vertical", "Unspecified.xml"), strFile);
+
+			string strLeica = Path.Combine(m_strCommon, "Coordinate Systems", "Vertical", "Custom", "Leica", "GRS 1980", "NAVD 88$Geoid03");
+			Directory.CreateDirectory(strLeica);
+			File.WriteAllText(Path.Combine(strLeica, "NAVD88 (feet).xml"), "");
+			Assert.Equal(Path.Combine(strLeica, "NAVD88 (feet).xml"), VertCSConverter.GetLeicaVCSFile(m_strCommon, "GRS 1980", "NAVD 88/Geoid03", "us_survey_feet"));
 		}
 	}
 }

@@ -136,6 +136,7 @@ namespace CALTEVO.Repository.Server.MO
             strPath += strSpheroid;
             strVCS = strVCS.Replace('/', '$');
             strPath += "\\" + strVCS;
+            strPath = strPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
 
             if (strUnits == "cm")
             {
