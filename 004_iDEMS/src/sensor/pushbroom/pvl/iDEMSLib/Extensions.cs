@@ -133,7 +133,7 @@ namespace CALTEVO.iDEMSLib
                     GCEntityChangeFlags.GCENTITY_CHANGE_ALL,
                     0, 0);
 
-                gcUtil.DeleteQueue(nQID);
+                gcUtil.DeleteQueue(iQueue.ID);
 
                 return null;
 
@@ -495,7 +495,7 @@ public class LasIdSet : IDisposable
 
                 try
                 {
-                    WorkingSegmentLayer = (int)oEI["WorkingSegmentLayerID"];
+                    WorkingSegmentLayer = (int)oEI["WorkingSegmentLayer"];
                 }
                 catch
                 {
