@@ -161,7 +161,7 @@ namespace CALTEVO.iDEMSLib.SAS
 					continue;
 				else
 				{
-					if (-1 == c.LineColor.IndexOf("A=0"))
+					if (0 != ColorUtil.ColorFromString(c.LineColor).A)
 					{
 						Color tc1 = ColorUtil.ColorFromString(c.LineColor);
 						Color tc2 = ColorUtil.ColorFromString(partial.LineColor);
