@@ -1,10 +1,13 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using CALTEVO.iDEMSLib;
 using CALTEVO.iDEMSLib.SAS;
+using CALTEVO.iDEMSLib.TriLib;
+using CALTEVO.iDEMSLib.TriLibg;
 using Xunit;
 
 namespace CALTEVO.Tests
@@ -146,6 +149,106 @@ namespace CALTEVO.Tests
 			File.WriteAllText(strFile, "<SerializableHistogramData><data>");
 			Assert.Null(SerializableHistogramData.CreateFromXML(strFile));
 			File.Delete(strFile);
+		}
+
+		private static LasPtData LasPoint(double x, double y, int z, byte cls, ushort id)
+		{
+			LasPtData p = new LasPtData();
+			p.x = x;
+			p.y = y;
+			p.z = z;
+			p.i = (ushort)(10 * x);
+			p.red = (byte)(20 * y);
+			p.nir = 7;
+			p.cls = cls;
+			p.id = id;
+			return p;
+		}
+
+		[Fact]
+		public void D7_TriLib_TriangulatesLasPointsOntoTheGrid()
+		{
+			// z = 2x + 3y + 100 on the corners and the centre of a 10 m square; the grid's nodes are 2 m apart from (-1, -1)
+			LasPtData[] points = { LasPoint(0, 0, 100, 2, 1), LasPoint(10, 0, 120, 2, 1), LasPoint(10, 10, 150, 2, 1), LasPoint(0, 10, 130, 2, 1), LasPoint(5, 5, 125, 6, 7) };
+			LasData[] grid = new LasData[64];
+			grid[0].z = -9999;
+			GCHandle pin = GCHandle.Alloc(points, GCHandleType.Pinned);
+			GCHandle pinGrid = GCHandle.Alloc(grid, GCHandleType.Pinned);
+			int h = TriLibImport.CreateDT();
+			Assert.Equal(-1, TriLibImport.InterpolateDT(h, -1, -1, 2, 2, 7, 7, 0, pinGrid.AddrOfPinnedObject()));
+			Assert.Equal(5, TriLibImport.InitializeDT(h, pin.AddrOfPinnedObject(), 5));
+			Assert.Equal(4, TriLibImport.TriangulateDT(h));
+			Assert.Equal(25, TriLibImport.InterpolateDT(h, -1, -1, 2, 2, 7, 7, 0, pinGrid.AddrOfPinnedObject()));
+			Assert.Equal(new object[] { -9999, 105, (byte)10, (byte)2, (ushort)1 }, new object[] { grid[0].z, grid[8].z, grid[8].i, grid[8].cls, grid[8].id });
+			Assert.Equal(new object[] { 2 * 9 + 3 * 5 + 100, (byte)90, (byte)6, (ushort)7 }, new object[] { grid[3 * 7 + 5].z, grid[3 * 7 + 5].i, grid[3 * 7 + 3].cls, grid[3 * 7 + 3].id });
+			Assert.Equal(0, TriLibImport.InterpolateDT(h, -1, -1, 2, 2, 7, 7, 24.9, pinGrid.AddrOfPinnedObject()));
+
+			// red, green, blue, near infrared into the bytes after z (kept), rows 8 cells apart
+			Assert.Equal(25, TriLibImport.InterpolateDTEx(h, -1, -1, 2, 2, 7, 7, 25, pinGrid.AddrOfPinnedObject(), 8, eSecondaryInterp.RGB));
+			Assert.Equal(new object[] { 2 * 3 + 3 * 1 + 100, (byte)(20 * 1), (byte)0, (byte)7 }, new object[] { grid[9].z, grid[9].i, grid[9].cls, (byte)(grid[9].id >> 8) });
+			Assert.Equal((byte)(20 * 3), grid[8 * 2 + 1].i);
+			Assert.Equal(0, TriLibImport.FreeDT(h));
+			Assert.Equal(-1, TriLibImport.FreeDT(h));
+			pin.Free();
+			pinGrid.Free();
+		}
+
+		[Fact]
+		public void D7_TriLib_TriangulationIsDelaunayAndNeedsAnArea()
+		{
+			// of the two diagonals of this rhombus only the short one (x = 0, z = 10) gives empty circumcircles
+			LasPtData[] points = { LasPoint(-3, 0, 0, 0, 0), LasPoint(3, 0, 0, 0, 0), LasPoint(0, 1, 10, 0, 0), LasPoint(0, -1, 10, 0, 0) };
+			LasData[] grid = new LasData[1];
+			GCHandle pin = GCHandle.Alloc(points, GCHandleType.Pinned);
+			GCHandle pinGrid = GCHandle.Alloc(grid, GCHandleType.Pinned);
+			int h = TriLibImport.CreateDT();
+			TriLibImport.InitializeDT(h, pin.AddrOfPinnedObject(), 4);
+			Assert.Equal(2, TriLibImport.TriangulateDT(h));
+			Assert.Equal(1, TriLibImport.InterpolateDT(h, 0, 0, 1, 1, 1, 1, 0, pinGrid.AddrOfPinnedObject()));
+			Assert.Equal(10, grid[0].z);
+			points[2].x = 6;
+			points[2].y = 0;
+			TriLibImport.InitializeDT(h, pin.AddrOfPinnedObject(), 3);
+			Assert.Equal(-1, TriLibImport.TriangulateDT(h));
+			TriLibImport.FreeDT(h);
+			pin.Free();
+			pinGrid.Free();
+		}
+
+		[Fact]
+		public void D7_TriLibg_InterpolatesRegisteredBuffersWithTheirNulls()
+		{
+			// z = x + y; the last value of each input buffer is its null value
+			InputPoint[] points = new InputPoint[5];
+			double[] xy = { 0, 0, 10, 0, 10, 10, 0, 10, 5, 5 };
+			for (int i = 0; i < 5; i++)
+			{
+				points[i].x = xy[2 * i];
+				points[i].y = xy[2 * i + 1];
+			}
+			double[] z = { 0, 10, 20, 10, 10, -9999 };
+			byte[] cls = { 1, 1, 2, 2, 5, 255 };
+			double[] zGrid = new double[49];
+			int[] clsGrid = new int[49];
+			GCHandle[] pins = { GCHandle.Alloc(points, GCHandleType.Pinned), GCHandle.Alloc(z, GCHandleType.Pinned), GCHandle.Alloc(cls, GCHandleType.Pinned), GCHandle.Alloc(zGrid, GCHandleType.Pinned), GCHandle.Alloc(clsGrid, GCHandleType.Pinned) };
+			int h = TriLibgImport.CreateDT();
+			TriLibgImport.InitializeDT(h, pins[0].AddrOfPinnedObject(), 5);
+			Assert.Equal(4, TriLibgImport.TriangulateDT(h));
+			Assert.Equal(1, TriLibgImport.RegisterZInterpolationBuffer(h, true, pins[1].AddrOfPinnedObject(), pins[3].AddrOfPinnedObject(), 5));
+			Assert.Equal(2, TriLibgImport.RegisterInterpolationBuffer(h, eDataType.DTUCHAR, eDataType.DTINT32, true, pins[2].AddrOfPinnedObject(), pins[4].AddrOfPinnedObject(), 5));
+			Assert.Equal(25, TriLibgImport.InterpolateBuffers(h, -1, -1, 2, 2, 7, 7, 7, 0));
+			Assert.Equal(new object[] { -9999.0, 255, 8.0, 1, 10.0, 5, 12.0, 2 }, new object[] { zGrid[0], clsGrid[0], zGrid[7 + 4], clsGrid[7 + 4], zGrid[3 * 7 + 3], clsGrid[3 * 7 + 3], zGrid[5 * 7 + 2], clsGrid[5 * 7 + 2] });
+
+			// a point without z voids its triangles in every buffer
+			z[1] = -9999;
+			Assert.Equal(15, TriLibgImport.InterpolateBuffers(h, -1, -1, 2, 2, 7, 7, 7, 0));
+			Assert.Equal(new object[] { -9999.0, 255, 12.0, 2 }, new object[] { zGrid[7 + 4], clsGrid[7 + 4], zGrid[5 * 7 + 2], clsGrid[5 * 7 + 2] });
+			Assert.Equal(0, TriLibgImport.UnregisterInterpolationBuffers(h));
+			Assert.Equal(0, TriLibgImport.FreeDT(h));
+			foreach (GCHandle pin in pins)
+			{
+				pin.Free();
+			}
 		}
 	}
 }
