@@ -9,7 +9,7 @@
 static dt_t **handles;
 static int nhandles;
 
-int dt_create(void)
+int CreateDT(void)
 {
 	int h;
 	dt_t **grown;
@@ -85,8 +85,9 @@ int dt_init(dt_t *dt, const void *pts, int npts, size_t stride)
 
 /* Delaunay triangulation of the points by qhull (options of qdelaunay, triangulated output). Gives the number of
    triangles, or -1 when the points span no triangle. */
-int dt_triangulate(dt_t *dt)
+int TriangulateDT(int handle)
 {
+	dt_t *dt = dt_get(handle);
 	qhT qh_qh;
 	qhT *qh = &qh_qh;
 	coordT *coords;
@@ -96,6 +97,8 @@ int dt_triangulate(dt_t *dt)
 	int i, n, v[3], curlong, totlong, *tri;
 	double area;
 
+	if (dt == NULL)
+		return -1;
 	free(dt->tri);
 	dt->tri = NULL;
 	dt->ntri = 0;

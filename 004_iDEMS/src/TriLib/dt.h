@@ -19,11 +19,13 @@ typedef void (*dt_cell_fn)(void *ctx, size_t out, const int v[3], const double w
 /* Called for each grid cell that no triangle covers. */
 typedef void (*dt_void_fn)(void *ctx, size_t out);
 
-int dt_create(void);
+/* Entry points both libraries share: a new handle (-1 when none can be had); the triangulation of the handle's points. */
+int CreateDT(void);
+int TriangulateDT(int handle);
+
 dt_t *dt_get(int handle);
 int dt_free(int handle);
 int dt_init(dt_t *dt, const void *pts, int npts, size_t stride);
-int dt_triangulate(dt_t *dt);
 int dt_interpolate(dt_t *dt, double xs, double ys, double dx, double dy, int cols, int rows, int bufwidth, double maxarea,
 	const unsigned char *void_pts, dt_cell_fn cell, dt_void_fn empty, void *ctx);
 

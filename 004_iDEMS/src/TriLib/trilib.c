@@ -53,11 +53,6 @@ static void cell(void *ctx, size_t out, const int v[3], const double w[3])
 		rgbn[k] = (uint8_t)round(w[0] * (&p[0]->red)[k] + w[1] * (&p[1]->red)[k] + w[2] * (&p[2]->red)[k]);
 }
 
-int CreateDT(void)
-{
-	return dt_create();
-}
-
 int FreeDT(int handle)
 {
 	return dt_free(handle);
@@ -68,13 +63,6 @@ int InitializeDT(int handle, const LasPtData *pts, int npts)
 	dt_t *dt = dt_get(handle);
 
 	return dt == NULL ? -1 : dt_init(dt, pts, npts, sizeof(LasPtData));
-}
-
-int TriangulateDT(int handle)
-{
-	dt_t *dt = dt_get(handle);
-
-	return dt == NULL ? -1 : dt_triangulate(dt);
 }
 
 /* Fills the cells of the grid nodes (xs + col * dx, ys + row * dy) that lie in a triangle of at most maxarea (any when

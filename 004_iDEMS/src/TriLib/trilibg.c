@@ -99,11 +99,6 @@ static int add(int handle, int in_type, int out_type, int nearest, int output, c
 	return reg->count;
 }
 
-int CreateDT(void)
-{
-	return dt_create();
-}
-
 int UnregisterInterpolationBuffers(int handle)
 {
 	registry_t *reg = registry(handle);
@@ -132,13 +127,6 @@ int InitializeDT(int handle, const InputPoint *pts, int npts)
 	dt_t *dt = dt_get(handle);
 
 	return dt == NULL ? -1 : dt_init(dt, pts, npts, sizeof(InputPoint));
-}
-
-int TriangulateDT(int handle)
-{
-	dt_t *dt = dt_get(handle);
-
-	return dt == NULL ? -1 : dt_triangulate(dt);
 }
 
 /* A buffer of input values (one per point) to interpolate linearly, or to take from the nearest point, into out.
