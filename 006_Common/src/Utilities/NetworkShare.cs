@@ -203,8 +203,8 @@ namespace QuaneRex
 				return strUNCPath;
 			} // if
 	
-			// maybe they passed in c:\file
-			if (strUNCPath.Substring(1,2) == @":\")
+			// maybe they passed in c:\file (or /file)
+			if (strUNCPath.Substring(1,2) == @":\" || strUNCPath[0] == '/')
 			{
 				return strUNCPath;
 			} // if
@@ -218,7 +218,7 @@ namespace QuaneRex
 			String strShareName = strUNCPath.Substring(iIndex + 1, iDirSep - iIndex - 1);
 	
 			// finally get the (possible) path under the share (\\server\share\path)
-			String strShareSubPath = strUNCPath.Substring(iDirSep);
+			String strShareSubPath = strUNCPath.Substring(iDirSep).Replace('\\', Path.DirectorySeparatorChar);
 							
 			// see if it is on our local machine
 			string strSubKey = @"SYSTEM\CurrentControlSet\Services\LanmanServer\Shares";

@@ -92,9 +92,12 @@ namespace CALTEVO.Repository
             strFiles = new string[nNumTypes];
 
             int nCurType = 0;
+            string strFileMessage, strFileErrorMessage;
             foreach (IGCPhysicalFile file in physFilesByType)
             {
-                strFiles[nCurType++] = GetBestFileForEntity(m_strMachineName, e, type, allPhysFiles, file, out strMessage, out strErrorMessage);
+                strFiles[nCurType++] = GetBestFileForEntity(m_strMachineName, e, type, allPhysFiles, file, out strFileMessage, out strFileErrorMessage);
+                strMessage += strFileMessage;
+                strErrorMessage += strFileErrorMessage;
             }
 
             physFilesByType.Dispose();
@@ -130,6 +133,7 @@ namespace CALTEVO.Repository
 
             int nFileCount = 0;
             Hashtable typeMap = new Hashtable();
+            string strFileMessage, strFileErrorMessage;
            foreach(IGCPhysicalFile file in allPhysFiles)
             {
                 fileTypes[nFileCount] = file.Type;
@@ -143,7 +147,9 @@ namespace CALTEVO.Repository
                 }
                 nIndices[nFileCount] = (int)typeMap[fileTypes[nFileCount]];
                 
-                strFiles[nFileCount] = GetBestFileForEntity(m_strMachineName, e, fileTypes[nFileCount], allPhysFiles, file, out strMessage, out strErrorMessage);
+                strFiles[nFileCount] = GetBestFileForEntity(m_strMachineName, e, fileTypes[nFileCount], allPhysFiles, file, out strFileMessage, out strFileErrorMessage);
+                strMessage += strFileMessage;
+                strErrorMessage += strFileErrorMessage;
                 ++nFileCount;
             }
         }

@@ -5,5 +5,9 @@ namespace CALTEVO.Repository.API
 	/// </summary>
 	public interface IGCEventRegistrar
 	{
+		/// <summary>
+		/// Raised with each repository event sent to the session (e.g. GCClientEventHandler.RepositoryClientEventHandler)
+		/// </summary>
+		event RepositoryEventHandlerDelegate RepositoryEvent;
 	}
 }

@@ -96,10 +96,7 @@ namespace CALTEVO.Repository.Shared
                     throw (new GCRepositoryException(strNoExe));
                 }
 
-                if (!strEXEPath.EndsWith(@"\"))
-                    strEXEPath += @"\";
-
-                strCommand = strEXEPath + strCommand;
+                strCommand = Path.Combine(strEXEPath, strCommand);
 
                 if (!File.Exists(strCommand))
                 {
