@@ -229,10 +229,11 @@ namespace CALTEVO.Repository.Server
 		}
 
 		/// <summary>
-		/// No client registers for events with the stand-in, so there is nobody to notify.
+		/// Tells the sessions registered for events that the entity changed.
 		/// </summary>
 		public void FireChangeNotification(GCEntityChangeFlags changeFlags, int nSessionID, int nSessionIDToExclude)
 		{
+			m_data.FireEvent(new RepositoryEventArgs(GCEvent.EntityChanged, ProjectID, LayerID, m_nID, null, 0, 0, 0, (int)changeFlags), nSessionID, nSessionIDToExclude);
 		}
 
 		/// <summary>

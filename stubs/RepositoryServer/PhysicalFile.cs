@@ -21,9 +21,11 @@ namespace CALTEVO.Repository.Server
 			m_locations = new PhysicalFileLocationsCollection(this);
 			foreach (XmlElement eLocation in e.SelectNodes("Location"))
 			{
-				m_locations.m_items.Add(new PhysicalFileLocation(Path.GetFullPath(RepositoryData.Text(eLocation, "Path", "")),
+				PhysicalFileLocation location = new PhysicalFileLocation(Path.GetFullPath(RepositoryData.Text(eLocation, "Path", "")),
 					RepositoryData.Bool(eLocation, "Original", false), RepositoryData.Bool(eLocation, "Warehouse", false),
-					false, RepositoryData.Bool(eLocation, "Valid", true)));
+					false, RepositoryData.Bool(eLocation, "Valid", true));
+				location.m_strMachine = RepositoryData.Text(eLocation, "Machine", null);
+				m_locations.m_items.Add(location);
 			}
 		}
 

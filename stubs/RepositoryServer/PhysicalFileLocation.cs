@@ -6,7 +6,8 @@ using QuaneRex;
 namespace CALTEVO.Repository.Server
 {
 	/// <summary>
-	/// A copy of a file: the original (in the warehouse) or a cache, on the machine of its UNC path (else this machine), valid or not.
+	/// A copy of a file: the original (in the warehouse) or a cache, valid or not, on the machine the data file names (a share
+	/// mounted at the same path everywhere), else on the machine of its UNC path, else on this machine.
 	/// </summary>
 	public class PhysicalFileLocation : ServerObject, IGCPhysicalFileLocation
 	{
@@ -15,6 +16,7 @@ namespace CALTEVO.Repository.Server
 		private bool m_bWarehouse;
 		private bool m_bDispatchCache;
 		public bool m_bValid;
+		public string m_strMachine;
 
 		public PhysicalFileLocation(string strFullPath, bool bOriginal, bool bWarehouse, bool bDispatchCache, bool bValid)
 		{
@@ -34,6 +36,10 @@ namespace CALTEVO.Repository.Server
 		{
 			get
 			{
+				if (m_strMachine != null)
+				{
+					return m_strMachine;
+				}
 				string strMachine = NetworkShare.GetMachineNameFromUNCPath(m_strFullPath);
 				return (strMachine == "") ? RepositoryData.Current.m_strMachineName : strMachine;
 			}

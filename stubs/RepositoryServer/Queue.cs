@@ -1,6 +1,7 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCQueue, a queue of entities.
 using System;
 using CALTEVO.Repository.API;
+using CALTEVO.Repository.Shared;
 
 namespace CALTEVO.Repository.Server
 {
@@ -67,10 +68,19 @@ namespace CALTEVO.Repository.Server
 		}
 
 		/// <summary>
-		/// No client registers for events with the stand-in, so there is nobody to notify.
+		/// Tells the sessions registered for events that the queue's entities (of the layer of its last item) changed.
 		/// </summary>
 		public void FireChangeNotificationForEntities(GCEntityChangeFlags changeFlags, int nSessionID, int nSessionIDToExclude)
 		{
+			int[] nEntityIDs = new int[m_items.Count];
+			int nLayerID = 0;
+			for (int i = 0; i < nEntityIDs.Length; i++)
+			{
+				GCQueueItem item = (GCQueueItem)m_items[i];
+				nEntityIDs[i] = item.EntityID;
+				nLayerID = item.LayerID;
+			}
+			RepositoryData.Current.FireEvent(new RepositoryEventArgs(GCEvent.EntitiesChanged, m_nProjectID, nLayerID, 0, nEntityIDs, 0, 0, m_nID, (int)changeFlags), nSessionID, nSessionIDToExclude);
 		}
 	}
 }

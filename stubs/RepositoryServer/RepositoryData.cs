@@ -27,6 +27,7 @@ namespace CALTEVO.Repository.Server
 		public Hashtable m_projects = new Hashtable();
 		public Hashtable m_parameters = new Hashtable();
 		public Hashtable m_queues = new Hashtable();
+		public Hashtable m_eventRegistrars = new Hashtable();
 		public string m_strMachineName = System.Environment.MachineName.ToLower();
 		private int m_nLastID = 1000;
 
@@ -79,6 +80,25 @@ namespace CALTEVO.Repository.Server
 		public int NextID()
 		{
 			return Interlocked.Increment(ref m_nLastID);
+		}
+
+		/// <summary>
+		/// Sends an event fired by a session to the event registrars of all sessions but the one to exclude.
+		/// </summary>
+		public void FireEvent(CALTEVO.Repository.Shared.RepositoryEventArgs args, int nSessionID, int nSessionIDToExclude)
+		{
+			args.InstanceID = nSessionID;
+			args.InstanceIDToExclude = nSessionIDToExclude;
+			lock (m_eventRegistrars.SyncRoot)
+			{
+				foreach (EventRegistrar registrar in m_eventRegistrars.Values)
+				{
+					if (registrar.m_nSessionID != nSessionIDToExclude)
+					{
+						registrar.Send(args);
+					}
+				}
+			}
 		}
 
 		public Environment FindEnvironment(int nEnvID)

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Runtime.Remoting;
 using CALTEVO.Repository.API;
 using CALTEVO.Repository.Shared;
+using QuaneRex;
 
 namespace CALTEVO.Repository.Server
 {
@@ -164,6 +165,31 @@ namespace CALTEVO.Repository.Server
 			Console.WriteLine("SubTaskExited task {0} sub-task {1} exit code {2}", nTaskID, nSubTaskID, nExitCode);
 		}
 
+		/// <summary>
+		/// The event registrar of the session, made on the first call.
+		/// </summary>
+		public IGCEventRegistrar CreateEventRegistrar(int nSessionID)
+		{
+			lock (m_data.m_eventRegistrars.SyncRoot)
+			{
+				EventRegistrar registrar = (EventRegistrar)m_data.m_eventRegistrars[nSessionID];
+				if (registrar == null)
+				{
+					registrar = new EventRegistrar(nSessionID);
+					m_data.m_eventRegistrars[nSessionID] = registrar;
+				}
+				return registrar;
+			}
+		}
+
+		/// <summary>
+		/// The server links the files on its side: UNC names of its own shares stand for their local folders there.
+		/// </summary>
+		public bool CreateRepositoryHardLink(String strLinkName, String strSourceName)
+		{
+			return NetworkShare.CreateHardLink(null, strLinkName, strSourceName);
+		}
+
 		public void Dispose()
 		{
 			RemotingServices.Disconnect(this);
@@ -176,7 +202,6 @@ namespace CALTEVO.Repository.Server
 		public IGCProject CopyProject(int nSourceProjectID, String strNewName, String strNewDescription) { throw new NotImplementedException(); }
 		public IGCUsersCollection GetUsersList() { throw new NotImplementedException(); }
 		public IGCUserGroupsCollection GetUserGroupsList() { throw new NotImplementedException(); }
-		public IGCEventRegistrar CreateEventRegistrar(int nSessionID) { throw new NotImplementedException(); }
 		public IGCQueue GetQueue(int nSessionID, GCQueueType gcQueueType, string strQueueName) { throw new NotImplementedException(); }
 		public void DeleteEventRegistrar(int nSessionID) { throw new NotImplementedException(); }
 		public IGCExecutor CreateExecutor(int nSessionID) { throw new NotImplementedException(); }
@@ -185,7 +210,6 @@ namespace CALTEVO.Repository.Server
 		public IGCCredentials ReEstablishCredentials(int nID, String strMachineName) { throw new NotImplementedException(); }
 		public IGCParametersCollection GetParametersList(String strAppName) { throw new NotImplementedException(); }
 		public void FireEvent(GCEvent gcEvent, int nFlags, int nSessionID, int nSessionIDToExclude, int nLayerID, int nEntityID, int nProjectID, int[] nEntityIDs, int nEnvironmentID, int nEnvironmentClassID, int nQueueID) { throw new NotImplementedException(); }
-		public bool CreateRepositoryHardLink(String strLinkName, String strSourceName) { throw new NotImplementedException(); }
 		public bool WouldAnyWarehouseFilesBeRefreshedFromOtherCaches(String strTargetMachine, IGCQueue iGCQueue) { throw new NotImplementedException(); }
 		public bool IsQueueNeeded(IGCQueue iGCQueue, bool bMultiMode) { throw new NotImplementedException(); }
 		public void ModifyMultiExtendedInfo(IGCQueue iGCQueue, String[] strExtInfoColNames, object[] objExtInfoValues, bool bWrite) { throw new NotImplementedException(); }
