@@ -91,6 +91,14 @@ namespace CALTEVO.Repository.Server
 			get { return RepositoryData.Names(m_xml, "Groups"); }
 		}
 
+		/// <summary>
+		/// The ID of the step's colour in the colour scheme (0: none).
+		/// </summary>
+		public int ColorID
+		{
+			get { return RepositoryData.Int(m_xml, "Color", 0); }
+		}
+
 		public int ChecklistStepDefinitionID
 		{
 			get { return ID; }
@@ -176,6 +184,5 @@ namespace CALTEVO.Repository.Server
 		public string Notes { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		public string ExceptionNote { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		public int Color { get { throw new NotImplementedException(); } }
-		public int ColorID { get { throw new NotImplementedException(); } }
 	}
 }

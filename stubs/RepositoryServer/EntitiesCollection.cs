@@ -56,7 +56,24 @@ namespace CALTEVO.Repository.Server
 		{
 		}
 
-		public IGCEntity PrivateFindByID(GCStatusValues gcDummyStatusValue, int nEntityID, IGCQueue iActiveQueue, IGCQueue iSelectionQueue, IGCQueue iWSQueue, out int nInQueues) { throw new NotImplementedException(); }
+		/// <summary>
+		/// The entity with this ID (null if none) and the queues given that hold it: 1 the active queue, 2 the selection, 4 the
+		/// working set (GCEntitySurrogate.SetByID reads them so).
+		/// </summary>
+		public IGCEntity PrivateFindByID(GCStatusValues gcDummyStatusValue, int nEntityID, IGCQueue iActiveQueue, IGCQueue iSelectionQueue, IGCQueue iWSQueue, out int nInQueues)
+		{
+			IGCQueue[] queues = { iActiveQueue, iSelectionQueue, iWSQueue };
+			nInQueues = 0;
+			for (int i = 0; i < queues.Length; i++)
+			{
+				if (queues[i] != null && queues[i].Contains(nEntityID))
+				{
+					nInQueues |= 1 << i;
+				}
+			}
+			return FindByID(nEntityID);
+		}
+
 		public IGCEntitiesCollection FindByClassID(int nEntityClassID) { throw new NotImplementedException(); }
 		public IGCEntitiesCollection FindByParentID(int nParentID) { throw new NotImplementedException(); }
 		public IGCEntitiesCollection FindByGraphic(IGCGraphic iGCGraphic, int nCoordSysID) { throw new NotImplementedException(); }

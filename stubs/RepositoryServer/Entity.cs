@@ -237,6 +237,82 @@ namespace CALTEVO.Repository.Server
 		}
 
 		/// <summary>
+		/// The entity's state as a map client's symbology (GCSymbology) reads it; "current" is the given user's part, "standard"
+		/// the entity's as everybody sees it. Locks: write lock 0x01 held by the user, 0x02 by anybody, read lock 0x04 / 0x08,
+		/// annotation lock 0x10, selected by the user 0x20. Caches: transition state (bits 0-3), cache state + 1 on the user's
+		/// machine (bits 8-15) and on any machine (bits 16-23): 1 a valid cache of a valid warehouse file, 2 a valid cache of one
+		/// that is not, 0 no valid cache. Colour IDs (6 bits, interleaved as GCSymbology reads them) of the checklist steps: the
+		/// first not started (63 when all are complete), the last complete, in progress, suspended, pending; current among those
+		/// the user may change. Steps without a colour are not painted.
+		/// </summary>
+		public void GetStatusValuesEncoded(GCStatusValues gcDummyStatusValue, int nEnvClassID, IGCCredentials iGCCreds, out string strName, out int nLockAndSelectedValues, out int nCachesAndTransState, out int nColorIDs1, out int nColorIDs2, out int nEntityTypeID)
+		{
+			strName = m_strName;
+			nEntityTypeID = m_type.ID;
+			nLockAndSelectedValues = Held(GCStatusValues.WRITE_LOCK, iGCCreds, 0x01, 0x02) | Held(GCStatusValues.READ_LOCK, iGCCreds, 0x04, 0x08) |
+				Held(GCStatusValues.ANNOTATION_LOCK, iGCCreds, 0x10, 0x10) | Held(GCStatusValues.SELECTED, iGCCreds, 0x20, 0);
+			int nCurrentCache = 0, nStandardCache = 0;
+			foreach (IGCPhysicalFile file in m_files)
+			{
+				bool bWarehouseValid = false;
+				foreach (IGCPhysicalFileLocation location in file.Locations)
+				{
+					bWarehouseValid |= location.Warehouse && location.Valid;
+				}
+				foreach (IGCPhysicalFileLocation location in file.Locations)
+				{
+					if (!location.Warehouse && location.Valid)
+					{
+						nStandardCache = Math.Max(nStandardCache, bWarehouseValid ? 1 : 2);
+						if (string.Compare(location.Machine, iGCCreds.MachineName, true) == 0)
+						{
+							nCurrentCache = Math.Max(nCurrentCache, bWarehouseValid ? 1 : 2);
+						}
+					}
+				}
+			}
+			nCachesAndTransState = (int)m_transitionState | (nCurrentCache << 8) | (nStandardCache << 16);
+			int[] nCurrent = new int[5], nStandard = new int[5];
+			if (m_data.FindChecklistDefinition(m_type.ID, nEnvClassID) != null)
+			{
+				GCChecklistStatus[] states = { GCChecklistStatus.NOT_STARTED, GCChecklistStatus.COMPLETE, GCChecklistStatus.IN_PROGRESS, GCChecklistStatus.SUSPENDED, GCChecklistStatus.PENDING };
+				bool bComplete = true;
+				foreach (ChecklistStep step in ((ChecklistStepsCollection)GetChecklistForEnvClassID(nEnvClassID).Steps).m_items)
+				{
+					int i = Array.IndexOf(states, step.Status);
+					bComplete &= (i == 1);
+					if (i >= 0 && (i > 0 || nStandard[0] == 0))
+					{
+						nStandard[i] = step.ColorID;
+					}
+					if (i >= 0 && (i > 0 || nCurrent[0] == 0) && iGCCreds.Validate(step.UserOrGroupNames))
+					{
+						nCurrent[i] = step.ColorID;
+					}
+				}
+				if (bComplete)
+				{
+					nCurrent[0] = nStandard[0] = 63;
+				}
+			}
+			nColorIDs1 = nCurrent[1] | (nStandard[1] << 6) | (nCurrent[0] << 12) | (nStandard[0] << 18) | (nCurrent[2] << 24);
+			nColorIDs2 = nStandard[2] | (nCurrent[3] << 6) | (nStandard[3] << 12) | (nCurrent[4] << 18) | (nStandard[4] << 24);
+		}
+
+		/// <summary>
+		/// nCurrent | nStandard when the user holds the status value, nStandard when another user does, else 0.
+		/// </summary>
+		private int Held(GCStatusValues flag, IGCCredentials iGCCreds, int nCurrent, int nStandard)
+		{
+			IGCCredentials holder = (IGCCredentials)m_statusHolders[flag];
+			if (holder == null)
+			{
+				return 0;
+			}
+			return (string.Compare(holder.UserName, iGCCreds.UserName, true) == 0) ? (nCurrent | nStandard) : nStandard;
+		}
+
+		/// <summary>
 		/// Changes are kept in memory as they are made: nothing more to write.
 		/// </summary>
 		public void Write()
@@ -257,7 +333,6 @@ namespace CALTEVO.Repository.Server
 		public void GetStatusValueForUser(GCStatusValues gcStatusValue, IGCCredentials iGCCredentials, out bool gcValue, out int nIDKey, out string strReason) { throw new NotImplementedException(); }
 		public void GetStatusValueForAnyOtherUser(GCStatusValues gcStatusValue, IGCCredentials iGCCredentials, out bool gcValue, out int nIDKey, out string strReason) { throw new NotImplementedException(); }
 		public IGCChecklistStep ValidateStep(int nActiveEnvironmentClassID, int nSelectedChecklistDefinitionID, string strSelectedChecklistStepKey, out IGCChecklist wsChkList) { throw new NotImplementedException(); }
-		public void GetStatusValuesEncoded(GCStatusValues gcDummyStatusValue, int nEnvClassID, IGCCredentials iGCCreds, out string strName, out int nLockAndSelectedValues, out int nCachesAndTransState, out int nColorIDs1, out int nColorIDs2, out int nEntityTypeID) { throw new NotImplementedException(); }
 		public void ChangeStatusValue(GCStatusValues gcOriginalValue, GCStatusValues gcNewValue, int nIDKey, string strLockReason, IGCCredentials iGCCredentials) { throw new NotImplementedException(); }
 		public bool Reference { get { throw new NotImplementedException(); } }
 		public bool PhysicalFileMarkWarehouseAsValid(GCPhysicalFileType type, int nIndex, bool bMarkOthersAsInvalid) { throw new NotImplementedException(); }

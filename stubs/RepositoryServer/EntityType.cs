@@ -62,6 +62,20 @@ namespace CALTEVO.Repository.Server
 			return info;
 		}
 
+		/// <summary>
+		/// The checklist definition of this type in an environment class (none or one).
+		/// </summary>
+		public IGCChecklistDefinitionsCollection FindChecklistDefinitionsByEnvironmentClassID(int nEnvClassID)
+		{
+			ChecklistDefinitionsCollection definitions = new ChecklistDefinitionsCollection();
+			XmlElement eDefinition = RepositoryData.Current.FindChecklistDefinition(ID, nEnvClassID);
+			if (eDefinition != null)
+			{
+				definitions.m_items.Add(eDefinition);
+			}
+			return definitions;
+		}
+
 		public bool SystemSupplied { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		public IGCEntityClass ParentClass { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		public string FamiliarName { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
@@ -73,7 +87,6 @@ namespace CALTEVO.Repository.Server
 		public bool RequiresDiskSpace { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		public bool RequiresUniqueName { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		public bool FileNamesMatchEntity { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-		public IGCChecklistDefinitionsCollection FindChecklistDefinitionsByEnvironmentClassID(int nEnvClassID) { throw new NotImplementedException(); }
 		public int DefaultFontLookup { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		public void Write() { throw new NotImplementedException(); }
 	}

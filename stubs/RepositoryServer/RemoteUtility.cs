@@ -66,9 +66,13 @@ namespace CALTEVO.Repository.Server
 			return m_data.m_machines;
 		}
 
+		public IGCColorScheme GetIGCColorScheme(IGCCredentials iGCCreds)
+		{
+			return m_data.m_colorScheme;
+		}
+
 		public IGCSystemInfo GetIGCSystemInfo(IGCCredentials iGCCreds) { throw new NotImplementedException(); }
 		public IGCRepositoryDB GetIGCRepositoryDB(IGCCredentials iGCCreds) { throw new NotImplementedException(); }
-		public IGCColorScheme GetIGCColorScheme(IGCCredentials iGCCreds) { throw new NotImplementedException(); }
 		public IGCEntityClassesCollection GetIGCEntityClassesCollection(IGCCredentials iGCCreds) { throw new NotImplementedException(); }
 		public IGCLayerClassesCollection GetIGCLayerClassesCollection(IGCCredentials iGCCreds) { throw new NotImplementedException(); }
 		public IGCEnvironmentsCollection GetIGCEnvironmentsCollection(IGCCredentials iGCCreds) { throw new NotImplementedException(); }

@@ -22,6 +22,7 @@ namespace CALTEVO.Repository.Server
 		public CoordinateSystemsCollection m_coordinateSystems = new CoordinateSystemsCollection();
 		public MenuDefinitionsCollection m_menus = new MenuDefinitionsCollection();
 		public MachinesCollection m_machines = new MachinesCollection();
+		public ColorScheme m_colorScheme;
 		public Hashtable m_environments = new Hashtable();
 		public ArrayList m_checklistDefinitions = new ArrayList();
 		public Hashtable m_projects = new Hashtable();
@@ -66,6 +67,9 @@ namespace CALTEVO.Repository.Server
 						break;
 					case "CoordinateSystem":
 						m_coordinateSystems.m_items.Add(new CoordinateSystem(e));
+						break;
+					case "ColorScheme":
+						m_colorScheme = new ColorScheme(e);
 						break;
 					case "Menu":
 						m_menus.m_items.Add(new Menu(e));
