@@ -169,7 +169,7 @@ namespace CALTEVO.Repository
                                 if (m_BaseGraphicType == GCBaseGraphicType.eArea ||
                                     m_BaseGraphicType == GCBaseGraphicType.eLine)
                                 {
-                                    m_nPolygonDirection = (iGCGraphic as IGCPolygon).PolygonDirection;
+                                    m_nPolygonDirection = (iGCGraphic is IGCPolygon) ? (iGCGraphic as IGCPolygon).PolygonDirection : 0;
                                 }
                             }
                         }
@@ -217,7 +217,7 @@ namespace CALTEVO.Repository
                                     if (m_BaseGraphicType == GCBaseGraphicType.eArea ||
                                         m_BaseGraphicType == GCBaseGraphicType.eLine)
                                     {
-                                        m_nPolygonDirection = (iGCGraphic as IGCPolygon).PolygonDirection;
+                                        m_nPolygonDirection = (iGCGraphic is IGCPolygon) ? (iGCGraphic as IGCPolygon).PolygonDirection : 0;
                                     }
                                 }
                             }
