@@ -1,6 +1,7 @@
 // Repository server stand-in (stubs/RepositoryServer): the in-memory repository, loaded from its data file.
 using System;
 using System.Collections;
+using System.Text;
 using System.Threading;
 using System.Xml;
 using CALTEVO.Repository.API;
@@ -72,6 +73,9 @@ namespace CALTEVO.Repository.Server
 						break;
 					case "Project":
 						m_projects[Int(e, "ID", 0)] = new Project(e);
+						break;
+					case "Parameter":
+						m_parameters[Text(e, "App", "") + "|" + Text(e, "Name", "")] = Encoding.UTF8.GetBytes(e.InnerXml);
 						break;
 				}
 			}
