@@ -75,8 +75,9 @@ namespace Infragistics.Win.UltraWinEditors
 			{
 				RadioButton rb = new RadioButton();
 				rb.Text = m_items[i].ToString();
-				rb.AutoSize = true;
 				rb.Location = new System.Drawing.Point(0, y);
+				// items a text line apart, as the option set draws them (a RadioButton's preferred height has padding)
+				rb.Size = new System.Drawing.Size(rb.PreferredSize.Width, Font.Height + 2);
 				rb.Checked = i == m_checkedIndex;
 				int index = i;
 				rb.CheckedChanged += delegate
@@ -87,7 +88,7 @@ namespace Infragistics.Win.UltraWinEditors
 					}
 				};
 				Controls.Add(rb);
-				y += rb.PreferredSize.Height + m_itemSpacingVertical;
+				y += rb.Height + m_itemSpacingVertical;
 			}
 		}
 	}

@@ -124,14 +124,14 @@ namespace Infragistics.Win.UltraWinGrid
 				DataGridViewRow row = value == null ? null : GridRowOf(value);
 				if (row == null)
 				{
-					m_grid.CurrentCell = null;
+					SetCurrentCell(null);
 					return;
 				}
 				foreach (DataGridViewCell cell in row.Cells)
 				{
 					if (cell.Visible)
 					{
-						m_grid.CurrentCell = cell;
+						SetCurrentCell(cell);
 						break;
 					}
 				}
@@ -149,13 +149,13 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				if (value == null)
 				{
-					m_grid.CurrentCell = null;
+					SetCurrentCell(null);
 					return;
 				}
 				DataGridViewRow row = GridRowOf(value.Row);
 				if (row != null && value.Column.GridColumn != null)
 				{
-					m_grid.CurrentCell = row.Cells[value.Column.GridColumn.Index];
+					SetCurrentCell(row.Cells[value.Column.GridColumn.Index]);
 				}
 			}
 		}
@@ -287,6 +287,22 @@ namespace Infragistics.Win.UltraWinGrid
 				}
 			}
 			return null;
+		}
+
+		/// <summary>Moves the current cell, keeping the selected rows (as the active row leaves the selection alone; Mono's DataGridView selects only the new current row, or none).</summary>
+		private void SetCurrentCell(DataGridViewCell cell)
+		{
+			List<DataGridViewRow> selected = new List<DataGridViewRow>();
+			foreach (DataGridViewRow r in m_grid.SelectedRows)
+			{
+				selected.Add(r);
+			}
+			m_grid.CurrentCell = cell;
+			m_grid.ClearSelection();
+			foreach (DataGridViewRow r in selected)
+			{
+				r.Selected = true;
+			}
 		}
 
 		private static DataRow DataRowOf(DataGridViewRow r)
