@@ -299,6 +299,7 @@ namespace CALTEVO.iDEMSControls {
 				}
 			}
 			bool bChecked;
+			m_sources.Clear();
 			foreach (int funID in sortedKeys) {
 				if (idTable != null) {
 					bChecked = idTable.ContainsKey(funID);
