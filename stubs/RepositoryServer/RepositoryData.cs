@@ -1,6 +1,7 @@
 // Repository server stand-in (stubs/RepositoryServer): the in-memory repository, loaded from its data file.
 using System;
 using System.Collections;
+using System.Text;
 using System.Threading;
 using System.Xml;
 using CALTEVO.Repository.API;
@@ -22,11 +23,13 @@ namespace CALTEVO.Repository.Server
 		public CoordinateSystemsCollection m_coordinateSystems = new CoordinateSystemsCollection();
 		public MenuDefinitionsCollection m_menus = new MenuDefinitionsCollection();
 		public MachinesCollection m_machines = new MachinesCollection();
+		public ColorScheme m_colorScheme;
 		public Hashtable m_environments = new Hashtable();
 		public ArrayList m_checklistDefinitions = new ArrayList();
 		public Hashtable m_projects = new Hashtable();
 		public Hashtable m_parameters = new Hashtable();
 		public Hashtable m_queues = new Hashtable();
+		public Hashtable m_eventRegistrars = new Hashtable();
 		public string m_strMachineName = System.Environment.MachineName.ToLower();
 		private int m_nLastID = 1000;
 
@@ -66,11 +69,17 @@ namespace CALTEVO.Repository.Server
 					case "CoordinateSystem":
 						m_coordinateSystems.m_items.Add(new CoordinateSystem(e));
 						break;
+					case "ColorScheme":
+						m_colorScheme = new ColorScheme(e);
+						break;
 					case "Menu":
 						m_menus.m_items.Add(new Menu(e));
 						break;
 					case "Project":
 						m_projects[Int(e, "ID", 0)] = new Project(e);
+						break;
+					case "Parameter":
+						m_parameters[Text(e, "App", "") + "|" + Text(e, "Name", "")] = Encoding.UTF8.GetBytes(e.InnerXml);
 						break;
 				}
 			}
@@ -79,6 +88,25 @@ namespace CALTEVO.Repository.Server
 		public int NextID()
 		{
 			return Interlocked.Increment(ref m_nLastID);
+		}
+
+		/// <summary>
+		/// Sends an event fired by a session to the event registrars of all sessions but the one to exclude.
+		/// </summary>
+		public void FireEvent(CALTEVO.Repository.Shared.RepositoryEventArgs args, int nSessionID, int nSessionIDToExclude)
+		{
+			args.InstanceID = nSessionID;
+			args.InstanceIDToExclude = nSessionIDToExclude;
+			lock (m_eventRegistrars.SyncRoot)
+			{
+				foreach (EventRegistrar registrar in m_eventRegistrars.Values)
+				{
+					if (registrar.m_nSessionID != nSessionIDToExclude)
+					{
+						registrar.Send(args);
+					}
+				}
+			}
 		}
 
 		public Environment FindEnvironment(int nEnvID)

@@ -39,6 +39,7 @@ namespace Infragistics.Win.UltraWinGrid
 			m_grid.CellValidating += Grid_CellValidating;
 			m_grid.CellEndEdit += Grid_CellEndEdit;
 			m_grid.DataError += Grid_DataError;
+			m_grid.RowsRemoved += Grid_RowsRemoved;
 			Controls.Add(m_grid);
 		}
 
@@ -123,14 +124,14 @@ namespace Infragistics.Win.UltraWinGrid
 				DataGridViewRow row = value == null ? null : GridRowOf(value);
 				if (row == null)
 				{
-					m_grid.CurrentCell = null;
+					SetCurrentCell(null);
 					return;
 				}
 				foreach (DataGridViewCell cell in row.Cells)
 				{
 					if (cell.Visible)
 					{
-						m_grid.CurrentCell = cell;
+						SetCurrentCell(cell);
 						break;
 					}
 				}
@@ -148,13 +149,13 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				if (value == null)
 				{
-					m_grid.CurrentCell = null;
+					SetCurrentCell(null);
 					return;
 				}
 				DataGridViewRow row = GridRowOf(value.Row);
 				if (row != null && value.Column.GridColumn != null)
 				{
-					m_grid.CurrentCell = row.Cells[value.Column.GridColumn.Index];
+					SetCurrentCell(row.Cells[value.Column.GridColumn.Index]);
 				}
 			}
 		}
@@ -178,6 +179,27 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			m_initializing = false;
 			ApplyLayout();
+		}
+
+		/// <summary>The element at a point of the grid: a scroll bar's, a cell's inside its row's, a row selector's (the row's), else the grid's own.</summary>
+		internal UIElement ElementFromPoint(UIElement gridElement, Point point)
+		{
+			if (m_grid.IsOverScrollBar(point))
+			{
+				return new UltraWinScrollBar.ScrollBarUIElement(gridElement);
+			}
+			DataGridView.HitTestInfo hit = m_grid.HitTest(point.X, point.Y);
+			if (hit.RowIndex < 0 || (hit.Type != DataGridViewHitTestType.Cell && hit.Type != DataGridViewHitTestType.RowHeader))
+			{
+				return gridElement;
+			}
+			UltraGridRow row = RowOf(m_grid.Rows[hit.RowIndex]);
+			if (row == null)
+			{
+				return gridElement;
+			}
+			UIElement rowElement = new UIElement(gridElement, row);
+			return hit.Type == DataGridViewHitTestType.Cell ? new UIElement(rowElement, CellOf(hit.RowIndex, hit.ColumnIndex, true)) : rowElement;
 		}
 
 		internal void RaiseMouseEvent(MouseEventArgs e, bool down)
@@ -265,6 +287,22 @@ namespace Infragistics.Win.UltraWinGrid
 				}
 			}
 			return null;
+		}
+
+		/// <summary>Moves the current cell, keeping the selected rows (as the active row leaves the selection alone; Mono's DataGridView selects only the new current row, or none).</summary>
+		private void SetCurrentCell(DataGridViewCell cell)
+		{
+			List<DataGridViewRow> selected = new List<DataGridViewRow>();
+			foreach (DataGridViewRow r in m_grid.SelectedRows)
+			{
+				selected.Add(r);
+			}
+			m_grid.CurrentCell = cell;
+			m_grid.ClearSelection();
+			foreach (DataGridViewRow r in selected)
+			{
+				r.Selected = true;
+			}
 		}
 
 		private static DataRow DataRowOf(DataGridViewRow r)
@@ -473,6 +511,12 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				EndRowEdit(e.RowIndex);
 			}
+		}
+
+		/// <summary>Rows removed from the data leave no row selected (Mono's DataGridView selects the next one without telling).</summary>
+		private void Grid_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
+		{
+			m_grid.ClearSelection();
 		}
 
 		private void Grid_DataError(object sender, DataGridViewDataErrorEventArgs e)
