@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using CALTEVO.PointVue;
@@ -10,8 +9,8 @@ namespace CALTEVO.Tests
 {
 	/// <summary>
 	/// The toolbar behaviours that only PointVue's toolbars manager uses, driven through the PointVue form's own toolbar and
-	/// menus (GCMenuBuilder's are in K5): images from the image list, option sets, state buttons, every copy of a tool
-	/// following its root, the MRU list tool and the MDI window list.
+	/// menus (GCMenuBuilder's are in K5; the MRU list tool and the MDI window list are in P5 and P7): images from the image
+	/// list, option sets, state buttons, every copy of a tool following its root.
 	/// </summary>
 	public class ToolbarTests
 	{
@@ -45,44 +44,6 @@ namespace CALTEVO.Tests
 				Assert.False(legend.Visible);
 				Assert.All(copies, item => Assert.False(IsChecked(item)));
 			}
-		}
-
-		[Fact]
-		public void Toolbar_MruListAndWindowList_DrivePointVue()
-		{
-			// message boxes (the missing file's) are closed as soon as they are up
-			Timer closer = new Timer();
-			closer.Tick += delegate
-			{
-				foreach (Form form in Application.OpenForms)
-				{
-					if (form.Modal)
-					{
-						form.Close();
-						break;
-					}
-				}
-			};
-			closer.Start();
-			using (PointVue.PointVue pv = new PointVue.PointVue())
-			{
-				pv.Show();
-				Form view = new Form();
-				view.Text = "View 1";
-				view.MdiParent = pv;
-				view.Show();
-				((ToolStripMenuItem)Items(pv, "Window")[0]).ShowDropDown();
-				Assert.Equal("&1 View 1", Assert.Single(Items(pv, "MDIWindowList")).Text);
-
-				// the entry clicked is the list tool's SelectedItem in ToolClick: PointVue reports the missing file and drops it
-				string strMissing = Path.Combine(Path.GetTempPath(), "pvtest_missing.las");
-				ListTool mru = (ListTool)pv.ultraTBMgr.Tools["MRUList"];
-				mru.ListToolItems.Insert(0, strMissing, "pvtest_missing.las");
-				((ToolStripMenuItem)Items(pv, "File")[0]).ShowDropDown();
-				Items(pv, "MRUList").Find(item => item.Text == "pvtest_missing.las").PerformClick();
-				Assert.False(mru.ListToolItems.Exists(strMissing));
-			}
-			closer.Stop();
 		}
 
 		/// <summary>
