@@ -488,7 +488,7 @@ namespace CALTEVO.PointVue
 				PointVueForm().OnViewBackingStoreDraw(true, this);
 			}
 			
-			Gl.glClearColor((float) vsd.bgcolor.R / 256, (float) vsd.bgcolor.G / 256, (float) vsd.bgcolor.B / 256, 1);
+			Gl.glClearColor((float) vsd.bgcolor.R / 255, (float) vsd.bgcolor.G / 255, (float) vsd.bgcolor.B / 255, 1);
 			
 			if(vsd.bZbuffering) Gl.glDepthFunc(Gl.GL_LESS);
 			else                Gl.glDepthFunc(Gl.GL_ALWAYS);
@@ -693,9 +693,9 @@ namespace CALTEVO.PointVue
 		{
 			float[] alpha256 = new float[3];
 			
-			alpha256[0] = (float) color.R / 256;
-			alpha256[1] = (float) color.G / 256;
-			alpha256[2] = (float) color.B / 256;
+			alpha256[0] = (float) color.R / 255;
+			alpha256[1] = (float) color.G / 255;
+			alpha256[2] = (float) color.B / 255;
 			
 			return alpha256;
 		}
@@ -798,10 +798,10 @@ namespace CALTEVO.PointVue
 		{
 			float[] alpha256 = new float[4];
 			
-			alpha256[0] = (float) color.R / 256;
-			alpha256[1] = (float) color.G / 256;
-			alpha256[2] = (float) color.B / 256;
-			alpha256[3] = (float) color.A / 256;
+			alpha256[0] = (float) color.R / 255;
+			alpha256[1] = (float) color.G / 255;
+			alpha256[2] = (float) color.B / 255;
+			alpha256[3] = (float) color.A / 255;
 			
 			return alpha256;
 		}
@@ -1174,7 +1174,7 @@ namespace CALTEVO.PointVue
 			Gl.glPixelStorei(Gl.GL_UNPACK_ROW_LENGTH,   oglCtl.Width);
 			Gl.glPixelStorei(Gl.GL_PACK_ROW_LENGTH,     oglCtl.Width);
 
-			Gl.glReadPixels(0, 0, oglCtl.Width, oglCtl.Height, Gl.GL_RGBA, Gl.GL_BYTE, bsRGBA);
+			Gl.glReadPixels(0, 0, oglCtl.Width, oglCtl.Height, Gl.GL_RGBA, Gl.GL_UNSIGNED_BYTE, bsRGBA);
 			Gl.glReadPixels(0, 0, oglCtl.Width, oglCtl.Height, Gl.GL_DEPTH_COMPONENT, Gl.GL_FLOAT, bsDepth);
 			
 			bsWidth  = oglCtl.Width;
@@ -1218,7 +1218,7 @@ namespace CALTEVO.PointVue
 			
 			Gl.glColorMask(1,1,1, 1);
 			Gl.glDepthMask(0);
-			Gl.glDrawPixels(e.ClipRectangle.Width, e.ClipRectangle.Height, Gl.GL_RGBA,  Gl.GL_BYTE, bsRGBA);
+			Gl.glDrawPixels(e.ClipRectangle.Width, e.ClipRectangle.Height, Gl.GL_RGBA,  Gl.GL_UNSIGNED_BYTE, bsRGBA);
 			Gl.glDepthMask(1);
 			
 			if(vsd.bZbuffering) Gl.glDepthFunc(Gl.GL_LESS);

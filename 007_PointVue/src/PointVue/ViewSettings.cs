@@ -252,7 +252,7 @@ namespace CALTEVO.PointVue
             //
             this.uneMaxDisplayPoints.FormatString = "N0";
             resources.ApplyResources(this.uneMaxDisplayPoints, "uneMaxDisplayPoints");
-            this.uneMaxDisplayPoints.MinValue = 0;
+            this.uneMaxDisplayPoints.MinValue = 1;
             this.uneMaxDisplayPoints.Name = "uneMaxDisplayPoints";
             this.uneMaxDisplayPoints.PromptChar = ' ';
             this.uneMaxDisplayPoints.Value = 5000000;
@@ -337,7 +337,7 @@ namespace CALTEVO.PointVue
             //
             this.uneMaxDynamicPoints.FormatString = "N0";
             resources.ApplyResources(this.uneMaxDynamicPoints, "uneMaxDynamicPoints");
-            this.uneMaxDynamicPoints.MinValue = 0;
+            this.uneMaxDynamicPoints.MinValue = 1;
             this.uneMaxDynamicPoints.Name = "uneMaxDynamicPoints";
             this.uneMaxDynamicPoints.PromptChar = ' ';
             this.uneMaxDynamicPoints.Value = 100000;
@@ -1055,7 +1055,7 @@ namespace CALTEVO.PointVue
             {
                 try
                 {
-                    DataRow dr = dt.Rows[ugr.Index];
+                    DataRow dr = dt.Select("Value = " + ugr.Cells["Value"].Value)[0];
                     if(editRowsDlg.bChangeColor == true)
                     {
                         if(editRowsDlg.ChangeColorMethod == EditRows.eChangeColorMethod.Solid)

@@ -164,7 +164,7 @@ namespace CALTEVO.PointVue
 	this.uneMaxReadPoints.FormatString = "N0";
 	this.uneMaxReadPoints.ImeMode = ( (System.Windows.Forms.ImeMode)(resources.GetObject( "uneMaxReadPoints.ImeMode" )) );
 	this.uneMaxReadPoints.Location = ( (System.Drawing.Point)(resources.GetObject( "uneMaxReadPoints.Location" )) );
-	this.uneMaxReadPoints.MinValue = 0;
+	this.uneMaxReadPoints.MinValue = 1;
 	this.uneMaxReadPoints.Name = "uneMaxReadPoints";
 	this.uneMaxReadPoints.PromptChar = ' ';
 	this.uneMaxReadPoints.RightToLeft = ( (System.Windows.Forms.RightToLeft)(resources.GetObject( "uneMaxReadPoints.RightToLeft" )) );
