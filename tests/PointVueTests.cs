@@ -1,13 +1,19 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using CALTEVO.LASLib;
 using CALTEVO.PointVue;
+using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinToolbars;
 using Microsoft.Win32;
 using QuaneRex;
@@ -19,7 +25,7 @@ using PointVueForm = CALTEVO.PointVue.PointVue;
 namespace CALTEVO.Tests
 {
 	/// <summary>
-	/// Jobs P1-P11 of PointVue, driven through its own main form, toolbar tools, event handlers and 3-D views under Xvfb,
+	/// Jobs P1-P18 of PointVue, driven through its own main form, toolbar tools, event handlers and 3-D views under Xvfb,
 	/// on small LAS files written by the library into a temp folder; the rules they rest on. PointVue's per-user settings
 	/// (HKCU\Software\CALTEVO\PointVue) are put back as they were after each test.
 	/// </summary>
@@ -32,6 +38,7 @@ namespace CALTEVO.Tests
 		private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "pv_" + Guid.NewGuid().ToString("N"));
 		private readonly string[] m_astrArgs = Environment.GetCommandLineArgs();
 		private readonly Dictionary<string, object> m_settings = new Dictionary<string, object>();
+		private readonly string m_strDesktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
 
 		// Mono keeps the command line that Environment.GetCommandLineArgs() hands to PointVue_Activated here.
 		[DllImport("__Internal")]
@@ -58,6 +65,7 @@ namespace CALTEVO.Tests
 			}
 			Registry.CurrentUser.DeleteSubKeyTree(KEY, false);
 			Args();
+			Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", m_strDir);	// Mono's file dialogs start on the desktop
 		}
 
 		public void Dispose()
@@ -67,6 +75,7 @@ namespace CALTEVO.Tests
 				form.Dispose();
 			}
 			mono_runtime_set_main_args(m_astrArgs.Length, m_astrArgs);
+			Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", m_strDesktop);
 			Registry.CurrentUser.DeleteSubKeyTree(KEY, false);
 			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KEY))
 			{
@@ -224,10 +233,14 @@ namespace CALTEVO.Tests
 			Pump();
 		}
 
-		/// <summary>Runs action; each modal window it opens is handed once to answer, which closes it.</summary>
+		/// <summary>
+		/// Runs action; each modal window it opens is handed once to answer, which closes it (a failure in answer closes
+		/// the window and is thrown here).
+		/// </summary>
 		private static void Modal(Action action, Action<Form> answer)
 		{
 			List<Form> answered = new List<Form>();
+			Exception error = null;
 			using (Timer timer = new Timer())
 			{
 				timer.Interval = 100;
@@ -238,7 +251,18 @@ namespace CALTEVO.Tests
 						if (form.Modal && form.Visible && !answered.Contains(form))
 						{
 							answered.Add(form);
-							form.BeginInvoke((MethodInvoker)delegate { answer(form); });
+							form.BeginInvoke((MethodInvoker)delegate
+							{
+								try
+								{
+									answer(form);
+								}
+								catch (Exception e)
+								{
+									error = error ?? e;
+									form.Close();
+								}
+							});
 						}
 					}
 				};
@@ -246,12 +270,66 @@ namespace CALTEVO.Tests
 				action();
 			}
 			Pump();
+			if (error != null)
+			{
+				throw new Exception(error.Message, error);
+			}
+		}
+
+		/// <summary>Answers Mono's file dialog (it starts on the desktop, the temp folder here) with a file.</summary>
+		private static void Pick(Form dlg, string strPath)
+		{
+			foreach (Control c in dlg.Controls)
+			{
+				if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+				{
+					c.Text = strPath;		// the file name box
+				}
+			}
+			((Button)dlg.AcceptButton).PerformClick();
 		}
 
 		/// <summary>The text of a message box.</summary>
 		private static string MessageText(Form box)
 		{
 			return (string)Get(box, "msgbox_text");
+		}
+
+		/// <summary>Clicks a button of a dialog (only one the user can reach: on the shown tab, enabled).</summary>
+		private static void Press(Form dlg, string strButton)
+		{
+			((Button)Get(dlg, strButton)).PerformClick();
+			Pump();
+		}
+
+		/// <summary>Types a number into a numeric editor of a dialog and leaves it.</summary>
+		private static UltraNumericEditor Type(Form dlg, string strEditor, string strText)
+		{
+			UltraNumericEditor une = (UltraNumericEditor)Get(dlg, strEditor);
+			une.Text = strText;
+			Raise(une, "Validating", new CancelEventArgs());
+			return une;
+		}
+
+		private static void Tab(Form dlg, string strTab)
+		{
+			UltraTabControl tabs = (UltraTabControl)Get(dlg, "ultraTabControlViewSettings");
+			tabs.SelectedTab = tabs.Tabs[strTab];
+			Pump();
+		}
+
+		/// <summary>The cells of the columns of a View Settings grid, row after row as the grid shows them.</summary>
+		private static List<object> Cells(Form dlg, string strGrid, params string[] astrColumns)
+		{
+			List<object> cells = new List<object>();
+			foreach (UltraGridRow row in ((UltraGrid)Get(dlg, strGrid)).Rows)
+			{
+				foreach (string strColumn in astrColumns)
+				{
+					cells.Add(row.Cells[strColumn].Value);
+				}
+			}
+			return cells;
 		}
 
 		private static View3d View(PointVueForm pv, int i = 0)
@@ -410,26 +488,7 @@ namespace CALTEVO.Tests
 			string strLas = Las("open.las", 1);
 			PointVueForm pv = Start();
 			pv.optionsDlg.maxPointsToRead = NX * NY / 2;
-			string strDesktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
-			Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", m_strDir);	// Mono's file dialog starts on the desktop
-			try
-			{
-				Modal(() => Click(pv, "File Open"), dlg =>
-				{
-					foreach (Control c in dlg.Controls)
-					{
-						if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
-						{
-							c.Text = strLas;		// the file name box
-						}
-					}
-					((Button)dlg.AcceptButton).PerformClick();
-				});
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", strDesktop);
-			}
+			Modal(() => Click(pv, "File Open"), dlg => Pick(dlg, strLas));
 			Assert.Equal(NX * NY / 2, pv.lidarPoints.Count);		// every second point
 			Assert.Equal("Data Thinned 1:2", ((StatusBarPanel)Get(pv, "statusBarStaticPanel")).Text);
 			Assert.False(((Button)Get(pv, "butCancel")).Visible);
@@ -650,7 +709,7 @@ namespace CALTEVO.Tests
 				Assert.Equal(modes[i] == eColorBy.Intensity, grey);
 			}
 			Click(pv, "Colorby Classification");
-			Assert.True(Screen(v).ContainsKey(Color.FromArgb(199, 129, 0)));	// TerraScan ground
+			Assert.True(Screen(v).ContainsKey(Color.FromArgb(200, 130, 0)));	// TerraScan ground
 			Click(pv, "Apply Intensity");
 			Assert.Equal(eColorBy.ClassAndIntensity, v.vsd.colorBy);
 			Assert.True(Screen(v).Count > 3);
@@ -663,7 +722,7 @@ namespace CALTEVO.Tests
 		{
 			PointVueForm pv = Open(Las("axes.las", 0));
 			View3d v = View(pv);
-			Color white = Color.FromArgb(254, 254, 254);
+			Color white = Color.FromArgb(255, 255, 255);
 			Assert.True(Screen(v).ContainsKey(white));
 			Click(pv, "View AxesToggle");
 			Assert.False(v.vsd.bAxesOn);
@@ -671,6 +730,292 @@ namespace CALTEVO.Tests
 			Assert.True(Lit(v) >= 180);
 			Click(pv, "View AxesToggle");
 			Assert.True(Screen(v).ContainsKey(white));
+		}
+
+		[Fact]
+		public void P12_ElevationLegend_FollowsTheActiveViewAndItsCloseBoxUnchecksTheTool()
+		{
+			PointVueForm pv = Open(Las("legend.las", 0));
+			Click(pv, "Window New");
+			View3d v1 = View(pv, 0), v2 = View(pv, 1);
+			v2.vsd.saturation = 0.3;
+			ColorElevationLegend legend = (ColorElevationLegend)Get(pv, "colorElevationLegend");
+			Control inactive = (Control)Get(legend, "ulblInactive");
+			Click(pv, "View ElevationColors");
+			Assert.True(legend.Visible);
+			Assert.False(inactive.Visible);					// view 2 colours by depth
+			Assert.Equal(0.3, legend.elevationColorControl1.ColorSaturation);
+			Click(pv, "Colorby Classification");
+			Assert.True(inactive.Visible);
+			v1.Activate();
+			Pump();
+			Assert.False(inactive.Visible);
+			Assert.Equal(0.6, legend.elevationColorControl1.ColorSaturation);
+			v2.Activate();
+			Pump();
+			Assert.True(inactive.Visible);
+			legend.Close();									// its close box
+			Pump();
+			Assert.False(legend.Visible || legend.IsDisposed);
+			Assert.False(((StateButtonTool)pv.ultraTBMgr.Tools["View ElevationColors"]).Checked);
+			Assert.False(((ToolStripButton)Item(pv, "View ElevationColors")).Checked);
+		}
+
+		[Fact]
+		public void P13_ViewSettings_ShowsAppliesDefaultsAndSavesAndLoadsTheActiveViewsSettings()
+		{
+			PointVueForm pv = Open(Las("settings.las", 0));
+			View3d v = View(pv);
+			v.vsd.pointSize = 2;
+			v.vsd.saturation = 0.4;
+			v.vsd.lowerIntensityPercentClip = 1.5;
+			((ModulatableColor)v.vsd.classColorMap[5]).priority = 7;
+			string strPvs = Path.Combine(m_strDir, "view.pvs");
+			Color bg = Color.FromArgb(200, 100, 50);
+			Modal(() => Click(pv, "View Settings"), dlg =>
+			{
+				if (!(dlg is ViewSettings))
+				{
+					Pick(dlg, strPvs);		// Save, then Load
+					return;
+				}
+				UltraComboEditor size = (UltraComboEditor)Get(dlg, "ucePointSize"), colorBy = (UltraComboEditor)Get(dlg, "uceColorBy");
+				UltraColorPicker background = (UltraColorPicker)Get(dlg, "ucpBackgroundColor");
+				Assert.Equal(1, size.SelectedIndex);
+				Assert.Equal(0.4, ((CALTEVO.iDEMSControls.ElevationColorControl)Get(dlg, "elevationColorControl1")).ColorSaturation);
+				Assert.Equal(1.5, ((UltraNumericEditor)Get(dlg, "uneILowerClip")).Value);
+				Assert.Equal(new object[] { 2, 1, 5, 7, 6, 1 }, Cells(dlg, "ugClass", "Value", "Priority"));
+				Assert.Equal(new object[] { 1, 2, 3 }, Cells(dlg, "ugReturn", "Value"));
+				Assert.Equal(new object[] { 1, 2 }, Cells(dlg, "ugSourceID", "Value"));
+				size.SelectedIndex = 3;
+				colorBy.Text = "Classification";
+				background.Color = bg;
+				Assert.Equal(5000000, Type(dlg, "uneMaxDisplayPoints", "0").Value);	// refused: it divides
+				Press(dlg, "buttApply");
+				Assert.Equal(new object[] { 4, eColorBy.Classification, bg }, new object[] { v.vsd.pointSize, v.vsd.colorBy, v.vsd.bgcolor });
+				Press(dlg, "bSave");
+				Press(dlg, "butDefault");
+				Assert.Equal(new object[] { 0, eColorBy.Depth, Color.Black }, new object[] { size.SelectedIndex,
+					colorBy.SelectedItem.DataValue, background.Color });
+				Assert.Equal(new object[] { 2, 1, 5, 1, 6, 1 }, Cells(dlg, "ugClass", "Value", "Priority"));
+				Press(dlg, "bLoad");
+				Assert.Equal(new object[] { 3, eColorBy.Classification, bg }, new object[] { size.SelectedIndex,
+					colorBy.SelectedItem.DataValue, background.Color });
+				Assert.Equal(new object[] { 2, 1, 5, 7, 6, 1 }, Cells(dlg, "ugClass", "Value", "Priority"));
+				Tab(dlg, "Return");
+				Press(dlg, "bOK");
+			});
+			Assert.True(File.Exists(strPvs));
+			Assert.True(Screen(v)[bg] > Gl3d(v).Width * Gl3d(v).Height / 2);		// the background drawn as chosen
+			Assert.True(Screen(v).ContainsKey(Color.FromArgb(200, 130, 0)));		// ground points
+		}
+
+		[Fact]
+		public void P14_EditRows_ChangesColourAndPriorityOfTheSelectedClassAndSourceIDRows()
+		{
+			PointVueForm pv = Open(Las("edit.las", 0));
+			View3d v = View(pv);
+			Action<Form> edit = null;
+			string strMessage = null;
+			Modal(() => Click(pv, "View Settings"), dlg =>
+			{
+				if (dlg is EditRows)
+				{
+					edit(dlg);
+					((Button)dlg.AcceptButton).PerformClick();
+					return;
+				}
+				if (!(dlg is ViewSettings))
+				{
+					strMessage = MessageText(dlg);
+					dlg.Close();
+					return;
+				}
+				Tab(dlg, "Classification");
+				UltraGrid ug = (UltraGrid)Get(dlg, "ugClass");
+				DataGridView grid = (DataGridView)ug.Controls[0];
+				grid.Sort(grid.Columns["Name"], ListSortDirection.Descending);	// High Vegetation (5), Ground (2), Building (6)
+				foreach (UltraGridRow row in ug.Rows)
+				{
+					row.Selected = (int)row.Cells["Value"].Value == 5;
+				}
+				edit = er =>
+				{
+					Assert.Equal(255, ((NumericUpDown)Get(er, "nudPriority")).Maximum);
+					((CheckBox)Get(er, "cbChangeColor")).Checked = true;
+					((RadioButton)Get(er, "rbSaturation")).Checked = true;
+					((NumericUpDown)Get(er, "nudSaturation")).Value = 0.5M;
+					((CheckBox)Get(er, "cbChangePriority")).Checked = true;
+					((RadioButton)Get(er, "rbEqualsValue")).Checked = true;
+				};
+				Press(dlg, "ubEditClassRows");
+				Assert.Equal(new object[] { 5, 5, Color.FromArgb(128, 255, 128), 2, 1, Color.FromArgb(200, 130, 0), 6, 1, Color.Red },
+					Cells(dlg, "ugClass", "Value", "Priority", "Color"));
+
+				grid.CurrentCell = grid.Rows[0].Cells["Priority"];		// a class priority above 255 is refused
+				grid.BeginEdit(true);
+				grid.EditingControl.Text = "300";
+				grid.EndEdit();
+				Pump();
+				Assert.Equal(5, Cells(dlg, "ugClass", "Priority")[0]);
+
+				Tab(dlg, "SourceID");
+				foreach (UltraGridRow row in ((UltraGrid)Get(dlg, "ugSourceID")).Rows)
+				{
+					row.Selected = true;
+				}
+				edit = er =>
+				{
+					((CheckBox)Get(er, "cbChangeColor")).Checked = true;
+					((Button)Get(er, "bColor")).BackColor = Color.Navy;
+					((CheckBox)Get(er, "cbChangePriority")).Checked = true;
+					((NumericUpDown)Get(er, "nudPriority")).Value = 9;
+				};
+				Press(dlg, "ubEditRows");
+				Press(dlg, "bOK");
+			});
+			Assert.Equal(Strings.GetString("TXT_MaxPriority255"), strMessage);
+			ModulatableColor high = (ModulatableColor)v.vsd.classColorMap[5], ground = (ModulatableColor)v.vsd.classColorMap[2];
+			Assert.Equal(new object[] { 5, Color.FromArgb(128, 255, 128).ToArgb(), 1, Color.FromArgb(200, 130, 0).ToArgb() },
+				new object[] { high.priority, high.baseColor.ToArgb(), ground.priority, ground.baseColor.ToArgb() });
+			foreach (int id in new[] { 1, 2 })
+			{
+				ModulatableColor mc = (ModulatableColor)v.vsd.sourceIDColorMap[id];
+				Assert.Equal(new object[] { 9, Color.Navy.ToArgb() }, new object[] { mc.priority, mc.baseColor.ToArgb() });
+			}
+			Assert.False(pv.ClassPrioritySorted || pv.SourceIDPrioritySorted);
+		}
+
+		[Fact]
+		public void P15_FileInformation_ShowsTheHeaderAndVariableLengthRecords()
+		{
+			string strLas = Las("info.las", 1);
+			PointVueForm pv = Open(strLas);
+			string strInfo = null;
+			Modal(() => Click(pv, "Tools File Information"), dlg =>
+			{
+				strInfo = ((Control)Get(dlg, "uteFileInfo")).Text;
+				dlg.Close();
+			});
+			foreach (string strLine in new[] { "Information for: " + strLas, "Version:\t\t\t1.1", "System Identifier:\t\tCALTEVO",
+				"Point Data Format(0-99):\t1", "Number of point records:\t200", "  by return:\t\t[1]- 67  [2]- 67  [3]- 66  [4]- 0  [5]- 0  ",
+				"XYZ scales :\t\t0.01  0.01  0.001", "Max XYZs:\t\t" + N6(500019) + "    " + N6(4000009) + "    " + N6(109.5),
+				"\tUser ID: \t\tLASF_Projection", "\tRecord ID: \t34735", "\tDescription: \tCALTEVO Timestamp" })
+			{
+				Assert.True(strInfo.Contains(strLine + "\r\n"), strInfo);
+			}
+		}
+
+		private static string N6(double d)
+		{
+			return d.ToString("N6").PadLeft(15);
+		}
+
+		[Fact]
+		public void P16_CompareHeader_ShowsHeaderAndLoadedPointExtents()
+		{
+			PointVueForm pv = Start();
+			pv.optionsDlg.maxPointsToRead = NX * NY / 3;		// every third point: the last row is not read
+			Call(pv, "OpenLidarFile", Las("compare.las", 0));
+			string strText = null;
+			Modal(() => Click(pv, "Tools CompareHeader"), dlg =>
+			{
+				strText = dlg.Text + "\n" + ((frmText)dlg).TextBox.Text;
+				dlg.Close();
+			});
+			Assert.Equal(Strings.GetString("TXT_ComparePointsToHeaderRange") + "\n"
+				+ Strings.GetString("TXT_HeaderMinXYZ") + "\t\t" + N6(500000) + "    " + N6(4000000) + "    " + N6(100) + "\r\n"
+				+ Strings.GetString("TXT_PointsMinXYZ") + "\t\t" + N6(500000) + "    " + N6(4000000) + "    " + N6(100) + "\r\n"
+				+ Strings.GetString("TXT_HeaderMaxXYZ") + "\t\t" + N6(500019) + "    " + N6(4000009) + "    " + N6(109.5) + "\r\n"
+				+ Strings.GetString("TXT_PointsMaxXYZ") + "\t\t" + N6(500019) + "    " + N6(4000008) + "    " + N6(109.5) + "\r\n",
+				strText);
+		}
+
+		[Fact]
+		public void P17_Options_MaxPointsReopensTheFileAndWheelPolarityReverses()
+		{
+			PointVueForm pv = Open(Las("options.las", 0));
+			string strQuestion = null;
+			Modal(() => Click(pv, "Tools Options"), dlg =>
+			{
+				if (!(dlg is Options))
+				{
+					strQuestion = MessageText(dlg);
+					dlg.DialogResult = DialogResult.Yes;
+					return;
+				}
+				Assert.Equal(10000000, Type(dlg, "uneMaxReadPoints", "0").Value);		// refused: nothing would be read
+				Type(dlg, "uneMaxReadPoints", "50");
+				((UltraCheckEditor)Get(dlg, "uceWheelPolarity")).Checked = true;
+				Press(dlg, "butOK");
+			});
+			Assert.Equal(Strings.GetString("Maximum points to read from the file has changed.  Do you want to reopen the file to reflect this new setting ?"),
+				strQuestion);
+			Assert.Equal(new object[] { 50, -1, "Data Thinned 1:4" }, new object[] { pv.lidarPoints.Count, pv.optionsDlg.wheelPolarity,
+				((StatusBarPanel)Get(pv, "statusBarStaticPanel")).Text });
+			View3d v = View(pv);
+			Mouse(v, "Wheel", MouseButtons.None, 120, 120, -120);
+			Assert.Equal(1.24, v.vsd.zoomFactor, 6);			// the wheel zooms the other way
+		}
+
+		[Fact]
+		public void P18_AboutShowsProductAndVersionAndHelpAsksForItsChm()
+		{
+			PointVueForm pv = Start();
+			List<string> texts = new List<string>();
+			Modal(() =>
+			{
+				Click(pv, "Help About");
+				Click(pv, "Help PointVueHelp");
+			}, dlg =>
+			{
+				texts.Add(dlg is About ? dlg.Text + "|" + dlg.Controls[0].Text : MessageText(dlg));
+				dlg.Close();
+			});
+			Assert.Equal("About PointVue LE|PointVue LE\nVersion 1.0.0", texts[0]);
+			Assert.Contains("NIIRS10/PointVue_LE.chm", texts[1].Replace('\\', '/'));		// no CHM viewer here
+		}
+
+		[Fact]
+		public void View3d_PartialRepaintFromBackingStoreKeepsTheColours()
+		{
+			PointVueForm pv = Open(Las("repaint.las", 0));
+			View3d v = View(pv);
+			Click(pv, "Colorby Classification");
+			Dictionary<Color, int> drawn = Screen(v);
+			SimpleOpenGlControl gl = Gl3d(v);
+			using (Graphics g = gl.CreateGraphics())
+			{
+				Raise(gl, "Paint", new PaintEventArgs(g, new Rectangle(0, 0, gl.Width, gl.Height / 2)));	// uncovered
+			}
+			Assert.Equal(drawn, Screen(v));
+		}
+
+		[Fact]
+		public void PvsFile_ReadBackWhateverAssemblyWroteItWithDefaultSourceIDColoursAndTheirLevels()
+		{
+			ViewSettingsData vsd = new ViewSettingsData();
+			vsd.sourceIDColorMap = vsd.CreateDefaultSourceIDColorMap(new Hashtable { { 12, 1 }, { 3, 5 }, { 7, 2 } }, 65536);
+			vsd.colorBy = eColorBy.SourceIDandIntensity;
+			vsd.center.x = 12.5f;
+			MemoryStream ms = new MemoryStream();
+			new BinaryFormatter().Serialize(ms, vsd);
+			ms.Position = 0;
+			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = (SerializationBinder)Activator.CreateInstance(typeof(ViewSettingsData).Assembly.GetType(
+				"CALTEVO.PointVue.PointVueSettingsDeserializationBinder"), true);
+			ViewSettingsData back = (ViewSettingsData)bf.Deserialize(ms);
+			Assert.Equal(new object[] { eColorBy.SourceIDandIntensity, 12.5f, 3 }, new object[] { back.colorBy, back.center.x,
+				back.sourceIDColorMap.Count });
+			int hue = 0;
+			foreach (int id in new[] { 3, 7, 12 })		// the pool's hues in the order of the IDs
+			{
+				ModulatableColor mc = (ModulatableColor)back.sourceIDColorMap[id];
+				Assert.Equal(QuaneRex.Colors.ColorUtil.HSVtoRGB(hue, 0.6f, 0.8f), mc.baseColor);
+				Assert.Equal(mc.baseColor.G / 255.0, mc.RGBFromIntensityIndex(255)[1], 6);		// levels rebuilt after loading
+				hue += 150;
+			}
+			Assert.Equal(typeof(ModulatableColor), bf.Binder.BindToType("PointVue LE, Version=2.0.0.0", "PointVue.ModulatableColor"));
 		}
 
 		[Fact]
