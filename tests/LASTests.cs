@@ -23,7 +23,7 @@ namespace CALTEVO.Tests
 		}
 
 		/// <summary>A LAS 1.1 header as WriterManager makes it (scale 0.01 / 0.001, no offsets).</summary>
-		private static LASHdr Hdr(short epsg, byte format)
+		internal static LASHdr Hdr(short epsg, byte format)
 		{
 			LASHdr hdr = new LASHdr();
 			hdr.auiNumPointsByReturn = new uint[5];

@@ -102,21 +102,9 @@ namespace CALTEVO.Tests
 		/// </summary>
 		private string Las(string strName, byte format, bool rgb = false)
 		{
-			LASHdr hdr = new LASHdr();
-			hdr.auiNumPointsByReturn = new uint[5];
-			hdr.byVersionMajor = 1;
-			hdr.byVersionMinor = 1;
-			hdr.strSystemID = "CALTEVO";
-			hdr.strAuthoringSw = "LIDAR1";
-			hdr.usHeaderSize = 227;
-			hdr.byPointDataFormatID = format;
-			hdr.usPointDataRecordLen = (ushort)(format == 0 ? 20 : 28);
-			hdr.dXScale = hdr.dYScale = 0.01;
-			hdr.dZScale = 0.001;
+			LASHdr hdr = LASTests.Hdr(26917, format);
 			hdr.dXOffset = 500000;
 			hdr.dYOffset = 4000000;
-			hdr.EPSGCode = 26917;
-			hdr.GUID = Guid.NewGuid();
 			string strPath = Path.Combine(m_strDir, strName);
 			LAS las = new LAS();
 			las.OpenWrite(strPath);
