@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCChecklistDefinitionsCollection.
 using System;
-using System.Collections;
 using CALTEVO.Repository.API;
 
 namespace CALTEVO.Repository.Server
@@ -8,20 +7,12 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// Checklist definitions found for an entity type (XML elements of the data file; callers count them).
 	/// </summary>
-	public class ChecklistDefinitionsCollection : ServerObject, IGCChecklistDefinitionsCollection
+	public class ChecklistDefinitionsCollection : ServerCollection, IGCChecklistDefinitionsCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
-		public int Count
-		{
-			get { return m_items.Count; }
-		}
-
 		public void Dispose()
 		{
 		}
 
-		public IEnumerator GetEnumerator() { throw new NotImplementedException(); }
 		public IGCChecklistDefinition FindByID(int nChecklistDefinitionID) { throw new NotImplementedException(); }
 		public IGCChecklistDefinition FindByKey(string strChecklistKey) { throw new NotImplementedException(); }
 		public IGCChecklistDefinitionsCollection FindByEntityType(int nEntityTypeID) { throw new NotImplementedException(); }

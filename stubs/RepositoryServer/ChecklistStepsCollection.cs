@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCChecklistStepsCollection.
 using System;
-using System.Collections;
 using CALTEVO.Repository.API;
 
 namespace CALTEVO.Repository.Server
@@ -8,15 +7,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The steps of a checklist in order (the index is the step's Index).
 	/// </summary>
-	public class ChecklistStepsCollection : ServerObject, IGCChecklistStepsCollection
+	public class ChecklistStepsCollection : ServerCollection, IGCChecklistStepsCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
-		public int Count
-		{
-			get { return m_items.Count; }
-		}
-
 		public IGCChecklistStep this[int index]
 		{
 			get { return (IGCChecklistStep)m_items[index]; }
@@ -50,11 +42,6 @@ namespace CALTEVO.Repository.Server
 		{
 			IGCChecklistStep step = FindByKey(strKey);
 			return (step != null && step.Status == chkStatus) ? step : null;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCCommandDefinitionsCollection.
 using System;
-using System.Collections;
 using CALTEVO.Repository.API;
 
 namespace CALTEVO.Repository.Server
@@ -8,15 +7,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The commands of the repository.
 	/// </summary>
-	public class CommandDefinitionsCollection : ServerObject, IGCCommandDefinitionsCollection
+	public class CommandDefinitionsCollection : ServerCollection, IGCCommandDefinitionsCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
-		public int Count
-		{
-			get { return m_items.Count; }
-		}
-
 		public IGCCommandDefinition this[int index]
 		{
 			get { return (IGCCommandDefinition)m_items[index]; }
@@ -44,11 +36,6 @@ namespace CALTEVO.Repository.Server
 				}
 			}
 			return null;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 
 		public IGCCommandDefinition Create(string strCommandTag, IGCComponentDefinition iGCComponentDefinition) { throw new NotImplementedException(); }

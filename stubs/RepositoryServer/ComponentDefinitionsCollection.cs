@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCComponentDefinitionsCollection.
 using System;
-using System.Collections;
 using CALTEVO.Repository.API;
 
 namespace CALTEVO.Repository.Server
@@ -8,15 +7,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The components of the repository.
 	/// </summary>
-	public class ComponentDefinitionsCollection : ServerObject, IGCComponentDefinitionsCollection
+	public class ComponentDefinitionsCollection : ServerCollection, IGCComponentDefinitionsCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
-		public int Count
-		{
-			get { return m_items.Count; }
-		}
-
 		public IGCComponentDefinition this[int index]
 		{
 			get { return (IGCComponentDefinition)m_items[index]; }
@@ -44,11 +36,6 @@ namespace CALTEVO.Repository.Server
 				}
 			}
 			return null;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 
 		public IGCComponentDefinition Create(string strName) { throw new NotImplementedException(); }

@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCCoordinateSystemsCollection.
 using System;
-using System.Collections;
 using CALTEVO.Repository.API;
 
 namespace CALTEVO.Repository.Server
@@ -8,15 +7,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The coordinate systems of the repository; new ones are made from .prj data.
 	/// </summary>
-	public class CoordinateSystemsCollection : ServerObject, IGCCoordinateSystemsCollection
+	public class CoordinateSystemsCollection : ServerCollection, IGCCoordinateSystemsCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
-		public int Count
-		{
-			get { return m_items.Count; }
-		}
-
 		public IGCCoordinateSystem this[int index]
 		{
 			get { return (IGCCoordinateSystem)m_items[index]; }
@@ -42,11 +34,6 @@ namespace CALTEVO.Repository.Server
 				m_items.Add(cs);
 			}
 			return cs;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 
 		public IGCCoordinateSystem CreateGeocentric() { throw new NotImplementedException(); }

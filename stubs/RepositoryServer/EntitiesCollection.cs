@@ -8,15 +8,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The entities of a layer, or those of one entity type.
 	/// </summary>
-	public class EntitiesCollection : ServerObject, IGCEntitiesCollection
+	public class EntitiesCollection : ServerCollection, IGCEntitiesCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
-		public int Count
-		{
-			get { return m_items.Count; }
-		}
-
 		public IGCEntity this[int index]
 		{
 			get { return (IGCEntity)m_items[index]; }
@@ -45,11 +38,6 @@ namespace CALTEVO.Repository.Server
 				}
 			}
 			return entities;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 
 		public void Dispose()

@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCEntityTypesCollection.
 using System;
-using System.Collections;
 using CALTEVO.Repository.API;
 
 namespace CALTEVO.Repository.Server
@@ -8,15 +7,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// Entity types: all of the repository, or those found by class name.
 	/// </summary>
-	public class EntityTypesCollection : ServerObject, IGCEntityTypesCollection
+	public class EntityTypesCollection : ServerCollection, IGCEntityTypesCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
-		public int Count
-		{
-			get { return m_items.Count; }
-		}
-
 		public IGCEntityType this[int index]
 		{
 			get { return (IGCEntityType)m_items[index]; }
@@ -62,11 +54,6 @@ namespace CALTEVO.Repository.Server
 		public bool Contains(int nEntityTypeID)
 		{
 			return FindByID(nEntityTypeID) != null;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 
 		public void Dispose()

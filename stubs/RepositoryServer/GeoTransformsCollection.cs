@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCGeoTransformsCollection.
 using System;
-using System.Collections;
 using CALTEVO.Repository.API;
 
 namespace CALTEVO.Repository.Server
@@ -8,10 +7,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The datum transformations defined for a project, one for each direction between two datums.
 	/// </summary>
-	public class GeoTransformsCollection : ServerObject, IGCGeoTransformsCollection
+	public class GeoTransformsCollection : ServerCollection, IGCGeoTransformsCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
 		/// <summary>
 		/// The transformation from one datum to the other, or null when the project defines none.
 		/// </summary>
@@ -25,11 +22,6 @@ namespace CALTEVO.Repository.Server
 				}
 			}
 			return null;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 	}
 }

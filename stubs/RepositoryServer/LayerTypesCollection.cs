@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCLayerTypesCollection.
 using System;
-using System.Collections;
 using CALTEVO.Repository.API;
 
 namespace CALTEVO.Repository.Server
@@ -8,10 +7,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The layer types of the repository.
 	/// </summary>
-	public class LayerTypesCollection : ServerObject, IGCLayerTypesCollection
+	public class LayerTypesCollection : ServerCollection, IGCLayerTypesCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
 		public IGCLayerType FindByName(string strLayerClassName, string strLayerSubClassName)
 		{
 			foreach (LayerType type in m_items)
@@ -22,11 +19,6 @@ namespace CALTEVO.Repository.Server
 				}
 			}
 			return null;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 	}
 }

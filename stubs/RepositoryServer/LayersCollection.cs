@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCLayersCollection.
 using System;
-using System.Collections;
 using CALTEVO.Repository.API;
 
 namespace CALTEVO.Repository.Server
@@ -8,10 +7,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The layers of a project, or those of one layer type.
 	/// </summary>
-	public class LayersCollection : ServerObject, IGCLayersCollection
+	public class LayersCollection : ServerCollection, IGCLayersCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
 		public IGCLayer this[int index]
 		{
 			get { return (IGCLayer)m_items[index]; }
@@ -40,11 +37,6 @@ namespace CALTEVO.Repository.Server
 				}
 			}
 			return layers;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 
 		public void Dispose()

@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCMachinesCollection.
 using System;
-using System.Collections;
 using CALTEVO.Repository.API;
 
 namespace CALTEVO.Repository.Server
@@ -8,13 +7,7 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The processing machines of the repository.
 	/// </summary>
-	public class MachinesCollection : ServerObject, IGCMachinesCollection
+	public class MachinesCollection : ServerCollection, IGCMachinesCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
-		}
 	}
 }

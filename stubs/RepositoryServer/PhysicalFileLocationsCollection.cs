@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCPhysicalFileLocationsCollection.
 using System;
-using System.Collections;
 using System.IO;
 using CALTEVO.Repository.API;
 
@@ -9,9 +8,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The copies of a physical file: caches are added and removed, one or all marked valid.
 	/// </summary>
-	public class PhysicalFileLocationsCollection : ServerObject, IGCPhysicalFileLocationsCollection
+	public class PhysicalFileLocationsCollection : ServerCollection, IGCPhysicalFileLocationsCollection
 	{
-		public ArrayList m_items = new ArrayList();
 		private PhysicalFile m_file;
 
 		public PhysicalFileLocationsCollection(PhysicalFile file)
@@ -95,11 +93,6 @@ namespace CALTEVO.Repository.Server
 					MarkAsValid(location.FullPath, bMarkOthersAsInvalid);
 				}
 			}
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 
 		private PhysicalFileLocation Find(string strFullPath)

@@ -1,6 +1,5 @@
 // Repository server stand-in (stubs/RepositoryServer): IGCPhysicalFilesCollection.
 using System;
-using System.Collections;
 using CALTEVO.Repository.API;
 
 namespace CALTEVO.Repository.Server
@@ -8,15 +7,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The physical files of an entity, or those of one type.
 	/// </summary>
-	public class PhysicalFilesCollection : ServerObject, IGCPhysicalFilesCollection
+	public class PhysicalFilesCollection : ServerCollection, IGCPhysicalFilesCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
-		public int Count
-		{
-			get { return m_items.Count; }
-		}
-
 		public IGCPhysicalFile this[int index]
 		{
 			get { return (IGCPhysicalFile)m_items[index]; }
@@ -33,11 +25,6 @@ namespace CALTEVO.Repository.Server
 				}
 			}
 			return files;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 
 		public void Dispose()

@@ -9,15 +9,8 @@ namespace CALTEVO.Repository.Server
 	/// <summary>
 	/// The entities of a queue, each once; the first is the current one (the stand-in keeps no cursor).
 	/// </summary>
-	public class QueueItemsCollection : ServerObject, IGCQueueItemsCollection
+	public class QueueItemsCollection : ServerCollection, IGCQueueItemsCollection
 	{
-		public ArrayList m_items = new ArrayList();
-
-		public int Count
-		{
-			get { return m_items.Count; }
-		}
-
 		public IGCQueueItem this[int index]
 		{
 			get { return (IGCQueueItem)m_items[index]; }
@@ -67,11 +60,6 @@ namespace CALTEVO.Repository.Server
 				}
 			}
 			return false;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList(m_items).GetEnumerator();
 		}
 	}
 }
