@@ -84,15 +84,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			get
 			{
-				List<UltraGridRow> rows = new List<UltraGridRow>();
-				foreach (DataGridViewRow r in m_grid.SelectedRows)
-				{
-					UltraGridRow row = RowOf(r);
-					if (row != null)
-					{
-						rows.Add(row);
-					}
-				}
+				List<UltraGridRow> rows = RowsOf(m_grid.SelectedRows);
 				rows.Sort((a, b) => a.Index.CompareTo(b.Index));
 				return new Selected(new RowsCollection(rows));
 			}
@@ -101,19 +93,7 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>All rows in display order.</summary>
 		public RowsCollection Rows
 		{
-			get
-			{
-				List<UltraGridRow> rows = new List<UltraGridRow>();
-				foreach (DataGridViewRow r in m_grid.Rows)
-				{
-					UltraGridRow row = RowOf(r);
-					if (row != null)
-					{
-						rows.Add(row);
-					}
-				}
-				return new RowsCollection(rows);
-			}
+			get { return new RowsCollection(RowsOf(m_grid.Rows)); }
 		}
 
 		public UltraGridRow ActiveRow
@@ -309,6 +289,21 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			DataRowView view = r.DataBoundItem as DataRowView;
 			return view == null ? null : view.Row;
+		}
+
+		/// <summary>The rows standing for DataGridView rows bound to data rows, in the order given.</summary>
+		private List<UltraGridRow> RowsOf(IEnumerable gridRows)
+		{
+			List<UltraGridRow> rows = new List<UltraGridRow>();
+			foreach (DataGridViewRow r in gridRows)
+			{
+				UltraGridRow row = RowOf(r);
+				if (row != null)
+				{
+					rows.Add(row);
+				}
+			}
+			return rows;
 		}
 
 		/// <summary>The row standing for a DataGridView row; made (raising InitializeRow) the first time.</summary>
