@@ -29,7 +29,6 @@ namespace Tao.OpenGl
 		public const int GL_UNPACK_SKIP_ROWS = 0x0CF3;
 		public const int GL_UNPACK_SKIP_PIXELS = 0x0CF4;
 		public const int GL_PACK_ROW_LENGTH = 0x0D02;
-		public const int GL_BYTE = 0x1400;
 		public const int GL_UNSIGNED_BYTE = 0x1401;
 		public const int GL_FLOAT = 0x1406;
 		public const int GL_XOR = 0x1506;
