@@ -14,8 +14,27 @@ namespace QuaneRex.Colors
 			int i = (int)Math.Floor(h);
 			float f = h - i;
 			float p = v * (1 - s), q = v * (1 - s * f), t = v * (1 - s * (1 - f));
-			float[] r = { v, q, p, p, t, v }, g = { t, v, v, q, p, p }, b = { p, p, t, v, v, q };
-			return Color.FromArgb((int)Math.Round(r[i] * 255), (int)Math.Round(g[i] * 255), (int)Math.Round(b[i] * 255));
+			switch (i)
+			{
+				case 0:
+					return FromRGB(v, t, p);
+				case 1:
+					return FromRGB(q, v, p);
+				case 2:
+					return FromRGB(p, v, t);
+				case 3:
+					return FromRGB(p, q, v);
+				case 4:
+					return FromRGB(t, p, v);
+				default:
+					return FromRGB(v, p, q);
+			}
+		}
+
+		// r, g, b (0..1) rounded to 0..255
+		private static Color FromRGB(float r, float g, float b)
+		{
+			return Color.FromArgb((int)Math.Round(r * 255), (int)Math.Round(g * 255), (int)Math.Round(b * 255));
 		}
 
 		public static void RGBtoHSV(float r, float g, float b, out float h, out float s, out float v)
