@@ -154,14 +154,13 @@ static void cell(void *ctx, size_t out, const int v[3], const double w[3])
 	const registry_t *reg = ctx;
 	const buffer_t *b;
 	double a[3];
-	int k, n;
+	int k, n = w[0] >= w[1] && w[0] >= w[2] ? 0 : (w[1] >= w[2] ? 1 : 2);
 
 	for (b = reg->buffers; b < reg->buffers + reg->count; b++) {
 		if (!b->output)
 			continue;
 		for (k = 0; k < 3; k++)
 			a[k] = get(b->in_type, b->in, v[k]);
-		n = w[0] >= w[1] && w[0] >= w[2] ? 0 : (w[1] >= w[2] ? 1 : 2);
 		if (b->nearest)
 			put(b->out_type, b->out, out, a[n]);
 		else if (a[0] == b->null_value || a[1] == b->null_value || a[2] == b->null_value)
