@@ -8,6 +8,5 @@ namespace CALTEVO.Repository.API
 		int ProjectID {get; set;}
 		int LayerID {get; set;}
 		int EntityID {get; set;}
-		int MessageID {get; set;}
 	}
 }
