@@ -73,13 +73,15 @@ namespace CALTEVO.Tests
 		}
 
 		[Theory]
-		[InlineData(2, 4, 4, 2, true, ISectType.FullRect)]      // inside the polygon
-		[InlineData(8, 12, 6, 4, true, ISectType.PartialRect)]  // across its edge
-		[InlineData(-5, 15, 15, -5, true, ISectType.PartialRect)] // around it
-		[InlineData(20, 30, 30, 20, false, ISectType.None)]     // apart
+		[InlineData(8, 12, 8, 4, true, ISectType.FullRect)]       // inside the triangle
+		[InlineData(2, 6, 6, 2, true, ISectType.PartialRect)]     // across its sloped edge
+		[InlineData(8, 12, 25, 18, true, ISectType.PartialRect)]  // over its apex: no corner inside, its edges cross the sides
+		[InlineData(-5, 25, 25, -5, true, ISectType.PartialRect)] // around it
+		[InlineData(15, 19, 19, 15, false, ISectType.None)]       // outside it, inside its bounding box
+		[InlineData(30, 40, 40, 30, false, ISectType.None)]       // apart
 		public void G3_RectPolyIntersect_ClassifiesRectangles(double xb, double xe, double yTop, double yBottom, bool hit, ISectType expected)
 		{
-			GCPointsCollection poly = Poly(0, 0, 0, 10, 10, 10, 10, 0);
+			GCPointsCollection poly = Poly(0, 0, 10, 20, 20, 0);
 			ISectType type;
 			Assert.Equal(hit, RectPolyIntersect.rectPolyIntersect(xb, xe, yTop, yBottom, out type, poly,
 				RectPolyIntersect.buildBoundarySegmentsArray(poly)));

@@ -87,7 +87,7 @@ namespace QuaneRex.Geometry
 				if(!(y<bndrySeg.by) && !(y>bndrySeg.ty) && !(xb>bxtemp) && !(xe<txtemp))
 				{
 					xtemp = (bndrySeg.mr * y) + bndrySeg.xntr;
-					if(!(xtemp<txtemp) && !(xtemp>bxtemp))
+					if(!(xtemp<xb) && !(xtemp>xe))
 					{
 						b = true;
 						break;
@@ -117,7 +117,7 @@ namespace QuaneRex.Geometry
 				if(!(x<txtemp) && !(x>bxtemp) && !(ye>bndrySeg.ty) && !(yb<bndrySeg.by))
 				{
 					ytemp = (bndrySeg.m * x) + bndrySeg.b;
-					if(!(ytemp<bndrySeg.by) && !(ytemp>bndrySeg.ty))
+					if(!(ytemp<ye) && !(ytemp>yb))
 					{
 						b = true;
 						break;
