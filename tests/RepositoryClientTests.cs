@@ -116,7 +116,7 @@ namespace CALTEVO.Tests
 			string strOriginal = Path.Combine(m_server.Folder, "warehouse", "tile_021.las");
 			File.WriteAllText(strOriginal, "original");
 			File.WriteAllText(Path.Combine(m_server.Folder, "warehouse", "tile_022.las"), "linked");
-			string strCacheFolder = Path.Combine(m_server.Folder, "cache");
+			string strCacheFolder = Path.Combine(m_server.Folder, "CacheA");
 			string strCache = Path.Combine(strCacheFolder, "1", "2", "tile_021.las");
 			IGCEntity entity = Entity(2, 21);
 			IGCPhysicalFileLocationsCollection locations = entity.PhysicalFiles[0].Locations;

@@ -105,8 +105,7 @@ namespace CALTEVO.Repository.Client
 								FileInfo fiLocation = new FileInfo(iPhysicalFileLocation.FullPath);
 								strDestFile = Path.Combine(strCacheFolder, m_nProjectID.ToString(), iGCEntity.LayerID.ToString());
 								NetworkShare.CreateSubDirectories(strDestFile);
-								strDestFile = Path.Combine(strDestFile, fiLocation.Name);
-								strDestFile = strDestFile.ToLower();
+								strDestFile = Path.Combine(strDestFile, fiLocation.Name.ToLower());
 								
 							}
 							
