@@ -183,6 +183,13 @@ namespace CALTEVO.Tests
 			Assert.True(changer.RequiresUndo);
 			changer.ChangeStatus(GCChecklistStatus.GCCL_NOT_STARTED, "reimport", "");
 			Assert.Equal(GCChecklistStatus.NOT_STARTED, checklist.Steps.FindByKey("TILE").Status);
+
+			// the optional QC skipped before a complete DELIVER: ARCHIVE, the step after it, can be completed
+			checklist = Entity(2, 16).GetChecklistForEnvID(1);
+			changer.Checklist = checklist;
+			changer.Step = checklist.Steps.FindByKey("ARCHIVE");
+			changer.ChangeStatus(GCChecklistStatus.GCCL_COMPLETE, "archived", "");
+			Assert.Equal(GCChecklistStatus.COMPLETE, checklist.Steps.FindByKey("ARCHIVE").Status);
 		}
 
 		[Fact]

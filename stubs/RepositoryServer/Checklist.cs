@@ -77,7 +77,8 @@ namespace CALTEVO.Repository.Server
 		}
 
 		/// <summary>
-		/// Step numbers (in step order, numbered steps only) of the last COMPLETE step and of the first step not COMPLETE; -1 for none.
+		/// Step numbers (in step order, numbered steps only) of the last COMPLETE step and of the first step not COMPLETE after it;
+		/// -1 for none.
 		/// </summary>
 		public void GetLastCompletedFirstUncompletedStepNumbers(out int nLastCompletedStepNumber, out int nFirstUncompletedStepNumber)
 		{
@@ -92,6 +93,7 @@ namespace CALTEVO.Repository.Server
 				if (step.Status == GCChecklistStatus.COMPLETE)
 				{
 					nLastCompletedStepNumber = step.StepNumber;
+					nFirstUncompletedStepNumber = -1;
 				}
 				else if (nFirstUncompletedStepNumber == -1)
 				{
