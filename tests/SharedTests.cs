@@ -125,9 +125,17 @@ namespace CALTEVO.Tests
 			{
 				Application.DoEvents();
 			}
+			Assert.Equal(new int[] { 11, 12 }, received.EntityIDs);
+			received = null;
+			new ProcessingEntity(m_util.OpenProject(1).Layers.FindByID(1), m_util.EstablishCredentials("analyst", System.Environment.MachineName), 1, "R3 run", "");
+			for (DateTime end = DateTime.Now.AddSeconds(20); received == null && DateTime.Now < end; Thread.Sleep(20))
+			{
+				Application.DoEvents();
+			}
+			Assert.Equal(new object[] { GCEvent.eGCDBLayerPropertyChanged, 1, 1 }, new object[] { received.Event, received.ProjectID, received.LayerID });
+			Assert.Equal("1", window.ctrlEvents.Items[1].SubItems[2].Text);
 			registrar.RepositoryEvent -= handle;
 			m_util.DeleteQueue(queue.ID);
-			Assert.Equal(new int[] { 11, 12 }, received.EntityIDs);
 			ListViewItem row = window.ctrlEvents.Items[0];
 			Assert.Equal("1 2 2 (11,12,) CHECKLIST,1", row.SubItems[1].Text + " " + row.SubItems[2].Text + " " + row.SubItems[3].Text + " " + row.SubItems[9].Text);
 			window.Close();

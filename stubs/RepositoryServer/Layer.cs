@@ -94,10 +94,11 @@ namespace CALTEVO.Repository.Server
 		}
 
 		/// <summary>
-		/// No client registers for events with the stand-in, so there is nobody to notify.
+		/// Tells the sessions registered for events of a change of the layer.
 		/// </summary>
 		public void FireNotification(GCEvent gcEvent, int nSessionID, int nSessionIDToExclude)
 		{
+			m_data.FireEvent(new CALTEVO.Repository.Shared.RepositoryEventArgs(gcEvent, m_nProjectID, ID, 0, null, 0, 0, 0, 0), nSessionID, nSessionIDToExclude);
 		}
 	}
 }
