@@ -733,6 +733,16 @@ namespace CALTEVO.Tests
 			Assert.True(legend.Visible);
 			Assert.False(inactive.Visible);					// view 2 colours by depth
 			Assert.Equal(0.3, legend.elevationColorControl1.ColorSaturation);
+			Modal(() => Click(pv, "View Settings"), dlg =>			// Depth: auto clip off, the user's high and low Z
+			{
+				Tab(dlg, "Depth");
+				CALTEVO.iDEMSControls.ElevationColorControl depth = (CALTEVO.iDEMSControls.ElevationColorControl)Get(dlg, "elevationColorControl1");
+				depth.AutoClip = false;
+				depth.HighZ = 108;
+				depth.LowZ = 102;
+				Press(dlg, "bOK");
+			});
+			Assert.Equal(new double[] { 108, 102 }, new double[] { legend.elevationColorControl1.HighZ, legend.elevationColorControl1.LowZ });
 			Click(pv, "Colorby Classification");
 			Assert.True(inactive.Visible);
 			v1.Activate();

@@ -117,11 +117,11 @@ namespace CALTEVO.PointVue
 					(vsd.colorBy == eColorBy.Depth ||
 					vsd.colorBy == eColorBy.DepthAndIntensity);
 				elevationColorControl1.Histogram = histo;
+				elevationColorControl1.AutoClip = vsd.bElevAutoClip;
 				elevationColorControl1.HighZ = vsd.highZ;
 				elevationColorControl1.LowZ = vsd.lowZ;
 				elevationColorControl1.HighPercentClip = vsd.upperElevPercentClip;
 				elevationColorControl1.LowPercentClip = vsd.lowerElevPercentClip;
-				elevationColorControl1.AutoClip = vsd.bElevAutoClip;
 				elevationColorControl1.HueDegreesPerInterval = vsd.hueDegressPerInterval;
 				elevationColorControl1.ZInterval = vsd.zColorInterval;
 				elevationColorControl1.UseColorTransitionInterval = vsd.bUseColorElevationIntervals;
