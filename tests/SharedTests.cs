@@ -121,17 +121,18 @@ namespace CALTEVO.Tests
 			queue.Items.Add(new GCQueueItem(m_util.OpenProject(1).FindEntityByID(2, 11)));
 			queue.Items.Add(new GCQueueItem(m_util.OpenProject(1).FindEntityByID(2, 12)));
 			queue.FireChangeNotificationForEntities(GCEntityChangeFlags.CHECKLIST, 0, 0);
-			for (DateTime end = DateTime.Now.AddSeconds(20); received == null && DateTime.Now < end; Thread.Sleep(20))
+			Action awaitEvent = delegate
 			{
-				Application.DoEvents();
-			}
+				for (DateTime end = DateTime.Now.AddSeconds(20); received == null && DateTime.Now < end; Thread.Sleep(20))
+				{
+					Application.DoEvents();
+				}
+			};
+			awaitEvent();
 			Assert.Equal(new int[] { 11, 12 }, received.EntityIDs);
 			received = null;
 			new ProcessingEntity(m_util.OpenProject(1).Layers.FindByID(1), m_util.EstablishCredentials("analyst", System.Environment.MachineName), 1, "R3 run", "");
-			for (DateTime end = DateTime.Now.AddSeconds(20); received == null && DateTime.Now < end; Thread.Sleep(20))
-			{
-				Application.DoEvents();
-			}
+			awaitEvent();
 			Assert.Equal(new object[] { GCEvent.eGCDBLayerPropertyChanged, 1, 1 }, new object[] { received.Event, received.ProjectID, received.LayerID });
 			Assert.Equal("1", window.ctrlEvents.Items[1].SubItems[2].Text);
 			registrar.RepositoryEvent -= handle;
