@@ -2,6 +2,7 @@
 using System;
 using System.Xml;
 using CALTEVO.Repository.API;
+using CALTEVO.Repository.Shared;
 
 namespace CALTEVO.Repository.Server
 {
@@ -98,7 +99,7 @@ namespace CALTEVO.Repository.Server
 		/// </summary>
 		public void FireNotification(GCEvent gcEvent, int nSessionID, int nSessionIDToExclude)
 		{
-			m_data.FireEvent(new CALTEVO.Repository.Shared.RepositoryEventArgs(gcEvent, m_nProjectID, ID, 0, null, 0, 0, 0, 0), nSessionID, nSessionIDToExclude);
+			m_data.FireEvent(new RepositoryEventArgs(gcEvent, m_nProjectID, ID, 0, null, 0, 0, 0, 0), nSessionID, nSessionIDToExclude);
 		}
 	}
 }
