@@ -99,6 +99,18 @@ namespace CALTEVO.Tests
 		}
 
 		[Fact]
+		public void RasterDataServer_FitsPseudoTilesOfAWideRgbStripImageToASmallCache()
+		{
+			// 1 MB holds 21 RGB tiles of 128 x 128, fewer than 3 rows of 8 across 1024 pixels: the tiles shrink to fit
+			string strPath = WriteTiff("wide.tif", 1024, 256, 3, false, (x, y, s) => s == 0 ? x / 4 : s == 1 ? y : 7);
+			RasterDataServer rds = new RasterDataServer(strPath, 1, 0, BandTransform.None);
+			byte[] rgb = new byte[3];
+			Assert.True(rds.InterpolatePixel(200, 1000, InterpMethod.Nearest, rgb));
+			Assert.Equal(new byte[] { 250, 200, 7 }, rgb);
+			rds.Dispose();
+		}
+
+		[Fact]
 		public void RasterDataServer_BandTransformsStepOverAFourthSample()
 		{
 			foreach (bool bTiled in new[] { true, false })

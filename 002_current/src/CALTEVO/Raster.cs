@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections;
+using System.Globalization;
 
 using CALTEVO.TiffLib;
 
@@ -1065,9 +1066,10 @@ namespace CALTEVO.Raster
 					{
 						// Ensure number of tiles we hold is allowed
 						m_uiMaxNumTiles = 3 * uiMinDim;
-						m_uiTileHeight = (uint) Math.Sqrt(m_uiCacheSizeBytes / ((double)m_uiMaxNumTiles * m_uiCachedBytesPerSample));
+						m_uiTileHeight = (uint) Math.Sqrt(m_uiCacheSizeBytes / ((double)m_uiMaxNumTiles * m_uiCachedBytesPerSample * m_uiCachedSamplesPerPixel));
 						// Round to a power of 2
 						m_uiTileHeight = m_uiTileWidth = (uint)(1 << (byte)Math.Round(Math.Log(m_uiTileHeight, 2)));
+						m_uiCachedBytesPerTile = (uint) (m_uiTileHeight*m_uiTileWidth*m_uiCachedBytesPerSample*m_uiCachedSamplesPerPixel);
 					}
 
 					m_readBuffer = new byte [TIFF.TIFFScanlineSize (m_tif)];
@@ -1121,7 +1123,7 @@ namespace CALTEVO.Raster
 			
 			StreamReader tfwReader = new StreamReader(tfwPath);
 			for (int i=0; i<6; i++)
-				transform[i] = Convert.ToDouble(tfwReader.ReadLine());
+				transform[i] = Convert.ToDouble(tfwReader.ReadLine(), CultureInfo.InvariantCulture);
 			tfwReader.Close();
 			
 			return transform;
