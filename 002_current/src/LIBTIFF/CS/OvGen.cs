@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 
 namespace CALTEVO.TiffLib
 {
@@ -39,8 +40,7 @@ namespace CALTEVO.TiffLib
 			TIFF.TIFFClose(inTif);
 
 			int numOVs = computeNumOVs(uiWidth, uiHeight);
-			string worldFile = Path.GetDirectoryName(strFile);
-			worldFile += Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(strFile);
+			string worldFile = Path.Combine(Path.GetDirectoryName(strFile), Path.GetFileNameWithoutExtension(strFile));
 			worldFile += ".tfw";
 
 			double[] worldInfo = new double[6];
@@ -49,7 +49,7 @@ namespace CALTEVO.TiffLib
 			{
 				reader = File.OpenText(worldFile);
 				for (int p=0; p < 6; p++)
-					worldInfo[p]= System.Convert.ToDouble(reader.ReadLine());
+					worldInfo[p]= System.Convert.ToDouble(reader.ReadLine(), CultureInfo.InvariantCulture);
 				reader.Close();
 			}
 
@@ -59,7 +59,7 @@ namespace CALTEVO.TiffLib
 				string[] sa = new string[6];
 
 				sa[0] = Path.GetDirectoryName(strFile);
-				sa[1] = Path.DirectorySeparatorChar.ToString();
+				sa[1] = sa[0].Length > 0 ? Path.DirectorySeparatorChar.ToString() : "";
 				sa[2] = Path.GetFileNameWithoutExtension(strFile);
 				sa[3] = ".";
 				sa[4] = nLevel.ToString();
@@ -71,7 +71,7 @@ namespace CALTEVO.TiffLib
 				strInFile = strOutFile;
 				if (!File.Exists(worldFile))
 					continue;	// no world file for the source, none for its overviews
-				string worldFileName = Path.GetDirectoryName(strOutFile) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(strOutFile) + ".tfw";
+				string worldFileName = Path.Combine(Path.GetDirectoryName(strOutFile), Path.GetFileNameWithoutExtension(strOutFile) + ".tfw");
 				StreamWriter worldWriter = new StreamWriter(worldFileName);
 				// an overview pixel covers 2 x 2 pixels of the level above: its centre is half a pixel further in
 				worldInfo[4] += (worldInfo[0] + worldInfo[2]) / 2;
@@ -81,7 +81,7 @@ namespace CALTEVO.TiffLib
 				worldInfo[2] = worldInfo[2] * 2;
 				worldInfo[3] = worldInfo[3] * 2;
 				for (int a = 0;a < 6;a++)
-					worldWriter.WriteLine(worldInfo[a]);
+					worldWriter.WriteLine(worldInfo[a].ToString(CultureInfo.InvariantCulture));
 				worldWriter.Close();
 			}
 			return numOVs;
@@ -546,9 +546,13 @@ namespace CALTEVO.TiffLib
 				}
 		
 				// add the next OV
-				strOVFile = Path.GetDirectoryName(strFile);
-				strOVFile += Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(strFile) + "." + k.ToString() + ".tif";
+				strOVFile = Path.Combine(Path.GetDirectoryName(strFile), Path.GetFileNameWithoutExtension(strFile) + "." + k.ToString() + ".tif");
 				inTif = TIFF.TIFFOpen(strOVFile,"r");
+				if (inTif == IntPtr.Zero)
+				{
+					TIFF.TIFFClose(outTif);
+					throw new Exception("Could not open " + strOVFile);
+				}
 				TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_IMAGEWIDTH,  ref OVWidth);
 				TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_IMAGELENGTH, ref OVHeight);
 
