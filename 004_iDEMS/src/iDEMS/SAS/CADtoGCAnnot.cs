@@ -205,6 +205,15 @@ namespace CALTEVO.iDEMSLib.SAS
 
 			typeToDeserialize = Type.GetType(String.Format("{0}, {1}", 
 								newTypeName, newAssemblyName));  
+			if (typeToDeserialize == null ||
+				!(typeToDeserialize.Assembly == Assembly.GetExecutingAssembly() ||
+				  typeToDeserialize == typeof(ArrayList) ||
+				  typeToDeserialize == typeof(object[]) ||
+				  typeToDeserialize == typeof(Color) ||
+				  typeToDeserialize == typeof(string) ||
+				  typeToDeserialize.IsPrimitive ||
+				  typeToDeserialize.IsEnum))
+				throw new SerializationException("Type not permitted in annotation data: " + typeName);
 			return typeToDeserialize;  
 		}  
 	}
