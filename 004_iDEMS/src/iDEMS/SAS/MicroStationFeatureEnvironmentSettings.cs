@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 
@@ -43,7 +44,20 @@ namespace CALTEVO.iDEMSLib.SAS
 		{
 			MemoryStream ms = new MemoryStream(ba);
 			BinaryFormatter b = new BinaryFormatter();
+			b.Binder = new SettingsBinder();
 			return (MicroStationFeatureEnvironmentSettings)b.Deserialize(ms);
+		}
+
+		private sealed class SettingsBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				if (typeName == typeof(MicroStationFeatureEnvironmentSettings).FullName)
+					return typeof(MicroStationFeatureEnvironmentSettings);
+				if (typeName == typeof(_MSLinkFlags).FullName)
+					return typeof(_MSLinkFlags);
+				throw new SerializationException("Unexpected type: " + typeName);
+			}
 		}
 
 		/// <summary>
