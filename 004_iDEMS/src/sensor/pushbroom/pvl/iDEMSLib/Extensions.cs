@@ -298,6 +298,7 @@ public class LasIdSet : IDisposable
                     MemoryStream mem = new MemoryStream(bary);
                     System.Runtime.Serialization.Formatters.Binary.BinaryFormatter
                         bformatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    bformatter.Binder = new StoredDataBinder();
                     idInfo = (LasIdSetEntityXnfo)bformatter.Deserialize(mem);
                 }
             }
@@ -460,6 +461,7 @@ public class LasIdSet : IDisposable
         {
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter
                 bformatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            bformatter.Binder = new StoredDataBinder();
             bool bRetVal = true;
             IGCExtendedInfo oEI = iEntity.ExtendedInfo;
 
@@ -807,6 +809,7 @@ public class LasIdSet : IDisposable
             MemoryStream mem1 = new MemoryStream(ba);
             BinaryFormatter
                bformatter = new BinaryFormatter();
+            bformatter.Binder = new StoredDataBinder();
             return (ClassInfo)bformatter.Deserialize(mem1);
 
         }
@@ -974,6 +977,7 @@ public class LasIdSet : IDisposable
             MemoryStream mem1 = new MemoryStream(ba);
             BinaryFormatter
                bformatter = new BinaryFormatter();
+            bformatter.Binder = new StoredDataBinder();
             return (Hashtable)bformatter.Deserialize(mem1);
         }
         public virtual void Dispose()
@@ -1023,6 +1027,23 @@ public class LasIdSet : IDisposable
         }
 
     } // end class SourceIDMap
+
+    // restricts the types that may be created when reading the maps and extended info kept in the repository
+    internal sealed class StoredDataBinder : SerializationBinder
+    {
+        private static readonly Type[] allowedTypes = new Type[] {
+            typeof(Hashtable), typeof(SourceIDMapRow), typeof(Color), typeof(LasIdSetEntityXnfo), typeof(LasIdSetRow),
+            typeof(LASFileType), typeof(ClassInfo), typeof(PointTypes),
+            typeof(int), typeof(long), typeof(short), typeof(string), typeof(object[]), typeof(int[]) };
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type t = Type.GetType(typeName + ", " + assemblyName, false);
+            if (t != null && Array.IndexOf(allowedTypes, t) >= 0)
+                return t;
+            throw new SerializationException("Type not permitted in stored data: " + typeName);
+        }
+    }
 
 
     [Serializable]
