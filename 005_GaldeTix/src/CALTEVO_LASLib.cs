@@ -54,9 +54,10 @@ namespace CALTEVO.LASLib
             {
                 //default is 100 megabytes
                 Microsoft.Win32.RegistryKey RegKey = Microsoft.Win32.Registry.LocalMachine;
-                RegKey = RegKey.CreateSubKey(@"Software\CALTEVO\LASTiler");
-                m_iMaxBufSize = 1024 * 1024 * (int)RegKey.GetValue("MaxBufSizeMbytes", 100);
-                RegKey.Close();
+                RegKey = RegKey.OpenSubKey(@"Software\CALTEVO\LASTiler");
+                m_iMaxBufSize = 1024 * 1024 * (RegKey == null ? 100 : (int)RegKey.GetValue("MaxBufSizeMbytes", 100));
+                if (RegKey != null)
+                    RegKey.Close();
             }
             else
                 m_iMaxBufSize = iMaxBufSizeMbytes * 1024 * 1024;
@@ -430,6 +431,8 @@ namespace CALTEVO.LASLib
                 iMaxPtsInBuf = (int)m_lasIn.Header.uiNumPointRecords;
             if (nInPts > iMaxPtsInBuf)                      //but despite what we thought, we need to keep this buffer around to do our work (read, re-order, write)
                 iMaxPtsInBuf = nInPts;
+            if (nTilesWithMaxPts > iMaxPtsInBuf)            //the output buffer must hold at least the largest single tile
+                iMaxPtsInBuf = (int)nTilesWithMaxPts;
 
             int iStartTileID = 0;
 
