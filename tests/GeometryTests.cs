@@ -99,6 +99,9 @@ namespace CALTEVO.Tests
 			Assert.Equal('e', GeomUtil.SegSegInt(new GCSinglePoint(0, 0, 0), new GCSinglePoint(4, 0, 0),
 				new GCSinglePoint(2, 0, 0), new GCSinglePoint(6, 0, 0), out p, out s, 1e-9));
 			Assert.Equal(2.0, p.X);
+			Assert.Equal('e', GeomUtil.SegSegInt(new GCSinglePoint(1, 0, 0), new GCSinglePoint(2, 0, 0),
+				new GCSinglePoint(0, 0, 0), new GCSinglePoint(10, 0, 0), out p, out s, 1e-9));
+			Assert.Equal(new double[] { 1, 0 }, new double[] { p.X, s });   // the overlap starts at the first segment's start
 			Assert.Equal('0', GeomUtil.SegSegInt(new GCSinglePoint(0, 0, 0), new GCSinglePoint(1, 1, 0),
 				new GCSinglePoint(5, 0, 0), new GCSinglePoint(6, -1, 0), out p, out s, 1e-9));
 

@@ -108,32 +108,16 @@ namespace QuaneRex.Geometry
 			}
 
 
-			double d3;
 			if (Between(c, d, a, eps))
 			{
 				p3[2] = new GCSinglePoint(a.X, a.Y, a.Z);
-				if (DeltaXGTDeltaY(c, d, out d3)) 
-				{
-					res[2] = (a.X - c.X) / d3; 
-				}
-				else 
-				{
-					res[2] = (a.Y - c.Y) / d3;
-				}
+				res[2] = 0.0;
 			}
 
-			double d4;
 			if (Between(c, d, b, eps))
 			{
 				p3[3] = new GCSinglePoint(b.X, b.Y, b.Z);
-				if (DeltaXGTDeltaY(c, d, out d4)) 
-				{
-					res[3] = (b.X - c.X) / d4; 
-				}
-				else 
-				{
-					res[3] = (b.Y - c.Y) / d4;
-				}
+				res[3] = 1.0;
 			}
 
 
