@@ -70,6 +70,7 @@ namespace CALTEVO.Tests
 			string strShare = Share();
 			Assert.Equal(Path.Combine(strShare, "2009", "tile.las"), NetworkShare.GetLocalPath(@"\\host\LIDAR\2009\tile.las"));
 			Assert.Equal(@"\\host\other\tile.las", NetworkShare.GetLocalPath(@"\\host\other\tile.las"));
+			Assert.Equal(strShare, NetworkShare.GetLocalPath(@"\\host\lidar"));   // the share itself
 			Assert.Equal("/data/tile.las", NetworkShare.GetLocalPath("/data/tile.las"));
 			Assert.Equal("fileserver", NetworkShare.GetMachineNameFromUNCPath(@"\\FileServer\lidar\tile.las"));
 			Assert.Equal("", NetworkShare.GetMachineNameFromUNCPath("/data/tile.las"));

@@ -215,6 +215,10 @@ namespace QuaneRex
 	
 			// next get the root of the share path (\\server\share)
 			int iDirSep = strUNCPath.IndexOf(@"\", iIndex + 1);
+			if (iDirSep == -1)
+			{
+				iDirSep = strUNCPath.Length;
+			}
 			String strShareName = strUNCPath.Substring(iIndex + 1, iDirSep - iIndex - 1);
 	
 			// finally get the (possible) path under the share (\\server\share\path)
@@ -372,7 +376,9 @@ namespace QuaneRex
 				}
 				if ((strLocalPath.Length >= strlocalPath.Length)
 					&&
-					(strlocalPath.ToLower() == strLocalPath.Substring(0, strlocalPath.Length).ToLower()))
+					(strlocalPath.ToLower() == strLocalPath.Substring(0, strlocalPath.Length).ToLower())
+					&&
+					(strLocalPath.Length == strlocalPath.Length || strLocalPath[strlocalPath.Length] == '\\'))
 				{
 					strReturnPath = @"\\" + strServerName + @"\" + strShares;						
 					if (Directory.Exists(strReturnPath))
@@ -411,6 +417,7 @@ namespace QuaneRex
 			DirectoryInfo dr = new DirectoryInfo(directoryPath);
 			if(!dr.Exists)
 			{
+				directoryPath = dr.FullName;
 				dr = new DirectoryInfo(dr.Root.ToString());
 				string strSubDir = "";
 				if(dr.FullName[dr.FullName.Length - 1] == Path.DirectorySeparatorChar)
