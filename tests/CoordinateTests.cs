@@ -115,8 +115,11 @@ namespace CALTEVO.Tests
 			// printf "797268.4945 -5150041.1608 3665167.3201\n857367.9341 -5178939.8603 3610543.1875\n" | cs2cs -f %.6f
 			//   +proj=geocent +datum=WGS84 +to +proj=utm +zone=17 +datum=WGS84 +geoidgrids=g.gtx
 			//   (within 4 mm: GCTransformer's own ECEF conversion takes the WGS 84 semi-minor axis as 6356752.31 m)
-			AssertTransforms(Transformer(25, 26), true, new[] { 797268.4945, 857367.9341 }, new[] { -5150041.1608, -5178939.8603 },
-				new[] { 3665167.3201, 3610543.1875 }, new[] { 481816.516726, 3906331.087733, 180.200035, 536633.484477, 3839847.824923, 8.159991 }, 5e-3);
+			GCTransformer t = Transformer(25, 26);
+			double[] x = { 797268.4945, 857367.9341 }, y = { -5150041.1608, -5178939.8603 }, zEcf = { 3665167.3201, 3610543.1875 };
+			AssertTransforms(t, true, x, y, zEcf, new[] { 481816.516726, 3906331.087733, 180.200035, 536633.484477, 3839847.824923, 8.159991 }, 5e-3);
+			// and back to earth-centred coordinates
+			AssertTransforms(t, false, x, y, zEcf, new[] { 797268.4945, -5150041.1608, 3665167.3201, 857367.9341, -5178939.8603, 3610543.1875 }, 5e-3);
 			// a point north of the grid's last row
 			double[] z = { 0, 0 };
 			Assert.Throws<GCRepositoryException>(() => new Geoid(Path.Combine(m_strCommon, "geoid")).Adjust(new[] { -81.0, -81.0 }, new[] { 35.0, 36.01 }, ref z, 1, false));

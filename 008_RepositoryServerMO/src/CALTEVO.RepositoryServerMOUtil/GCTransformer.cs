@@ -643,6 +643,27 @@ namespace CALTEVO.Repository.Server.MO
 		}
 
 		/// <summary>
+		/// Converts WGS84 longitude/latitude (degrees) and height (meters) to Earth Centered Rectangular coordinates
+		/// </summary>
+		private static void WGS84ToECF(ref double[] x, ref double[] y, ref double[] z)
+		{
+			double lon, lat, sinLat, cosLat, radius;
+
+			for(int i=0; i<x.Length; ++i)
+			{
+				lon = x[i] / DB_RAD_TO_DEG;
+				lat = y[i] / DB_RAD_TO_DEG;
+				sinLat = Math.Sin(lat);
+				cosLat = Math.Cos(lat);
+				radius = DB_SEMI_MAJOR_AXIS_LENGTH / Math.Sqrt(1.0 - DB_ECCENTRICITY_SQRD * sinLat * sinLat);
+
+				x[i] = (radius + z[i]) * cosLat * Math.Cos(lon);
+				y[i] = (radius + z[i]) * cosLat * Math.Sin(lon);
+				z[i] = (radius * (1.0 - DB_ECCENTRICITY_SQRD) + z[i]) * sinLat;
+			}
+		}
+
+		/// <summary>
 		/// Transforms points in m_igccsSrc to points in m_igccsTgt
 		/// </summary>
 		/// <param name="gcPoints">The points you want to transform</param>
@@ -668,7 +689,8 @@ namespace CALTEVO.Repository.Server.MO
 						y[i++] = point.Y;
 					}
 
-					TransformPointsHoriz(ref x,ref y,bFromSrcToTrg);
+					if (!TransformPointsHoriz(ref x,ref y,bFromSrcToTrg))
+						return null;
 
 					for(int j=0; j<gcPoints.Count; ++j)
 					{
@@ -920,7 +942,8 @@ namespace CALTEVO.Repository.Server.MO
 						az[i++] = point.Z;
 					}
 
-					TransformPoints(ref ax,ref ay,ref az,bFromSrcToTrg);
+					if (!TransformPoints(ref ax,ref ay,ref az,bFromSrcToTrg))
+						return null;
 
 					for(int j=0; j<gcPoints.Count; ++j)
 					{
@@ -967,7 +990,7 @@ namespace CALTEVO.Repository.Server.MO
 			}
 
 			// if the source is geocentric then convert the points to latitude and longitude
-			if (m_bSrcGeocentric)
+			if (m_bSrcGeocentric && bFromSrcToTrg)
 			{
 				ECFToWGS84(ref ax, ref ay, ref az);
 			}
@@ -1032,7 +1055,7 @@ namespace CALTEVO.Repository.Server.MO
 						m_aLon = new double[ax.Length];
 						m_aLat = new double[ax.Length];
 					}
-					if (m_bSrcGeocentric || HorizCoordinateSystemsAreSame(m_moWGS84gcs, m_trgobj))
+					if (HorizCoordinateSystemsAreSame(m_moWGS84gcs, m_trgobj))
 					{
 						Array.Copy(ax, m_aLon, ax.Length);
 						Array.Copy(ay, m_aLat, ax.Length);
@@ -1162,6 +1185,10 @@ namespace CALTEVO.Repository.Server.MO
 			{
 				// The Origin Point for the Vertical Coordinate System is the Origin Point for Horizontal System.
 				Array.Clear(az, 0, az.Length);
+			}
+			if (m_bSrcGeocentric && !bFromSrcToTrg)
+			{
+				WGS84ToECF(ref ax, ref ay, ref az);
 			}
 			return bStat;
 		}
