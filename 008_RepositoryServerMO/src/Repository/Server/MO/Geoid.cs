@@ -210,11 +210,11 @@ namespace CALTEVO.Repository.Server.MO
 			double dRowShiftFactor = 1.0/m_dLatInterval;
 			double dColShiftFactor = 1.0/m_dLonInterval;
 
-			if (bZeroTo360 && adLon[0] < 0) 
+			if (bZeroTo360) 
 			{
 				for (int j = 0; j < adLon.Length; j++) 
 				{
-					adLon[j] += 360.0;
+					if (adLon[j] < 0) adLon[j] += 360.0;
 				}
 			}
 
