@@ -702,13 +702,15 @@ namespace CALTEVO.Repository.Shared
             int nTmpBaseColor = nBase, nTmpBaseColorProductionState = nBase, nBaseColorTransitionState = nBase;
 
             nTmpBaseColor += ApplyLock(bLockAnnotation, bLockWriteCurrent, bLockReadCurrent);
-            nTmpBaseColor += ApplyCache(nCurrentCache);
+            if (baseGraphicType != GCBaseGraphicType.gcbasegraphicPoint)
+                nTmpBaseColor += ApplyCache(nCurrentCache);
 
             nTmpBaseColorProductionState += ApplyLock(bLockAnnotation, bLockWriteStandard, bLockReadStandard);
-            nTmpBaseColorProductionState += ApplyCache(nStandardCache);
+            if (baseGraphicType != GCBaseGraphicType.gcbasegraphicPoint)
+                nTmpBaseColorProductionState += ApplyCache(nStandardCache);
 
             nBaseColorTransitionState += ApplyLock(bLockAnnotation, bLockWriteCurrent || bLockWriteStandard, bLockReadCurrent || bLockReadStandard);
-            if (nCurrentCache > -1 || nStandardCache > -1)
+            if ((nCurrentCache > -1 || nStandardCache > -1) && baseGraphicType != GCBaseGraphicType.gcbasegraphicPoint)
             {
                 if (nCurrentCache == (int)GCETWorkingSetManagement.gcetwsmCacheValidOnWarehouse ||
                     nStandardCache == (int)GCETWorkingSetManagement.gcetwsmCacheValidOnWarehouse)
