@@ -66,8 +66,10 @@ namespace CALTEVO.Repository.Shared
 
             rdr = new XmlTextReader(s);
             rdr.XmlResolver = null;
-            while (rdr.Read())
+            bool bReread = false;
+            while (bReread || rdr.Read())
             {
+                bReread = false;
                 if (XmlNodeType.Element == rdr.NodeType)
                 {
                     string strColName = rdr.Name;
@@ -85,6 +87,10 @@ namespace CALTEVO.Repository.Shared
                         }
                         if (!extInfo.Contains(strColName))
                             extInfo.m_data.Add(strColName.ToLower(), strValue);
+                    }
+                    else
+                    {
+                        bReread = true;
                     }
                 }
             }
