@@ -82,8 +82,9 @@ namespace CALTEVO.Repository.Shared
 		private bool m_bPolygonDirCalculated = false;
 		private int m_nPolygonDirection = 0;
 
-		public GCPolygon(GCPolygon srcPoly):base(srcPoly.Points)
+		public GCPolygon(GCPolygon srcPoly):base(srcPoly.Points.Count)
 		{
+			CopyPoints(srcPoly.Points);
 			m_nPolygonDirection = srcPoly.m_nPolygonDirection;
 		}
 
@@ -254,7 +255,7 @@ namespace CALTEVO.Repository.Shared
 		public GCPoint(GCPoint srcPoint):base(1)
 		{
 			m_nFontLookup = srcPoint.m_nFontLookup;
-			m_points.Add(srcPoint.Points[0]);
+			CopyPoints(srcPoint.Points);
 		}
 
 		public GCPoint():base(1)
