@@ -447,7 +447,16 @@ namespace CALTEVO.Repository.Client
 			catch (Exception)
 			{
 				CleanupSubtask(excSubTask.m_subTask.nSubTaskID);
-				m_iGCUtil.SubTaskExited(excSubTask.m_subTask.nTaskID, excSubTask.m_subTask.nSubTaskID, 6000); 			
+				IGCUtility iGCUtil = m_iGCUtil;
+				if (iGCUtil != null)
+				{
+					iGCUtil.SubTaskExited(excSubTask.m_subTask.nTaskID, excSubTask.m_subTask.nSubTaskID, 6000);
+				}
+				else
+				{
+					GCRemoteClientUtility.LogMessage("Missing iGCUtil:  Subtask " + excSubTask.m_subTask.nSubTaskID.ToString() + 
+						" exited with a status of 6000.", EventLogEntryType.Error);
+				}
 			}
 		}
 
