@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using CALTEVO.Repository.API;
@@ -46,6 +47,7 @@ namespace CALTEVO.Repository.Client
 					// return the deserialized object
 					MemoryStream buffStream = new MemoryStream( buffer );
 					BinaryFormatter binFormatter = new BinaryFormatter();
+					binFormatter.Binder = new AnnotationDataBinder();
 					return (GarnoNoAnnotationData)binFormatter.Deserialize( buffStream );
 				}
 			}
@@ -82,6 +84,28 @@ namespace CALTEVO.Repository.Client
 			WriteAnnotationDataBlob( ie );
 			WritePerformedLock( ie, bPerformedLock );
 			ie.Write();
+		}
+
+		// limits deserialization of the annotation blob to the expected types
+		private sealed class AnnotationDataBinder : SerializationBinder
+		{
+			private static readonly Type[] allowedTypes =
+			{
+				typeof( GarnoNoAnnotationData ), typeof( AnnotationLayerEntities ), typeof( GarnoNoAnnotationType ),
+				typeof( ArrayList ), typeof( int ), typeof( bool ), typeof( string ), typeof( object ), typeof( object[] )
+			};
+
+			public override Type BindToType( string assemblyName, string typeName )
+			{
+				foreach( Type t in allowedTypes )
+				{
+					if( t.FullName == typeName )
+					{
+						return t;
+					}
+				}
+				throw new SerializationException( "Unexpected type in annotation data: " + typeName );
+			}
 		}
 
 		// component methods
