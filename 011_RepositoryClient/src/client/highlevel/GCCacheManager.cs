@@ -196,6 +196,13 @@ namespace CALTEVO.Repository.Client
 											strErrorList += m_strPreface + "FAILED Creating cache '" + strDestFile + "' from Original" + System.Environment.NewLine;
 										}
 									}							
+									else
+									{
+										bOk = false;
+										bErrorsWhileRunning = true;
+										strErrorList += m_strPreface + "FAILED Creating cache '" + strDestFile + "' from Original '" + 
+											strOriginalFile + "' FILE DOES NOT EXIST" + System.Environment.NewLine;
+									}
 								}
 
 								if (bOk)
@@ -339,7 +346,11 @@ namespace CALTEVO.Repository.Client
 				
 				}
 			}
-			catch{}
+			catch(Exception ex)
+			{
+				bErrorsWhileRunning = true;
+				strErrorList += m_strPreface + "FAILED Processing files: " + ex.Message + System.Environment.NewLine;
+			}
 
 			//Handle errors appropriately
 			if (bErrorsWhileRunning)
