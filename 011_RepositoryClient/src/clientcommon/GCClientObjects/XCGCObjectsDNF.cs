@@ -25,6 +25,7 @@ namespace CALTEVO.Repository.Client
 		protected string								m_LicenseCheckoutErrorMessage = "";
 		protected bool									m_bPreLicenseCheckInit;
 		protected bool									m_bInitFailsIfNoQueue = true;
+		private bool									m_bRevertingLocks;
 		public XCGCObjects(XCCmdLineProcessor cmdLineProcessor)
 		{
 			m_cmdLineProcessor = cmdLineProcessor;
@@ -260,7 +261,12 @@ namespace CALTEVO.Repository.Client
 			catch (Exception e)
 			{
 				MessageBox.Show(e.Message, "XCGCObjects::SetLocks");
-				SetLocks(status, !bLock, bNotify);
+				if (!m_bRevertingLocks)
+				{
+					m_bRevertingLocks = true;
+					try { SetLocks(status, !bLock, bNotify); }
+					finally { m_bRevertingLocks = false; }
+				}
 				return false;
 			}
 			return true;
