@@ -77,8 +77,8 @@ namespace CALTEVO.GeoTiffLib
         public static bool CreateTFWFile(string strGeoTiffFile, string strTFWFilename, bool bOverwriteExisting)
         {
             if (strTFWFilename == "")
-                strTFWFilename = System.IO.Path.GetDirectoryName(strGeoTiffFile) + System.IO.Path.DirectorySeparatorChar +
-                            System.IO.Path.GetFileNameWithoutExtension(strGeoTiffFile) + ".tfw";
+                strTFWFilename = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(strGeoTiffFile),
+                            System.IO.Path.GetFileNameWithoutExtension(strGeoTiffFile) + ".tfw");
 
             // Avoid launching the EXE if the file already exists
             if (!bOverwriteExisting && System.IO.File.Exists(strTFWFilename))
