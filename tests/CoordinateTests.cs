@@ -10,7 +10,7 @@ using Xunit;
 namespace CALTEVO.Tests
 {
 	/// <summary>
-	/// Jobs of the coordinate transformation part (008) over the ESRI MapObjects stand-in, between coordinate systems of the
+	/// Jobs of the coordinate transformation part over the ESRI MapObjects stand-in, between coordinate systems of the
 	/// repository stand-in (RepositoryServer.xml, IDs 20-29), and LAS reprojection (L4) through it. Expected numbers are PROJ's.
 	/// g.gtx, the geoid of WriteGeoid for PROJ: python3 -c "import struct; open('g.gtx','wb').write(struct.pack('>4d2i', 34, -82,
 	/// 0.5, 0.5, 5, 5) + b''.join(struct.pack('>f', -30 - 0.4 * r + 0.3 * c * c) for r in range(5) for c in range(5)))"

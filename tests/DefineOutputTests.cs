@@ -13,7 +13,7 @@ using Xunit;
 namespace CALTEVO.Tests
 {
 	/// <summary>
-	/// The LAS output filter control (003 DefineOutput) in a form, with its class map, sources and settings in the repository
+	/// The LAS output filter control (DefineOutput) in a form, with its class map, sources and settings in the repository
 	/// server stand-in (ClassMap parameters; project 4 of RepositoryServer.xml).
 	/// </summary>
 	[Collection("Repository")]

@@ -6,7 +6,7 @@ using Xunit;
 namespace CALTEVO.Tests
 {
 	/// <summary>
-	/// Jobs of the LAS library (005) on LAS files the tests write through the library itself into a temp folder.
+	/// Jobs of the LAS library on LAS files the tests write through the library itself into a temp folder.
 	/// </summary>
 	public class LASTests : IDisposable
 	{

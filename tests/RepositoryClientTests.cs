@@ -14,7 +14,7 @@ using Strings = CALTEVO.Repository.Client.Strings;
 namespace CALTEVO.Tests
 {
 	/// <summary>
-	/// Jobs of the repository client (011) run through its own code against the repository server stand-in
+	/// Jobs of the repository client run through its own code against the repository server stand-in
 	/// (stubs/RepositoryServer, its data file RepositoryServer.xml) started on this machine.
 	/// </summary>
 	[Collection("Repository")]

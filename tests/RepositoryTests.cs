@@ -9,7 +9,7 @@ using Xunit;
 namespace CALTEVO.Tests
 {
 	/// <summary>
-	/// Jobs of the repository shared classes (009) and client (011) that need no server.
+	/// Jobs of the repository shared classes and client that need no server.
 	/// </summary>
 	public class RepositoryTests
 	{

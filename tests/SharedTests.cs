@@ -13,7 +13,7 @@ using Xunit;
 namespace CALTEVO.Tests
 {
 	/// <summary>
-	/// Network shares (006 NetworkShare) and the repository's shared classes (009: file utility, client event handler and
+	/// Network shares (NetworkShare) and the repository's shared classes (file utility, client event handler and
 	/// its window, client executor) run through their own code, against the repository server stand-in where they use it.
 	/// </summary>
 	[Collection("Repository")]

@@ -8,7 +8,7 @@ using Xunit;
 namespace CALTEVO.Tests
 {
 	/// <summary>
-	/// The map client's view of a repository layer (009 GCLayerSurrogate, GCEntitySurrogate, GCSymbology) over project 7 of
+	/// The map client's view of a repository layer (GCLayerSurrogate, GCEntitySurrogate, GCSymbology) over project 7 of
 	/// the repository server stand-in, with its colour scheme.
 	/// </summary>
 	[Collection("Repository")]

@@ -9,7 +9,7 @@ using Xunit;
 namespace CALTEVO.Tests
 {
 	/// <summary>
-	/// Jobs of the TIFF/GeoTIFF/raster library (002) on TIFF files the tests write through its own libtiff P/Invokes.
+	/// Jobs of the TIFF/GeoTIFF/raster library on TIFF files the tests write through its own libtiff P/Invokes.
 	/// </summary>
 	public class TiffTests : IDisposable
 	{

@@ -9,7 +9,7 @@ using Xunit;
 namespace CALTEVO.Tests
 {
 	/// <summary>
-	/// Jobs of the iDEMS library (004) that keep their data in the repository, run against the repository server stand-in
+	/// Jobs of the iDEMS library that keep their data in the repository, run against the repository server stand-in
 	/// (project 4 of RepositoryServer.xml).
 	/// </summary>
 	[Collection("Repository")]

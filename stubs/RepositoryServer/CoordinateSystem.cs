@@ -8,7 +8,7 @@ using CALTEVO.Repository.Shared;
 namespace CALTEVO.Repository.Server
 {
 	/// <summary>
-	/// A coordinate system: geocentric, or an ESRI .prj text (MapObjects format) with a vertical system (009 GCVerticalSystemIO,
+	/// A coordinate system: geocentric, or an ESRI .prj text (MapObjects format) with a vertical system (GCVerticalSystemIO,
 	/// by value) and an optional translate-scale-rotate adjustment (nine numbers).
 	/// </summary>
 	public class CoordinateSystem : ServerObject, IGCCoordinateSystem
@@ -45,7 +45,7 @@ namespace CALTEVO.Repository.Server
 		}
 
 		/// <summary>
-		/// A new coordinate system from .prj data and a vertical coordinate system file (009 XML form), if any.
+		/// A new coordinate system from .prj data and a vertical coordinate system file (GCVerticalSystemIO XML form), if any.
 		/// </summary>
 		public CoordinateSystem(int nID, byte[] data, string strVertCSFile)
 		{
