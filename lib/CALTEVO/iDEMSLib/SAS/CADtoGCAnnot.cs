@@ -19,7 +19,6 @@ namespace CALTEVO.iDEMSLib.SAS
     [XmlInclude(typeof(CADAnnotationMapping))]			//required for Save/Load from XML
 	public class CADtoGCAnnot : ISerializable				//required for persisting in Repository
 	{
-		//bug 3086
 		public static string Revision = "1.3.1.0";
 
 
