@@ -196,7 +196,7 @@ namespace CALTEVO.PointVue
 			double []	adValues = null;
 			char []		acValues = null;
 			sGeoKeys	geoKeys = new sGeoKeys();
-			BinaryReader trdr;
+			BinaryReader vlrReader;
 			i = 0;
 			foreach(LASVLRHdr vlr in m_las.HeaderVLRs)
 			{
@@ -209,48 +209,48 @@ namespace CALTEVO.PointVue
 					+ vlr.usRecordLengthAfterHeader + "\r\n";
 				uteFileInfo.Text += "\t" + Strings.GetString("Description: ") + "\t"
 					+ vlr.strDescription.Replace("\0", "") + "\r\n";
-				trdr = new BinaryReader(new MemoryStream ( vlr.abyData, 0, vlr.usRecordLengthAfterHeader));
+				vlrReader = new BinaryReader(new MemoryStream ( vlr.abyData, 0, vlr.usRecordLengthAfterHeader));
 				//if the record is a geotiff
 
 				switch(vlr.usRecordID)
 				{
 					case 34735 :
-						geoKeys.wKeyDirectoryVersion = trdr.ReadUInt16();
-						geoKeys.wKeyRevision = trdr.ReadUInt16();
-						geoKeys.wMinorRevision = trdr.ReadUInt16();
-						geoKeys.wNumberOfKeys = trdr.ReadUInt16();
+						geoKeys.wKeyDirectoryVersion = vlrReader.ReadUInt16();
+						geoKeys.wKeyRevision = vlrReader.ReadUInt16();
+						geoKeys.wMinorRevision = vlrReader.ReadUInt16();
+						geoKeys.wNumberOfKeys = vlrReader.ReadUInt16();
 						geoKeys.aKeys = new sGeoKeys.sKeyEntry[geoKeys.wNumberOfKeys];
 						for(j = 0; j < geoKeys.aKeys.Length; ++j)
 						{
-							geoKeys.aKeys[j].wKeyID = trdr.ReadUInt16();
-							geoKeys.aKeys[j].wTIFFTagLocation = trdr.ReadUInt16();
-							geoKeys.aKeys[j].wCount = trdr.ReadUInt16();
-							geoKeys.aKeys[j].wValue_Offset = trdr.ReadUInt16();
+							geoKeys.aKeys[j].wKeyID = vlrReader.ReadUInt16();
+							geoKeys.aKeys[j].wTIFFTagLocation = vlrReader.ReadUInt16();
+							geoKeys.aKeys[j].wCount = vlrReader.ReadUInt16();
+							geoKeys.aKeys[j].wValue_Offset = vlrReader.ReadUInt16();
 						}
 						break;
 					case 34736 :
 						adValues = new double[vlr.usRecordLengthAfterHeader / 8];
 						for(j = 0; j < adValues.Length; ++j)
 						{
-							adValues[j] = trdr.ReadDouble();
+							adValues[j] = vlrReader.ReadDouble();
 						}
 						break;
 					case 34737 :
 						acValues = new char[vlr.usRecordLengthAfterHeader];
 						for(j = 0; j < acValues.Length; ++j)
 						{
-							acValues[j] = (char)trdr.ReadByte();
+							acValues[j] = (char)vlrReader.ReadByte();
 						}
 						break;
 				}
 				//if it's our file time, get it to display in clear text
 				if (vlr.usRecordID == 4 && vlr.strUserID == "CALTEVO")
 				{
-					BinaryReader busrrd = new BinaryReader(new MemoryStream(vlr.abyData));
-					busrrd.ReadByte();    busrrd.ReadByte();
-					long l = busrrd.ReadInt64();
+					BinaryReader timestampReader = new BinaryReader(new MemoryStream(vlr.abyData));
+					timestampReader.ReadByte();    timestampReader.ReadByte();
+					long l = timestampReader.ReadInt64();
 					uteFileInfo.Text += "\t" + DateTime.FromFileTimeUtc(l).ToLocalTime().ToString().Replace("\0","") + "\r\n";
-					busrrd.Close();
+					timestampReader.Close();
 				}
 			}
 			this.uteFileInfo.Select(0, 0);
