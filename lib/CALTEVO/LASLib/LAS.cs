@@ -857,13 +857,13 @@ namespace CALTEVO.LASLib
 				char[] achASCIIChars = null;
 				sGeoKeys geoKeys = new sGeoKeys();
 				byte[] abyGeoKeys = null;				
-				foreach(LASVLRHdr laslhdr in this.HeaderVLRs)
+				foreach(LASVLRHdr vlrHdr in this.HeaderVLRs)
 				{
-					BinaryReader br = new BinaryReader(new MemoryStream(laslhdr.abyData, 0, (int)(laslhdr.usRecordLengthAfterHeader)));
-					switch(laslhdr.usRecordID)
+					BinaryReader br = new BinaryReader(new MemoryStream(vlrHdr.abyData, 0, (int)(vlrHdr.usRecordLengthAfterHeader)));
+					switch(vlrHdr.usRecordID)
 					{
 						case 34735: // GeoKeyDirectoryTag     (0x87af)
-							abyGeoKeys = laslhdr.abyData;
+							abyGeoKeys = vlrHdr.abyData;
 							geoKeys.wKeyDirectoryVersion = br.ReadUInt16();
 							geoKeys.wKeyRevision = br.ReadUInt16();
 							geoKeys.wMinorRevision = br.ReadUInt16();
@@ -879,7 +879,7 @@ namespace CALTEVO.LASLib
 							break;
 						
 						case 34736: // GeoDoubleParamsTag     (0x87b0)
-							int nCountDoubles = (int)laslhdr.usRecordLengthAfterHeader / 8;
+							int nCountDoubles = (int)vlrHdr.usRecordLengthAfterHeader / 8;
 							adVals = new double[nCountDoubles];
 							for(int i=0 ; i<adVals.Length ; i++)
 							{
@@ -888,7 +888,7 @@ namespace CALTEVO.LASLib
 							break;
 						
 						case 34737: // GeoAsciiParamsTag      (0x87b1)
-							int nCountChars = (int)laslhdr.usRecordLengthAfterHeader;
+							int nCountChars = (int)vlrHdr.usRecordLengthAfterHeader;
 							achASCIIChars = new char[nCountChars];
 							for(int i=0 ; i<achASCIIChars.Length ; i++)
 							{
