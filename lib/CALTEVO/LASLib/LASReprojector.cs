@@ -18,8 +18,8 @@ namespace CALTEVO.LASLib {
         public void Run() {
             LAS las = new LAS();     //input file
             las.OpenRead(strInFile); //open LAS file
-            LAS WRlas = new LAS();   //output file
-            WRlas.OpenWrite(strOutFile); //open LAS file
+            LAS lasOut = new LAS();   //output file
+            lasOut.OpenWrite(strOutFile); //open LAS file
 
             //=== Determine if disk space is adequate - fail if not.
             long nMinDiskSpaceNeeded = (long)(((long)las.Header.uiNumPointRecords * (long)las.Header.usPointDataRecordLen + (long)las.Header.uiOffsetToData) * 1.2);
@@ -71,13 +71,13 @@ namespace CALTEVO.LASLib {
                 ltInfo.iGridOriginY = (int)Math.Round((ltInfo.iGridOriginY * las.Header.dYScale + las.Header.dYOffset - hdr.dYOffset) / hdr.dYScale);
                 ltInfo.uiTileSizeX = (uint)Math.Round(ltInfo.uiTileSizeX * las.Header.dXScale / hdr.dXScale);
                 ltInfo.uiTileSizeY = (uint)Math.Round(ltInfo.uiTileSizeY * las.Header.dYScale / hdr.dYScale);
-                WRlas.WriteHeader(hdr, ltInfo);
+                lasOut.WriteHeader(hdr, ltInfo);
             }
             else
-                WRlas.WriteHeader(hdr);
+                lasOut.WriteHeader(hdr);
                 
             LASBufferedWriter wr = new LASBufferedWriter(strOutFile);
-            wr.Init(WRlas, 0, 65536, las.PointDataFormat, gcTransformer, true); //reproject == true
+            wr.Init(lasOut, 0, 65536, las.PointDataFormat, gcTransformer, true); //reproject == true
 
             //=== define array of points structures to read/write
             const int BUFSIZE = 1048576;    //number of points read from/written to file
@@ -140,7 +140,7 @@ namespace CALTEVO.LASLib {
 
             wr.Close();
             las.Close();
-            WRlas.Close();
+            lasOut.Close();
         }
     }
 }
