@@ -221,8 +221,8 @@ public class LasIdSet : IDisposable
     public int m_version;
     public Hashtable m_ht;
 
-    IGCLayer m_l;
-    IGCEntity m_e;
+    IGCLayer m_layer;
+    IGCEntity m_entity;
     int m_nGCType;
     IGCCredentials m_gccreds;
 
@@ -231,15 +231,15 @@ public class LasIdSet : IDisposable
         m_version = 1;
 
         m_ht = null;
-        m_e = null;
-        m_l = null;
+        m_entity = null;
+        m_layer = null;
 
         m_gccreds = gcCreds;
         IGCLayerTypesCollection oLTC = GCRepository.GetIGCLayerTypesCollection(m_gccreds);
 
         // Create / Find an entity as a place set the LIDO info
         IGCLayersCollection ilcLayers = iGCProj.Layers.FindByType(oLTC.FindByName("PROJECT", "GC").ID);
-        m_l = (IGCLayer)ilcLayers[0];
+        m_layer = (IGCLayer)ilcLayers[0];
         ilcLayers.Dispose();
         ilcLayers = null;
 
@@ -247,34 +247,34 @@ public class LasIdSet : IDisposable
         IGCEntityTypesCollection iEntityC = GCRepository.GetIGCEntityTypesCollection(m_gccreds);
         m_nGCType = iEntityC.FindByName("Non-Graphic Data", "LAS ID Set").ID;
 
-        IGCEntitiesCollection iEntC = m_l.Entities.FindByType(m_nGCType);
+        IGCEntitiesCollection iEntC = m_layer.Entities.FindByType(m_nGCType);
 
         if (0 == iEntC.Count)
         {
-            m_e = m_l.CreateEntity(m_nGCType, m_gccreds);
-            m_e.Name = "LAS ID Set";
+            m_entity = m_layer.CreateEntity(m_nGCType, m_gccreds);
+            m_entity.Name = "LAS ID Set";
         }
         else
         {
-            m_e = (IGCEntity)iEntC[0];
+            m_entity = (IGCEntity)iEntC[0];
         }
 
         try
         {
-            m_e.SetStatusValue(GCStatusValues.GCSTATUS_WRITE_LOCK, true, 0, m_gccreds, null, null, 30);
+            m_entity.SetStatusValue(GCStatusValues.GCSTATUS_WRITE_LOCK, true, 0, m_gccreds, null, null, 30);
         }
         catch
         {
             bool bLocked;
             int[] anStatusState;
             IGCCredentials[] ioStatusNotLocked;
-            string[] arrStrinerErrors;
+            string[] astrErrors;
             
-            m_e.GetStatusValue(GCStatusValues.GCSTATUS_WRITE_LOCK, out bLocked, out anStatusState, out ioStatusNotLocked, out arrStrinerErrors);
+            m_entity.GetStatusValue(GCStatusValues.GCSTATUS_WRITE_LOCK, out bLocked, out anStatusState, out ioStatusNotLocked, out astrErrors);
             if (bLocked)
-                m_e.SetStatusValue(GCStatusValues.GCSTATUS_WRITE_LOCK, false, 0, ioStatusNotLocked[0]);
+                m_entity.SetStatusValue(GCStatusValues.GCSTATUS_WRITE_LOCK, false, 0, ioStatusNotLocked[0]);
 
-            m_e.SetStatusValue(GCStatusValues.GCSTATUS_WRITE_LOCK, true, 0, m_gccreds, null, null, 30);
+            m_entity.SetStatusValue(GCStatusValues.GCSTATUS_WRITE_LOCK, true, 0, m_gccreds, null, null, 30);
         }
 
         if (0 == iEntC.Count)
@@ -286,7 +286,7 @@ public class LasIdSet : IDisposable
         else
         {
             // existing entity, read our structures
-            IGCExtendedInfo oEI = m_e.ExtendedInfo;
+            IGCExtendedInfo oEI = m_entity.ExtendedInfo;
             LasIdSetEntityXnfo idInfo = new LasIdSetEntityXnfo();
             byte[] bary = null;
 
@@ -317,7 +317,7 @@ public class LasIdSet : IDisposable
     }
     public void Write()
     {
-        IGCExtendedInfo oEI = m_e.ExtendedInfo;
+        IGCExtendedInfo oEI = m_entity.ExtendedInfo;
         LasIdSetEntityXnfo xnfo = new LasIdSetEntityXnfo();
         xnfo.version = m_version;
         xnfo.ht = m_ht;
@@ -328,8 +328,8 @@ public class LasIdSet : IDisposable
         bFormatter.Serialize(aMemStream, xnfo);
 
         oEI["LASIDSet"] = aMemStream.GetBuffer();
-        m_e.ExtendedInfo = oEI;
-        m_e.Write();
+        m_entity.ExtendedInfo = oEI;
+        m_entity.Write();
     }
     public void dump()
     {
@@ -355,8 +355,8 @@ public class LasIdSet : IDisposable
     }
         public void Dispose()
         {
-            if (null != m_e)
-                m_e.SetStatusValue(GCStatusValues.GCSTATUS_WRITE_LOCK,
+            if (null != m_entity)
+                m_entity.SetStatusValue(GCStatusValues.GCSTATUS_WRITE_LOCK,
                     false, 0, m_gccreds);
         }
     }
