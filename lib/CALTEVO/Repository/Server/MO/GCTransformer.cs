@@ -461,10 +461,10 @@ namespace CALTEVO.Repository.Server.MO
 		{
 			try
 			{
-				object ocrdService = GetMOCrdSysFromGCHorizCrdSys(gcHorizCrdSys);
-				if (ocrdService != null)
+				object ocrdSys = GetMOCrdSysFromGCHorizCrdSys(gcHorizCrdSys);
+				if (ocrdSys != null)
 				{
-					if (ocrdService is ProjCoordSys)
+					if (ocrdSys is ProjCoordSys)
 						return false;
 					else
 						return true;
@@ -527,7 +527,7 @@ namespace CALTEVO.Repository.Server.MO
 		{
 			try
 			{
-				object ocrdService = null;
+				object ocrdSys = null;
 				if (szFilePath == null || szFilePath.Length == 0 || !System.IO.File.Exists(szFilePath))
 					return null;
 				
@@ -535,36 +535,36 @@ namespace CALTEVO.Repository.Server.MO
 				dataConn.Database = 	System.IO.Path.GetDirectoryName(szFilePath);
 				if (szFilePath.EndsWith("adf"))
 				{
-					ocrdService = dataConn.FindArcInfoCoordinateSystem(System.IO.Path.GetFileName(szFilePath));
+					ocrdSys = dataConn.FindArcInfoCoordinateSystem(System.IO.Path.GetFileName(szFilePath));
 				}
 				else
 				{
-					ocrdService = dataConn.FindCoordinateSystem(System.IO.Path.GetFileName(szFilePath));
+					ocrdSys = dataConn.FindCoordinateSystem(System.IO.Path.GetFileName(szFilePath));
 				}
 				
 				// If the coordinates system type is set then set it again explicitly 
 				// because we might not have got the type right on create because of a bug
 				// in the mapobject classes which doesn't set the Type correctly if it is derived from a file
-				if (ocrdService is GeoCoordSys)
+				if (ocrdSys is GeoCoordSys)
 				{
 					GeographicCoordSysConstants type = 
-						((GeoCoordSys)(ocrdService as GeoCoordSys)).Type;
+						((GeoCoordSys)(ocrdSys as GeoCoordSys)).Type;
 
 					if ((int)type != -1)
 					{
-						((IMoGeoCoordSys)(ocrdService as GeoCoordSys)).Type = type;
+						((IMoGeoCoordSys)(ocrdSys as GeoCoordSys)).Type = type;
 					}
 				}
 				else
 				{
 					ProjectedCoordSysConstants type = 
-						((ProjCoordSys)(ocrdService as ProjCoordSys)).Type;
+						((ProjCoordSys)(ocrdSys as ProjCoordSys)).Type;
 					if ((int)type != -1)
 					{
-						((IMoProjCoordSys)(ocrdService as ProjCoordSys)).Type = type;
+						((IMoProjCoordSys)(ocrdSys as ProjCoordSys)).Type = type;
 					}
 				}
-				return ocrdService;
+				return ocrdSys;
 			}
 			catch (Exception e)
 			{
