@@ -364,28 +364,28 @@ namespace QuaneRex
 			foreach (String strShares in strShareList)
 			{
 				String[] strPathList = (String[])oReg.GetValue(strShares);
-				String strlocalPath = "";
+				String strSharePath = "";
 				foreach (String item in strPathList)
 				{
 					if (item.Substring(0, 4).ToLower() == "path")
 					{
-						strlocalPath = item.Substring(5);	
-						strlocalPath = strlocalPath.TrimEnd(new Char[] {'\\'});	
+						strSharePath = item.Substring(5);	
+						strSharePath = strSharePath.TrimEnd(new Char[] {'\\'});	
 						break;
 					}
 				}
-				if ((strLocalPath.Length >= strlocalPath.Length)
+				if ((strLocalPath.Length >= strSharePath.Length)
 					&&
-					(strlocalPath.ToLower() == strLocalPath.Substring(0, strlocalPath.Length).ToLower())
+					(strSharePath.ToLower() == strLocalPath.Substring(0, strSharePath.Length).ToLower())
 					&&
-					(strLocalPath.Length == strlocalPath.Length || strLocalPath[strlocalPath.Length] == '\\'))
+					(strLocalPath.Length == strSharePath.Length || strLocalPath[strSharePath.Length] == '\\'))
 				{
 					strReturnPath = @"\\" + strServerName + @"\" + strShares;						
 					if (Directory.Exists(strReturnPath))
 					{
-						if (strLocalPath.Length>(strlocalPath.Length+1))
+						if (strLocalPath.Length>(strSharePath.Length+1))
 						{
-							String strParentPath = strLocalPath.Substring(strlocalPath.Length);
+							String strParentPath = strLocalPath.Substring(strSharePath.Length);
 							strReturnPath += strParentPath;
 						}
 						break;
