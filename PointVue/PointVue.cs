@@ -1609,9 +1609,9 @@ namespace CALTEVO.PointVue
 		
 		private void DisplayViewSettings(string settingsKey)
 		{
-			ViewSettings vswp = new ViewSettings(settingsKey);
-			modalForm = vswp;
-			DialogResult dr = vswp.ShowDialog(this);
+			ViewSettings viewSettingsDlg = new ViewSettings(settingsKey);
+			modalForm = viewSettingsDlg;
+			DialogResult dr = viewSettingsDlg.ShowDialog(this);
 			modalForm = null;
 
 			if (DialogResult.OK == dr)
@@ -2081,7 +2081,7 @@ namespace CALTEVO.PointVue
 		// This section handles processing of application events such as load, close, drop in, etc.
 
 		/// <summary>
-		/// PointueView_Load event is triggered after the constructor (PointueView) returns.
+		/// PointVue_Load event is triggered after the constructor (PointVue) returns.
 		/// It is at this point that we can create subordinate forms.
 		/// </summary>
 		private void PointVue_Load(object sender, System.EventArgs eInfo)
