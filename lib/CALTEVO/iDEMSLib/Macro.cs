@@ -189,7 +189,6 @@ namespace CALTEVO.iDEMSLib
 				iGCUtility.WriteParameters();
 		}// SaveToRepository
 
-		// LIDAR1-1507
 		public bool LoadFromRepository(IGCUtility iGCUtility, string ApplicationName, string CatalogName, string MacroName)
 		{
 			string BaseName = FormBaseName(CatalogName, MacroName);
