@@ -706,8 +706,8 @@ namespace CALTEVO.LASLib
             {
                 for (int j = 0; j < ti.usTileCols * ti.usTileRows; j++)
                 {
-                    bw.Write((long)ti.tlo[j].offset);
-                    bw.Write((uint)ti.tlo[j].length);
+                    bw.Write(ti.tlo[j].offset);
+                    bw.Write(ti.tlo[j].length);
                 }
             }
 
@@ -811,7 +811,7 @@ namespace CALTEVO.LASLib
 
             // Write the Timestamp VLR
             bw.BaseStream.Seek(nExtOff, SeekOrigin.Begin);
-            bw.Write((long)(DateTime.UtcNow.ToFileTimeUtc()));
+            bw.Write(DateTime.UtcNow.ToFileTimeUtc());
                 
 			// Close file
 			bw.Close();
@@ -1032,7 +1032,7 @@ namespace CALTEVO.LASLib
 			BinaryWriter bd = new BinaryWriter(new MemoryStream(lasvlr.abyData));
 			bd.Write((byte)1);
 			bd.Write((byte)0);
-			bd.Write((Int64) (DateTime.UtcNow.ToFileTimeUtc()));
+			bd.Write(DateTime.UtcNow.ToFileTimeUtc());
 			bd.Close();
 
             return lasvlr;
@@ -1083,7 +1083,7 @@ namespace CALTEVO.LASLib
 
             // Seek over to timestamp & overwrite it
             bw.BaseStream.Seek(nExtOff, SeekOrigin.Begin);
-            bw.Write((long)(DateTime.UtcNow.ToFileTimeUtc()));
+            bw.Write(DateTime.UtcNow.ToFileTimeUtc());
 	
             bw.Close();
 			fs.Close();
@@ -1167,7 +1167,7 @@ namespace CALTEVO.LASLib
             bd.Close();
 
             nOff2Off = 76;
-            nExtVLRDataLen = (int)(ti.usTileRows * ti.usTileCols * (8 /*tlo.offset*/ + 4 /*tlo.length */));
+            nExtVLRDataLen = ti.usTileRows * ti.usTileCols * (8 /*tlo.offset*/ + 4 /*tlo.length */);
 
             return lasvlr;        
         }

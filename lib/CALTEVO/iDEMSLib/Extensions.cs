@@ -93,7 +93,7 @@ namespace CALTEVO.iDEMSLib
                         GCQueueType.GCQUEUE_TYPE_LOCAL);
 
                     if (iQueues.Count >= 1)
-                        iQueue = (IGCQueue)iQueues[0];
+                        iQueue = iQueues[0];
 
                     iQueues.Dispose();
                     iQueues = null;
@@ -239,7 +239,7 @@ public class LasIdSet : IDisposable
 
         // Create / Find an entity as a place set the LIDO info
         IGCLayersCollection ilcLayers = iGCProj.Layers.FindByType(oLTC.FindByName("PROJECT", "GC").ID);
-        m_layer = (IGCLayer)ilcLayers[0];
+        m_layer = ilcLayers[0];
         ilcLayers.Dispose();
         ilcLayers = null;
 
@@ -256,7 +256,7 @@ public class LasIdSet : IDisposable
         }
         else
         {
-            m_entity = (IGCEntity)iEntC[0];
+            m_entity = iEntC[0];
         }
 
         try
@@ -752,7 +752,7 @@ public class LasIdSet : IDisposable
 
             for (int i = 0; i < m_abyUse.Length; i++)
             {
-                byte cls = (byte)((int)i & lower5Mask);
+                byte cls = (byte)(i & lower5Mask);
                 bool bUse = ((1 << cls) & m_classBits) != 0;
                 
                 if (bUse)

@@ -138,7 +138,7 @@ namespace CALTEVO.iDEMSLib.SAS
 				m_level = info.GetString("m_level");
 				try
 				{
-					m_mergePriority = (int)info.GetInt32("m_mergePriority");
+					m_mergePriority = info.GetInt32("m_mergePriority");
 				}
 				catch (System.Runtime.Serialization.SerializationException ex)
 				{

@@ -40,7 +40,7 @@ namespace CALTEVO.iDEMSLib.SAS
 				m_annotationMappings = (System.Collections.ArrayList)info.GetValue("m_annotationMappings", Type.GetType("System.Collections.ArrayList"));
 				try
 				{
-					m_CADSpecificRules = (string)info.GetString("m_CADSpecificRules");
+					m_CADSpecificRules = info.GetString("m_CADSpecificRules");
 				}
 				catch (System.Runtime.Serialization.SerializationException ex)
 				{
