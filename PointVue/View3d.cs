@@ -684,8 +684,7 @@ namespace CALTEVO.PointVue
 					return rgbcm.ScaledRGBFromRGB(p.rgb);
 				default:
 					alpha256 = 255;
-					float[] ret = ecm.RGBFromElevation(p.v[2]);
-					return ret;
+					return ecm.RGBFromElevation(p.v[2]);
 			}
 		}
 
@@ -979,7 +978,7 @@ namespace CALTEVO.PointVue
 			
 			// Worldpoint = scaled world point + lower Z - zExagOffset =>
 			
-			worldPoint.z = (float) ((ret[2] - zExagOffset) / vsd.zExaggeration);
+			worldPoint.z = (ret[2] - zExagOffset) / vsd.zExaggeration;
 		}
 
 		private void UnprojectToFPoint3d(double wx, double wy, double wz, ref FPoint3d objPnt)

@@ -303,9 +303,9 @@ namespace CALTEVO.Raster
             byte [] intensityBuf;
             intensityBuf = (byte[])td.data;
             // Put us at beginning of row, minus any offset caused by the tile
-            nonTileRow = ((uint) m_uiCachedSamplesPerPixel * (row1 - td.yo) << m_byTileWidthShift);
+            nonTileRow = (m_uiCachedSamplesPerPixel * (row1 - td.yo) << m_byTileWidthShift);
             // Correct column to account for tile offset
-            nonTileCol = ((uint) m_uiCachedSamplesPerPixel * (col1 - td.xo));
+            nonTileCol = (m_uiCachedSamplesPerPixel * (col1 - td.xo));
             int arrIndex = (int) (nonTileRow + nonTileCol);
             byte [] p11 = new byte[4];
             Array.Copy(intensityBuf, arrIndex, p11, 0, 3);
@@ -317,7 +317,7 @@ namespace CALTEVO.Raster
                 td = GetTileData (xTile, yTile);
                 intensityBuf = (byte []) td.data;
             }
-            uint colAdjust = (uint) m_uiCachedSamplesPerPixel * (col2 - td.xo);
+            uint colAdjust = m_uiCachedSamplesPerPixel * (col2 - td.xo);
             arrIndex = (int) (nonTileRow + colAdjust);
             byte [] p12 = new byte[4];
             Array.Copy(intensityBuf, arrIndex, p12, 0, 3);
@@ -331,7 +331,7 @@ namespace CALTEVO.Raster
                 intensityBuf = (byte[])td.data;
             }
             // Put us at beginning of row, minus any offset caused by the tile
-            nonTileRow = (uint) m_uiCachedSamplesPerPixel * ((row2 - td.yo) << m_byTileWidthShift);
+            nonTileRow = m_uiCachedSamplesPerPixel * ((row2 - td.yo) << m_byTileWidthShift);
             arrIndex = (int) (nonTileRow + colAdjust);
             byte [] p22 = new byte[4];
             Array.Copy(intensityBuf, arrIndex, p22, 0, 3);
@@ -641,7 +641,7 @@ namespace CALTEVO.Raster
                 {
                     Array dest;
                     int nTileWidth;
-                    uint dataSeqOffset = (uint)rowOffset * m_uiTileWidth;
+                    uint dataSeqOffset = rowOffset * m_uiTileWidth;
 
                     switch (m_uiBitsPerSample)
                     {
@@ -1038,7 +1038,7 @@ namespace CALTEVO.Raster
 					// Read attached tiles if applicable
 					TIFF.TIFFGetField (m_tif, TiffTag.TIFFTAG_TILEWIDTH, ref m_uiTileWidth);
 					TIFF.TIFFGetField (m_tif, TiffTag.TIFFTAG_TILELENGTH, ref m_uiTileHeight);
-					m_uiCachedBytesPerTile = (uint) (m_uiTileHeight*m_uiTileWidth*m_uiCachedBytesPerSample*m_uiCachedSamplesPerPixel);
+					m_uiCachedBytesPerTile = m_uiTileHeight*m_uiTileWidth*m_uiCachedBytesPerSample*m_uiCachedSamplesPerPixel;
 
 					m_uiMaxNumTiles = m_uiCacheSizeBytes / m_uiCachedBytesPerTile;
 
@@ -1053,12 +1053,12 @@ namespace CALTEVO.Raster
 					m_uiTileWidth = 128;
 					m_uiTileHeight = 128;
 
-					m_uiCachedBytesPerTile = (uint) (m_uiTileHeight*m_uiTileWidth*m_uiCachedBytesPerSample*m_uiCachedSamplesPerPixel);
+					m_uiCachedBytesPerTile = m_uiTileHeight*m_uiTileWidth*m_uiCachedBytesPerSample*m_uiCachedSamplesPerPixel;
 					m_uiMaxNumTiles = m_uiCacheSizeBytes / m_uiCachedBytesPerTile;
 
 					// Figure the smallest dimension we will allow (i.e. a row of tiles
 					// is about 1/3 of the width of an array of tiles)
-					uint uiMinDim = (uint) (m_uiWidth / m_uiTileWidth);
+					uint uiMinDim = m_uiWidth / m_uiTileWidth;
 					if ( uiMinDim*m_uiTileWidth < m_uiWidth )
 						uiMinDim++;
 
@@ -1069,7 +1069,7 @@ namespace CALTEVO.Raster
 						m_uiTileHeight = (uint) Math.Sqrt(m_uiCacheSizeBytes / ((double)m_uiMaxNumTiles * m_uiCachedBytesPerSample * m_uiCachedSamplesPerPixel));
 						// Round to a power of 2
 						m_uiTileHeight = m_uiTileWidth = (uint)(1 << (byte)Math.Round(Math.Log(m_uiTileHeight, 2)));
-						m_uiCachedBytesPerTile = (uint) (m_uiTileHeight*m_uiTileWidth*m_uiCachedBytesPerSample*m_uiCachedSamplesPerPixel);
+						m_uiCachedBytesPerTile = m_uiTileHeight*m_uiTileWidth*m_uiCachedBytesPerSample*m_uiCachedSamplesPerPixel;
 					}
 
 					m_readBuffer = new byte [TIFF.TIFFScanlineSize (m_tif)];

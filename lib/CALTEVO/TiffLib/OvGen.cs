@@ -342,7 +342,7 @@ namespace CALTEVO.TiffLib
 
 					for (uint o = ocs; o < ocs+128; o++)
 					{
-						outBuf[x++] = (byte)tBuf[ind0];
+						outBuf[x++] = tBuf[ind0];
 						ind0 = ind0+2;
 					}
 				}

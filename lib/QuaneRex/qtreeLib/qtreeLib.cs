@@ -196,7 +196,7 @@ namespace QuaneRex.qtreeLib
 					{
 						int[] t = new int[m.aIDs.Length+anIDs.Length];
 						m.aIDs.CopyTo(t, 0);
-						anIDs.CopyTo(t, (int)m.aIDs.Length);
+						anIDs.CopyTo(t, m.aIDs.Length);
 						m.aIDs = t;
 					}
 					m.type = NodeType.LEAF;
@@ -453,7 +453,7 @@ namespace QuaneRex.qtreeLib
 			alIndices.Clear();
 			foreach(ArrayList al in alTmpList)
 			{
-				int nCol = (int)alTmpList.IndexOf(al);
+				int nCol = alTmpList.IndexOf(al);
 				foreach(int i in al)
 				{
 					mtileIndices m = new mtileIndices((int)alCols[nCol], i);

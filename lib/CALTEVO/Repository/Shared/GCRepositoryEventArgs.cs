@@ -155,8 +155,7 @@ namespace CALTEVO.Repository.Shared
 		#region Miscellaneous
 		public override string ToString()
 		{
-			string str = m_gcEvent.ToString() + " " + m_nProjectID.ToString() + " " + m_nLayerID.ToString() + " " + m_nEntityID.ToString();
-			return str;
+			return m_gcEvent.ToString() + " " + m_nProjectID.ToString() + " " + m_nLayerID.ToString() + " " + m_nEntityID.ToString();
 		}
 
 		public override bool Equals(object obj)

@@ -348,8 +348,8 @@ namespace CALTEVO.Repository.Shared
 
                                                     if (nTSForPaint == (int)GCTransitionState.gctsHasBeenPaintedLastState && nColor == 0)
                                                     {
-                                                        iSystemSymbologyForRendering_Tmp1[nIndex].LineColor = (int)0xFF;
-                                                        iSystemSymbologyForRendering_Tmp1[nIndex].FillColor = (int)0xFF;
+                                                        iSystemSymbologyForRendering_Tmp1[nIndex].LineColor = 0xFF;
+                                                        iSystemSymbologyForRendering_Tmp1[nIndex].FillColor = 0xFF;
                                                     }
 
                                                     iCharDef.Style = 0/*NONE*/;
@@ -360,8 +360,8 @@ namespace CALTEVO.Repository.Shared
 
                                                     if (nTSForPaint == (int)GCTransitionState.gctsHasBeenPaintedLastState && nColor == 0)
                                                     {
-                                                        iSystemSymbologyForRendering_Tmp1[nIndex].LineColor = (int)0xFF;
-                                                        iSystemSymbologyForRendering_Tmp1[nIndex].FillColor = (int)0xFF;
+                                                        iSystemSymbologyForRendering_Tmp1[nIndex].LineColor = 0xFF;
+                                                        iSystemSymbologyForRendering_Tmp1[nIndex].FillColor = 0xFF;
                                                     }
 
                                                     iSystemSymbologyForRendering_Tmp1[nIndex].Style = 1/*STIPPLE*/;
@@ -499,7 +499,7 @@ namespace CALTEVO.Repository.Shared
 
                                                         if (nTSForPaint == (int)GCTransitionState.gctsHasBeenPaintedLastState)
                                                         {
-                                                            iSystemSymbologyForRendering_Tmp1[nIndex].FillColor = (int)0xFF;
+                                                            iSystemSymbologyForRendering_Tmp1[nIndex].FillColor = 0xFF;
                                                         }
                                                         else if (m_bLastRendererFilledWithProductionState && !m_bLastRendererFilledWithTransition)
                                                         {
@@ -514,7 +514,7 @@ namespace CALTEVO.Repository.Shared
 
                                                         if (nTSForPaint == (int)GCTransitionState.gctsHasBeenPaintedLastState)
                                                         {
-                                                            iSystemSymbologyForRendering_Tmp1[nIndex].FillColor = (int)0xFF;
+                                                            iSystemSymbologyForRendering_Tmp1[nIndex].FillColor = 0xFF;
                                                         }
                                                         else if (m_bLastRendererFilledWithProductionState)
                                                             iSystemSymbologyForRendering_Tmp1[nIndex].FillColor = m_StepColors[nStep];
@@ -796,47 +796,47 @@ namespace CALTEVO.Repository.Shared
             if (nCurrTransitionStateSpecialForRenderer != GCTransitionState.gctsHasBeenPaintedLastState)
             {
                 if (nCurrentStep0 > 0)
-                    nBaseIndices[0] = (int)nTmpBaseColor + System.Array.IndexOf(m_StepColorIDs, nCurrentStep0);
+                    nBaseIndices[0] = nTmpBaseColor + System.Array.IndexOf(m_StepColorIDs, nCurrentStep0);
                 if (nCurrentStep1 > 0)
-                    nBaseIndices[1] = (int)nTmpBaseColor + System.Array.IndexOf(m_StepColorIDs, nCurrentStep1);
+                    nBaseIndices[1] = nTmpBaseColor + System.Array.IndexOf(m_StepColorIDs, nCurrentStep1);
                 if (nCurrentStep2 > 0)
-                    nBaseIndices[2] = (int)nTmpBaseColor + System.Array.IndexOf(m_StepColorIDs, nCurrentStep2);
+                    nBaseIndices[2] = nTmpBaseColor + System.Array.IndexOf(m_StepColorIDs, nCurrentStep2);
                 if (nCurrentStep3 > 0)
-                    nBaseIndices[3] = (int)nTmpBaseColor + System.Array.IndexOf(m_StepColorIDs, nCurrentStep3);
+                    nBaseIndices[3] = nTmpBaseColor + System.Array.IndexOf(m_StepColorIDs, nCurrentStep3);
                 if (nCurrentStep4 > 0)
-                    nBaseIndices[4] = (int)nTmpBaseColor + System.Array.IndexOf(m_StepColorIDs, nCurrentStep4);
+                    nBaseIndices[4] = nTmpBaseColor + System.Array.IndexOf(m_StepColorIDs, nCurrentStep4);
 
                 if (nStandardStep0 > 0)
-                    nBaseIndices[7] = (int)nTmpBaseColorProductionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep0);
+                    nBaseIndices[7] = nTmpBaseColorProductionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep0);
                 if (nStandardStep1 > 0)
-                    nBaseIndices[8] = (int)nTmpBaseColorProductionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep1);
+                    nBaseIndices[8] = nTmpBaseColorProductionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep1);
                 if (nStandardStep2 > 0)
-                    nBaseIndices[9] = (int)nTmpBaseColorProductionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep2);
+                    nBaseIndices[9] = nTmpBaseColorProductionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep2);
                 if (nStandardStep3 > 0)
-                    nBaseIndices[10] = (int)nTmpBaseColorProductionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep3);
+                    nBaseIndices[10] = nTmpBaseColorProductionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep3);
                 if (nStandardStep4 > 0)
-                    nBaseIndices[11] = (int)nTmpBaseColorProductionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep4);
+                    nBaseIndices[11] = nTmpBaseColorProductionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep4);
 
                 if (nCurrentStep0 > 0)
-                    nBaseIndices[14] = (int)nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nCurrentStep0);
+                    nBaseIndices[14] = nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nCurrentStep0);
                 else if (nStandardStep0 > 0)
-                    nBaseIndices[14] = (int)nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep0);
+                    nBaseIndices[14] = nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep0);
                 if (nCurrentStep1 > 0)
-                    nBaseIndices[15] = (int)nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nCurrentStep1);
+                    nBaseIndices[15] = nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nCurrentStep1);
                 else if (nStandardStep1 > 0)
-                    nBaseIndices[15] = (int)nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep1);
+                    nBaseIndices[15] = nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep1);
                 if (nCurrentStep2 > 0)
-                    nBaseIndices[16] = (int)nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nCurrentStep2);
+                    nBaseIndices[16] = nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nCurrentStep2);
                 else if (nStandardStep2 > 0)
-                    nBaseIndices[16] = (int)nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep2);
+                    nBaseIndices[16] = nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep2);
                 if (nCurrentStep3 > 0)
-                    nBaseIndices[17] = (int)nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nCurrentStep3);
+                    nBaseIndices[17] = nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nCurrentStep3);
                 else if (nStandardStep3 > 0)
-                    nBaseIndices[17] = (int)nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep3);
+                    nBaseIndices[17] = nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep3);
                 if (nCurrentStep4 > 0)
-                    nBaseIndices[18] = (int)nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nCurrentStep4);
+                    nBaseIndices[18] = nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nCurrentStep4);
                 else if (nStandardStep4 > 0)
-                    nBaseIndices[18] = (int)nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep4);
+                    nBaseIndices[18] = nBaseColorTransitionState + System.Array.IndexOf(m_StepColorIDs, nStandardStep4);
             }
         }
 
@@ -849,7 +849,7 @@ namespace CALTEVO.Repository.Shared
                     nCurrentIndices[idx] = nBaseIndices[idx];
                 else
                 {
-                    int nIndex = ((int)(nBaseIndices[idx] & 0x3FFF)) % (SUB_RENDER_VARIATIONS);
+                    int nIndex = (nBaseIndices[idx] & 0x3FFF) % (SUB_RENDER_VARIATIONS);
 
                     if ((nQueueTypesBitwiseOR & (int)QueueTypesBitwiseOR.btorSelected) == (int)QueueTypesBitwiseOR.btorSelected)
                         nIndex = BASE_RENDER_VARIATIONS + nIndex;

@@ -174,9 +174,7 @@ namespace CALTEVO.Repository.Shared
                     XmlReaderSettings settings = new XmlReaderSettings();
                     settings.DtdProcessing = DtdProcessing.Prohibit;
                     settings.XmlResolver = null;
-                    GCVerticalSystemIO svcnsOut = (GCVerticalSystemIO)dser.Deserialize(XmlReader.Create(fileStream, settings));
-
-                    return svcnsOut;
+                    return (GCVerticalSystemIO)dser.Deserialize(XmlReader.Create(fileStream, settings));
                 }
                 catch
                 {

@@ -548,7 +548,7 @@ namespace CALTEVO.Repository.Server.MO
 				if (ocrdSys is GeoCoordSys)
 				{
 					GeographicCoordSysConstants type = 
-						((GeoCoordSys)(ocrdSys as GeoCoordSys)).Type;
+						(ocrdSys as GeoCoordSys).Type;
 
 					if ((int)type != -1)
 					{
@@ -558,7 +558,7 @@ namespace CALTEVO.Repository.Server.MO
 				else
 				{
 					ProjectedCoordSysConstants type = 
-						((ProjCoordSys)(ocrdSys as ProjCoordSys)).Type;
+						(ocrdSys as ProjCoordSys).Type;
 					if ((int)type != -1)
 					{
 						((IMoProjCoordSys)(ocrdSys as ProjCoordSys)).Type = type;
@@ -601,8 +601,7 @@ namespace CALTEVO.Repository.Server.MO
 				System.IO.File.Delete(szFilePath);
 
 				
-				IGCCoordinateSystem gcCS = iGCCrdSysCollection.Create(GCCoordinateSystemDataFormat.MapObjects,strName,adata,strVertCSFile);
-				return gcCS;
+				return iGCCrdSysCollection.Create(GCCoordinateSystemDataFormat.MapObjects,strName,adata,strVertCSFile);
 
 			}
 			catch (Exception e)
