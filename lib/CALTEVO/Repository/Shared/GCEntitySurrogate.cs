@@ -10,7 +10,7 @@ namespace CALTEVO.Repository
         {
             private IGCEntity	m_iGCEntity ;
             public int		m_nID;
-            public int[]	m_nBaseRenderIndices = new int[21];
+            public int[]	m_nBaseRenderIndices = new int[GCSymbology.REQUIRED_RENDER_INDICES];
             public string		m_strName;
             private int		m_nNumPoints;
             private double[]	m_dfRawPoints;

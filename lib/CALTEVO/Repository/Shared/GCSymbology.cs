@@ -34,15 +34,15 @@ namespace CALTEVO.Repository.Shared
         private const int NUM_TRANSITION_INDICES = 6;
         private const int NUM_STEP_INDICES = 64;
 
-        private const int BASE_RENDER_VARIATIONS = 2 /*WSO*/ * 6 /*locks*/ * 3 /*cache*/ * 6 /*transitions*/ * 64 /*steps*/;
-        private const int SUB_RENDER_VARIATIONS = 6 /*transitions*/ * 64 /*steps*/;
+        private const int BASE_RENDER_VARIATIONS = NUM_WS_OTHERS_INDICES * NUM_LOCK_INDICES * NUM_CACHE_INDICES * NUM_TRANSITION_INDICES * NUM_STEP_INDICES;
+        private const int SUB_RENDER_VARIATIONS = NUM_TRANSITION_INDICES * NUM_STEP_INDICES;
         private const int MAX_NUM_RENDER_VARIATIONS = BASE_RENDER_VARIATIONS + (3 * SUB_RENDER_VARIATIONS);
         private const int RENDER_ID_INCREMENT = 0x4000;
 
-        public const int WS_OTHERS_INCREMENT = 6 * 3 * 6 * 64;
-        public const int LOCK_INCREMENT = 6 * 3 * 64;
-        private const int CACHE_INCREMENT = 6 * 64;
-        private const int TRANSITION_INCREMENT = 64;
+        public const int WS_OTHERS_INCREMENT = NUM_LOCK_INDICES * LOCK_INCREMENT;
+        public const int LOCK_INCREMENT = NUM_CACHE_INDICES * CACHE_INCREMENT;
+        private const int CACHE_INCREMENT = NUM_TRANSITION_INDICES * TRANSITION_INCREMENT;
+        private const int TRANSITION_INCREMENT = NUM_STEP_INDICES;
         private const int STEP_INCREMENT = 1;
 
         private const int CHARACTER_INDICES = 64;
@@ -102,7 +102,7 @@ namespace CALTEVO.Repository.Shared
             m_Sym_CACHE_INVALID_WH_VALID_LOCAL = m_iColorScheme.GetSystemSymbology(GCSystemSymbology.gcsysfillCacheValidLocal) as GCSymbologyDefinition;
             m_Sym_CACHE_INVALID_WH_INVALID_LOCAL = m_iColorScheme.GetSystemSymbology(GCSystemSymbology.gcsysfillCacheInvalidWarehouseInvalidLocal) as GCSymbologyDefinition;
 
-            m_BaseSymFillDefs = new GCSymbologyDefinition[6];
+            m_BaseSymFillDefs = new GCSymbologyDefinition[NUM_TRANSITION_INDICES];
             m_BaseSymFillDefs[0] = m_iColorScheme.GetSystemFillSymbology(GCSystemFillSymbology.gcsysfillAS) as GCSymbologyDefinition;
             m_BaseSymFillDefs[1] = m_iColorScheme.GetSystemFillSymbology(GCSystemFillSymbology.gcsysfillOlive) as GCSymbologyDefinition;
             m_BaseSymFillDefs[2] = m_iColorScheme.GetSystemFillSymbology(GCSystemFillSymbology.gcsysfillPierced) as GCSymbologyDefinition;
@@ -111,7 +111,7 @@ namespace CALTEVO.Repository.Shared
             m_BaseSymFillDefs[5] = m_iColorScheme.GetSystemFillSymbology(GCSystemFillSymbology.gcsysfillBlue) as GCSymbologyDefinition;
 
             IGCColorsCollection iColors = m_iColorScheme.GetChecklistStepColorDefinitions(false);
-            m_nNumColors = 64;
+            m_nNumColors = NUM_STEP_INDICES;
             m_StepColors = new int[m_nNumColors];
             m_StepColorIDs = new int[m_nNumColors];
             int c = 1;
@@ -609,7 +609,7 @@ namespace CALTEVO.Repository.Shared
             if (nMachineCache == (int)GCETWorkingSetManagement.gcetwsmCacheValidOnWarehouse)
                 nReturn += CACHE_INCREMENT;
             else if (nMachineCache == (int)GCETWorkingSetManagement.gcetwsmCacheInvalidWarehouseValidClient)
-                nReturn += 2 * CACHE_INCREMENT;
+                nReturn += CACHE_INVALID_WH_VALID_LOCAL_INDEX * CACHE_INCREMENT;
             return nReturn;
         }
 
@@ -619,16 +619,16 @@ namespace CALTEVO.Repository.Shared
             if (bAnnotationLock)
             {
                 if (bWriteLock)
-                    nReturn += 4 * LOCK_INCREMENT;
+                    nReturn += WRITE_ANNO_LOCK_INDEX * LOCK_INCREMENT;
                 else if (bReadLock)
-                    nReturn += 5 * LOCK_INCREMENT;
+                    nReturn += READ_ANNO_LOCK_INDEX * LOCK_INCREMENT;
                 else
-                    nReturn += 3 * LOCK_INCREMENT;
+                    nReturn += ANNO_LOCK_INDEX * LOCK_INCREMENT;
             }
             else if (bWriteLock)
                 nReturn += LOCK_INCREMENT;
             else if (bReadLock)
-                nReturn += 2 * LOCK_INCREMENT;
+                nReturn += READ_LOCK_INDEX * LOCK_INCREMENT;
             return nReturn;
         }
 
