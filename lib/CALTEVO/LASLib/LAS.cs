@@ -914,15 +914,15 @@ namespace CALTEVO.LASLib
 				{
 					switch (ke.wKeyID)
 					{
-						case 2048: // GeographicTypeGeoKey / Value : EPSG_CS_PROJ_GCS
+						case (ushort)GeoKeyType.GeographicTypeGeoKey: // Value : EPSG_CS_PROJ_GCS
 							wIntGeographicCoordSysGeoKey = ke.wValue_Offset;
 							break;
 						
-						case 3072: // ProjectedCSTypeGeoKey 
+						case (ushort)GeoKeyType.ProjectedCSTypeGeoKey:
 							wIntProjectedCoordSysGeoKey = ke.wValue_Offset;
 							break;
 						
-						case 3076: // ProjLinearUnitsGeoKey:
+						case (ushort)GeoKeyType.ProjLinearUnitsGeoKey:
 							wIntProjLinearUnitsGeoKey = ke.wValue_Offset;
 							break;
                         default:
