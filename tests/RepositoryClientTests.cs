@@ -219,12 +219,12 @@ namespace CALTEVO.Tests
 			GCMenuBuilder builder = new GCMenuBuilder(m_creds);
 			ArrayList clicked = new ArrayList();
 
-			Menu.MenuItemCollection menus = new MainMenu().MenuItems;
+			Menu.MenuItemCollection menus = new MainMenu(new MenuItem[] { new MenuItem("File") }).MenuItems;   // the program's own menu
 			builder.AppendMenu(ref menus, root, delegate(object sender, EventArgs e) { clicked.Add(((GCDotNetMenuItem)sender).CommandInfo.CommandTag); }, false);
-			Assert.Equal("Processing", ((MenuItem)Assert.Single(menus)).Text);
-			Assert.Equal("Tile LAS|-|Run shell|Review", Texts(menus[0].MenuItems));
-			Assert.Equal("Review tile", Texts(menus[0].MenuItems[3].MenuItems));
-			menus[0].MenuItems[0].PerformClick();
+			Assert.Equal("File|Processing", Texts(menus));
+			Assert.Equal("Tile LAS|-|Run shell|Review", Texts(menus[1].MenuItems));
+			Assert.Equal("Review tile", Texts(menus[1].MenuItems[3].MenuItems));
+			menus[1].MenuItems[0].PerformClick();
 
 			// the toolbar: menu tools are copies of root tools shared by key, a separator stands before the first of a group,
 			// and a click raises the root tool's ToolClick

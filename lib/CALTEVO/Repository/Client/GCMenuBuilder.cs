@@ -43,10 +43,10 @@ namespace CALTEVO.Repository.Client
 							break;
 						case GCMenuType.MenuBar:
 						case GCMenuType.Menu:
-							foreach (GCDotNetMenuItem m in trgMenu)
-								if (m.Text == aSubMenu.DisplayText) 
+							foreach (MenuItem m in trgMenu)
+								if (m is GCDotNetMenuItem && m.Text == aSubMenu.DisplayText) 
 								{ 
-									tmpMenu = m; 
+									tmpMenu = (GCDotNetMenuItem)m; 
 									break; 
 								}
 							if (tmpMenu == null)
