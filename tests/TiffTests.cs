@@ -166,6 +166,24 @@ namespace CALTEVO.Tests
 
 			strPath = WriteTiff("two.tif", 256, 256, 2, true, (x, y, s) => 1);   // two samples: no overview is made
 			Assert.Equal(0, OvGen.MkOvs(strPath, 0));
+			Assert.Equal(0, OvGen.MkOvs(WriteTiff("strips.tif", 600, 300, 1, false, (x, y, s) => 1), 0));   // not in tiles
+			Assert.Equal(0, OvGen.MkOvs(WriteFirstTileOnly("cut.tif"), 0));   // the other tiles cannot be read
+		}
+
+		// A tiled image of 600 x 300 whose writing stopped after its first tile.
+		private string WriteFirstTileOnly(string strName)
+		{
+			string strPath = Path.Combine(m_strDir, strName);
+			IntPtr tif = TIFF.TIFFOpen(strPath, "w");
+			TIFF.TIFFSetField(tif, TiffTag.TIFFTAG_IMAGEWIDTH, 600);
+			TIFF.TIFFSetField(tif, TiffTag.TIFFTAG_IMAGELENGTH, 300);
+			TIFF.TIFFSetField(tif, TiffTag.TIFFTAG_BITSPERSAMPLE, 8);
+			TIFF.TIFFSetField(tif, TiffTag.TIFFTAG_PHOTOMETRIC, (int)PhotometricType.PHOTOMETRIC_MINISBLACK);
+			TIFF.TIFFSetField(tif, TiffTag.TIFFTAG_TILEWIDTH, 256);
+			TIFF.TIFFSetField(tif, TiffTag.TIFFTAG_TILELENGTH, 256);
+			TIFF.TIFFWriteTile(tif, new byte[65536], 0, 0, 0, 0);
+			TIFF.TIFFClose(tif);
+			return strPath;
 		}
 
 		[Fact]
@@ -180,6 +198,8 @@ namespace CALTEVO.Tests
 			Assert.True(rds.InterpolatePixel(70, 140, InterpMethod.Nearest, out v));
 			Assert.Equal(new object[] { (ushort)4, (byte)145 }, new object[] { rds.NumOverviews, v });
 			rds.Dispose();
+			// the overviews are there, but the image itself lost its tiles after the first
+			Assert.Throws<Exception>(() => OvGen.AddInternOVsFromExternOVs(WriteFirstTileOnly("pan.tif"), Path.Combine(m_strDir, "cut.tif"), 0));
 		}
 
 		[Fact]

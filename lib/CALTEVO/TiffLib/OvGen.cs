@@ -102,7 +102,11 @@ namespace CALTEVO.TiffLib
 
 			UInt32 tsmpp = 1;	// the TIFF default when the tag is absent
 			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_SAMPLESPERPIXEL, ref tsmpp);
-			if (tsmpp != 3 && tsmpp != 1)
+			UInt32 tileWidth = 0, tileLength = 0, bitsPerSample = 1;	// the input is read in 8-bit tiles of 256 x 256; a strip image has none
+			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_TILEWIDTH, ref tileWidth);
+			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_TILELENGTH, ref tileLength);
+			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_BITSPERSAMPLE, ref bitsPerSample);
+			if ((tsmpp != 3 && tsmpp != 1) || tileWidth != 256 || tileLength != 256 || bitsPerSample != 8)
 			{
 				TIFF.TIFFClose(inTif);
 				TIFF.TIFFClose(outTif);
@@ -203,25 +207,26 @@ namespace CALTEVO.TiffLib
 		
 			uint th =0;
 			uint tw =0;
+			bool bRead = true;	// false once a tile of the input could not be read
 			for (th=0; th < TH-1; th++)
 			{
 				for (tw = 0; tw < TW-1; tw++)
 				{
-					TIFF.TIFFReadTile(inTif, tBuf, tw<<9, th<<9, 0, 0);
+					bRead &= TIFF.TIFFReadTile(inTif, tBuf, tw<<9, th<<9, 0, 0) >= 0;
 					average(tBuf, ref outBuf, 0, 0, tPhotometric);
-					TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, th<<9, 0, 0); //upper right
+					bRead &= TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, th<<9, 0, 0) >= 0; //upper right
 					average(tBuf, ref outBuf, 128, 0, tPhotometric);
-					TIFF.TIFFReadTile(inTif, tBuf, tw<<9, (th<<9)+256, 0, 0); //lower left
+					bRead &= TIFF.TIFFReadTile(inTif, tBuf, tw<<9, (th<<9)+256, 0, 0) >= 0; //lower left
 					average(tBuf, ref outBuf, 0, 128, tPhotometric);
-					TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, (th<<9)+256, 0, 0); //lower right
+					bRead &= TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, (th<<9)+256, 0, 0) >= 0; //lower right
 					average(tBuf, ref outBuf, 128, 128, tPhotometric);
 					TIFF.TIFFWriteTile(outTif, outBuf, tw<<8, th<<8, 0, 0);
 				}
 				//do last column on the right hand side
-				TIFF.TIFFReadTile(inTif, tBuf, tw<<9, th<<9, 0, 0);
+				bRead &= TIFF.TIFFReadTile(inTif, tBuf, tw<<9, th<<9, 0, 0) >= 0;
 				average(tBuf, ref outBuf, 0, 0, tPhotometric);
 
-				TIFF.TIFFReadTile(inTif, tBuf, tw<<9, (th<<9)+256, 0, 0); //lower left
+				bRead &= TIFF.TIFFReadTile(inTif, tBuf, tw<<9, (th<<9)+256, 0, 0) >= 0; //lower left
 				average(tBuf, ref outBuf, 0, 128, tPhotometric);
 
 				if ((ODW & 1)!= 0)
@@ -231,9 +236,9 @@ namespace CALTEVO.TiffLib
 				}
 				else
 				{
-					TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, th<<9, 0, 0); //upper right
+					bRead &= TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, th<<9, 0, 0) >= 0; //upper right
 					average(tBuf, ref outBuf, 128, 0, tPhotometric);
-					TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, (th<<9)+256, 0, 0); //lower right
+					bRead &= TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, (th<<9)+256, 0, 0) >= 0; //lower right
 					average(tBuf, ref outBuf, 128, 128, tPhotometric);
 				}
 				TIFF.TIFFWriteTile(outTif, outBuf, tw<<8, th<<8, 0, 0);
@@ -242,10 +247,10 @@ namespace CALTEVO.TiffLib
 			tw =0;
 			for (tw = 0; tw < TW-1; tw++)
 			{
-				TIFF.TIFFReadTile(inTif, tBuf, tw<<9, th<<9, 0, 0);
+				bRead &= TIFF.TIFFReadTile(inTif, tBuf, tw<<9, th<<9, 0, 0) >= 0;
 				average(tBuf, ref outBuf, 0, 0, tPhotometric);
 
-				TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, th<<9, 0, 0); //upper right
+				bRead &= TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, th<<9, 0, 0) >= 0; //upper right
 				average(tBuf, ref outBuf, 128, 0, tPhotometric);
 
 				if ((ODH & 1)!= 0)
@@ -255,21 +260,21 @@ namespace CALTEVO.TiffLib
 				}
 				else
 				{
-					TIFF.TIFFReadTile(inTif, tBuf, tw<<9, (th<<9)+256, 0, 0); //lower left
+					bRead &= TIFF.TIFFReadTile(inTif, tBuf, tw<<9, (th<<9)+256, 0, 0) >= 0; //lower left
 					average(tBuf, ref outBuf, 0, 128, tPhotometric);
-					TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, (th<<9)+256, 0, 0); //lower right
+					bRead &= TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, (th<<9)+256, 0, 0) >= 0; //lower right
 					average(tBuf, ref outBuf, 128, 128, tPhotometric);
 				}
 				TIFF.TIFFWriteTile(outTif, outBuf, tw<<8, th<<8, 0, 0);
 			}
 			//do the last tile in the last row and bottom right part specially
-			TIFF.TIFFReadTile(inTif, tBuf, tw<<9, th<<9, 0, 0);
+			bRead &= TIFF.TIFFReadTile(inTif, tBuf, tw<<9, th<<9, 0, 0) >= 0;
 			average(tBuf, ref outBuf, 0, 0, tPhotometric);
 			if ((ODW & 1)!= 0)
 				zero(ref outBuf, 128, 0, tPhotometric);
 			else
 			{
-				TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, th<<9, 0, 0); //upper right
+				bRead &= TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, th<<9, 0, 0) >= 0; //upper right
 				average(tBuf, ref outBuf, 128, 0, tPhotometric);
 			}
 			if ((ODH & 1)!= 0)
@@ -278,21 +283,21 @@ namespace CALTEVO.TiffLib
 			}
 			else
 			{
-				TIFF.TIFFReadTile(inTif, tBuf, tw<<9, (th<<9)+256, 0, 0); //lower left
+				bRead &= TIFF.TIFFReadTile(inTif, tBuf, tw<<9, (th<<9)+256, 0, 0) >= 0; //lower left
 				average(tBuf, ref outBuf, 0, 128, tPhotometric);
 			}
 			if (((ODW & 1)!=0) || ((ODH & 1)!=0))
 				zero(ref outBuf, 128, 128, tPhotometric);
 			else
 			{
-				TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, (th<<9)+256, 0, 0); //lower right
+				bRead &= TIFF.TIFFReadTile(inTif, tBuf, (tw<<9)+256, (th<<9)+256, 0, 0) >= 0; //lower right
 				average(tBuf, ref outBuf, 128, 128, tPhotometric);
 			}
 			TIFF.TIFFWriteTile(outTif, outBuf, tw<<8, th<<8, 0, 0);
 
 			TIFF.TIFFClose(inTif);
 			TIFF.TIFFClose(outTif);
-			return true;
+			return bRead;
 		}
 		private enum ePhotometric
 		{
@@ -425,6 +430,15 @@ namespace CALTEVO.TiffLib
 			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_SAMPLESPERPIXEL, ref tSamPerPix);
 			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_PHOTOMETRIC, ref Photometric);
 			PhotometricType tPhotometric = (PhotometricType)Photometric;
+			UInt32 tileWidth = 0, tileLength = 0, bitsPerSample = 1;	// the image is copied in 8-bit tiles of 256 x 256
+			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_TILEWIDTH, ref tileWidth);
+			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_TILELENGTH, ref tileLength);
+			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_BITSPERSAMPLE, ref bitsPerSample);
+			if (tileWidth != 256 || tileLength != 256 || bitsPerSample != 8)
+			{
+				TIFF.TIFFClose(inTif);
+				throw new Exception(strFile + " is not in 8-bit tiles of 256 x 256");
+			}
 
 
 			UInt16[] IDred = null;
@@ -489,7 +503,12 @@ namespace CALTEVO.TiffLib
 			{
 				for (uint x = 0; x < uiWidth; x = x + 256)
 				{
-					TIFF.TIFFReadTile(inTif, bBuf, x, y, 0, 0);
+					if (TIFF.TIFFReadTile(inTif, bBuf, x, y, 0, 0) < 0)
+					{
+						TIFF.TIFFClose(inTif);
+						TIFF.TIFFClose(outTif);
+						throw new Exception("Could not read " + strFile);
+					}
 					TIFF.TIFFWriteTile(outTif, bBuf, x, y, 0, 0);
 				}
 			}
@@ -560,7 +579,12 @@ namespace CALTEVO.TiffLib
 				{
 					for (uint x = 0; x < OVWidth; x = x + 256)
 					{
-						TIFF.TIFFReadTile(inTif, bBuf, x, y, 0, 0);
+						if (TIFF.TIFFReadTile(inTif, bBuf, x, y, 0, 0) < 0)
+						{
+							TIFF.TIFFClose(inTif);
+							TIFF.TIFFClose(outTif);
+							throw new Exception("Could not read " + strOVFile);
+						}
 						TIFF.TIFFWriteTile(outTif, bBuf, x, y, 0, 0);
 					}
 				}
