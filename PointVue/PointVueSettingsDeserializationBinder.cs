@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Drawing;
 using System.Runtime.Serialization;
 using CALTEVO.iDEMSLib;
 
@@ -6,7 +8,7 @@ namespace CALTEVO.PointVue
 {
 	/// <summary>
 	/// Reads .pvs files whatever assembly or namespace wrote the view settings types: they are bound by their
-	/// short names to the current types.
+	/// short names to the current types, and no other types but the Hashtable and Color they hold.
 	/// </summary>
 	internal sealed class PointVueSettingsDeserializationBinder : SerializationBinder
 	{
@@ -23,7 +25,12 @@ namespace CALTEVO.PointVue
 					return settingsType;
 				}
 			}
-			return Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+			Type t = Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+			if (t == typeof(Hashtable) || t == typeof(Color))
+			{
+				return t;
+			}
+			throw new SerializationException("Not a view settings type: " + typeName);
 		}
 	}
 }

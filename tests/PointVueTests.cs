@@ -1014,6 +1014,7 @@ namespace CALTEVO.Tests
 				hue += 150;
 			}
 			Assert.Equal(typeof(ModulatableColor), bf.Binder.BindToType("PointVue LE, Version=2.0.0.0", "PointVue.ModulatableColor"));
+			Assert.Throws<SerializationException>(() => bf.Binder.BindToType("mscorlib", "System.IO.FileInfo"));   // no settings type
 		}
 
 		[Fact]
