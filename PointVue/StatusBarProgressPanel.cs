@@ -18,6 +18,7 @@ namespace CALTEVO.PointVue
 		private long stepSize = 10;
 		private Font textFont = new Font("Arial", 8F);
 		private StatusBar drawingBar;
+		private Timer animationTimer = new Timer();
 
 		/// <summary>
 		/// Show the percentage done in the bar.
@@ -90,18 +91,36 @@ namespace CALTEVO.PointVue
 			ProgressPosition = startPoint;
 		}
 
-		// Draws from the status bar's DrawItem event once the panel is on a status bar, and redraws.
+		// Draws from the status bar's DrawItem event once the panel is on a status bar, and redraws (Infinite on every AnimationTick).
 		private void Changed()
 		{
 			if (null == drawingBar && null != Parent)
 			{
 				drawingBar = Parent;
 				drawingBar.DrawItem += new StatusBarDrawItemEventHandler(StatusBar_DrawItem);
+				animationTimer.Tick += new EventHandler(AnimationTimer_Tick);
 			}
 			if (null != drawingBar)
 			{
 				drawingBar.Invalidate();
 			}
+			animationTimer.Interval = Math.Max(1, (int)animationTick.TotalMilliseconds);
+			animationTimer.Enabled = null != drawingBar && ProgressDisplayStyle.Infinite == animationStyle;
+		}
+
+		// Redraws the moving block of Infinite.
+		private void AnimationTimer_Tick(object sender, EventArgs e)
+		{
+			drawingBar.Invalidate();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				animationTimer.Dispose();
+			}
+			base.Dispose(disposing);
 		}
 
 		private void StatusBar_DrawItem(object sender, StatusBarDrawItemEventArgs e)

@@ -489,6 +489,19 @@ namespace CALTEVO.Tests
 			View3d v = View(pv);
 			Assert.Equal("View : 1", v.Text);
 			Assert.True(Lit(v) >= 90);		// the points are drawn
+
+			// for work of unknown length the progress block moves on every tick with no other change
+			StatusBarProgressPanel progress = (StatusBarProgressPanel)Get(pv, "progressPanel");
+			int nDrawn = 0;
+			pv.statusBar1.DrawItem += delegate(object sender, StatusBarDrawItemEventArgs e) { nDrawn += e.Panel == progress ? 1 : 0; };
+			progress.AnimationTick = TimeSpan.FromMilliseconds(20);
+			progress.AnimationStyle = ProgressDisplayStyle.Infinite;
+			for (DateTime end = DateTime.Now.AddSeconds(1); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+			{
+				Application.DoEvents();
+			}
+			progress.AnimationStyle = ProgressDisplayStyle.LeftToRight;
+			Assert.True(nDrawn > 5, nDrawn.ToString());
 		}
 
 		[Fact]
