@@ -102,11 +102,7 @@ namespace CALTEVO.TiffLib
 
 			UInt32 tsmpp = 1;	// the TIFF default when the tag is absent
 			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_SAMPLESPERPIXEL, ref tsmpp);
-			UInt32 tileWidth = 0, tileLength = 0, bitsPerSample = 1;	// the input is read in 8-bit tiles of 256 x 256; a strip image has none
-			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_TILEWIDTH, ref tileWidth);
-			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_TILELENGTH, ref tileLength);
-			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_BITSPERSAMPLE, ref bitsPerSample);
-			if ((tsmpp != 3 && tsmpp != 1) || tileWidth != 256 || tileLength != 256 || bitsPerSample != 8)
+			if ((tsmpp != 3 && tsmpp != 1) || !isIn8BitTilesOf256(inTif))
 			{
 				TIFF.TIFFClose(inTif);
 				TIFF.TIFFClose(outTif);
@@ -430,11 +426,7 @@ namespace CALTEVO.TiffLib
 			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_SAMPLESPERPIXEL, ref tSamPerPix);
 			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_PHOTOMETRIC, ref Photometric);
 			PhotometricType tPhotometric = (PhotometricType)Photometric;
-			UInt32 tileWidth = 0, tileLength = 0, bitsPerSample = 1;	// the image is copied in 8-bit tiles of 256 x 256
-			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_TILEWIDTH, ref tileWidth);
-			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_TILELENGTH, ref tileLength);
-			TIFF.TIFFGetField(inTif, TiffTag.TIFFTAG_BITSPERSAMPLE, ref bitsPerSample);
-			if (tileWidth != 256 || tileLength != 256 || bitsPerSample != 8)
+			if (!isIn8BitTilesOf256(inTif))
 			{
 				TIFF.TIFFClose(inTif);
 				throw new Exception(strFile + " is not in 8-bit tiles of 256 x 256");
@@ -592,6 +584,15 @@ namespace CALTEVO.TiffLib
 				TIFF.TIFFWriteDirectory(outTif);
 			}
 			TIFF.TIFFClose(outTif);
+		}
+		// The images are read and copied in 8-bit tiles of 256 x 256; a strip image has none.
+		private static bool isIn8BitTilesOf256(IntPtr tif)
+		{
+			UInt32 tileWidth = 0, tileLength = 0, bitsPerSample = 1;	// the TIFF default when the tag is absent
+			TIFF.TIFFGetField(tif, TiffTag.TIFFTAG_TILEWIDTH, ref tileWidth);
+			TIFF.TIFFGetField(tif, TiffTag.TIFFTAG_TILELENGTH, ref tileLength);
+			TIFF.TIFFGetField(tif, TiffTag.TIFFTAG_BITSPERSAMPLE, ref bitsPerSample);
+			return tileWidth == 256 && tileLength == 256 && bitsPerSample == 8;
 		}
 		private static int computeNumOVs(uint uiWidth, uint uiHeight)
 		{
